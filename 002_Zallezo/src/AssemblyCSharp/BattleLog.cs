@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace AssemblyCSharp {
+	/// <summary>
+	/// Holds no members.
+	/// </summary>
+	public class BattleLog{
+	}
+}

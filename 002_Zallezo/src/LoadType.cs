@@ -1,0 +1,12 @@
+namespace Zallezo
+{
+	/// <summary>
+	/// Manual is 0, so it is the default value.
+	/// </summary>
+	public enum LoadType
+	{
+		Manual,
+		Auto,
+		Tutorial
+	}
+}

@@ -1,0 +1,9 @@
+namespace Zallezo
+{
+	public enum PublishType
+	{
+		Develop,
+		Public,
+		Release
+	}
+}

@@ -1,0 +1,8 @@
+namespace Zallezo
+{
+	public enum QualityType
+	{
+		Low,
+		High
+	}
+}

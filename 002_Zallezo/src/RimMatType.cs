@@ -1,0 +1,12 @@
+namespace Zallezo
+{
+	public enum RimMatType
+	{
+		None,
+		Selectable,
+		Selected,
+		Actor,
+		GuardSelectable,
+		Removing
+	}
+}

@@ -1,0 +1,7 @@
+namespace Zallezo
+{
+    public class SelectTargetInfo
+    {
+        public int  pid;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zallezo
+{
+    public class StartHandInfo
+    {
+        public int  hand;
+    }
+}

@@ -1,0 +1,8 @@
+public enum UniWebViewOrientation
+{
+	/// <summary>
+	/// Portrait is 0, so it is the default value.
+	/// </summary>
+	Portrait,
+	LandScape
+}

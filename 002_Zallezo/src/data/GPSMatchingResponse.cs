@@ -1,0 +1,10 @@
+using UnityEngine;
+using Zallezo;
+
+namespace Zallezo.data
+{
+    public class GPSMatchingResponse : CommonResponse
+    {
+        //  GPSマッチングリスポンス
+    }
+}

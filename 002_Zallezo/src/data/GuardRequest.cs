@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Zallezo;
+
+namespace Zallezo.data
+{
+    /// <summary>
+    /// 攻撃の守護リクエスト（PRTID:2008使用）
+    /// </summary>
+    [Serializable]
+    public class GuardRequest : CommonRequest
+    {
+        public int                        pid;               //!< 対象生物ID
+        public List<TargetInfo>           targetInfoList;    //!< 選択対象リスト
+    }
+}
