@@ -21,6 +21,40 @@ namespace debugging
         /// </summary>
         public static Stack<int> shownTypes = new Stack<int>();
         public static int logLevel = 0;
+
+        /// <summary>
+        /// Without a type the message always logs, as Warning and Error do.
+        /// </summary>
+        public static void Log(object message)
+        {
+                Debug.Log(message);
+        }
+
+        public static void Warning(object message)
+        {
+                UnityEngine.Debug.LogWarning(message);
+        }
+
+        public static void Error(object message)
+        {
+                Debug.LogError(message);
+        }
+
+        /// <summary>
+        /// The logger's own line to the engine log, whatever shownTypes holds.
+        /// </summary>
+        public static class Debug
+        {
+                public static void Log(object message)
+                {
+                        UnityEngine.Debug.Log(message);
+                }
+
+                public static void LogError(object message)
+                {
+                        UnityEngine.Debug.LogError(message);
+                }
+        }
         
     }
 }

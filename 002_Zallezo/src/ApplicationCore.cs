@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using MagiaConfigData;
 
 namespace Zallezo
 {

@@ -327,7 +327,7 @@ public class AssetsBundleObj : MonoBehaviourSingleton<AssetsBundleObj>{
 	/// DLするデータベース
 	public IEnumerator DownloadMasterData(string assetName){
 		
-		yield return null;
+		yield return StartCoroutine(MonoBehaviourSingleton<LocalMasterManager>.Instance.DownloadMasterCsv(assetName));
 	}
 
 

@@ -1,10 +1,8 @@
 using UnityEngine;
-using BattleConnector;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Logger;
-using Debug = Logger.Debug;
+using debugging;
 namespace Zallezo
 {
 
@@ -12,7 +10,7 @@ namespace Zallezo
     {
         public BattleStageSubScene subscene { get; set; }
         public BattleInfo binfo { get; set; }
-        public BattleConnector.BattleConnector connector { get { return subscene.connector; } }
+        public BattleConnector connector { get { return subscene.connector; } }
         public BattleReplayWorker replayWorker { get; set; }
         public FocusSender focusSender { get { return subscene.focusSender; } }
         //3D背景のステージ。
@@ -412,7 +410,7 @@ namespace Zallezo
             if (card != null && currentData == null)//ハンド
             {
                 widgets.cardDetailPanel_L.ClosePanel();
-                widgets.cardDetailPanel_R.Show(card, false, null, isYours: true, hands: you.hands, drawnCard: drawnCard);
+                widgets.cardDetailPanel_R.Show(card, false, null, youSide: true, cardHandsList: you.hands, drawnCard: drawnCard);
             }
             else if (card != null && currentData != null)
             {
@@ -422,7 +420,7 @@ namespace Zallezo
                     isYours = true;
                 }
                 widgets.cardDetailPanel_L.ClosePanel();
-                widgets.cardDetailPanel_R.Show(card, false, currentData, isYours: isYours, hands: null, drawnCard: null);
+                widgets.cardDetailPanel_R.Show(card, false, currentData, youSide: isYours, cardHandsList: null, drawnCard: null);
             }
             else
             {
@@ -441,7 +439,7 @@ namespace Zallezo
             {
                 if (widgets.currentTutorialInfoList[0].longtapFlag == 1)
                 {
-                    widgets.cardDetailPanel_R.Show(card, false, null, isYours: true, hands: null, drawnCard: null);
+                    widgets.cardDetailPanel_R.Show(card, false, null, youSide: true, cardHandsList: null, drawnCard: null);
                     if (!widgets.currentTutorialInfoList[0].isFirstTap)
                     {
                         widgets.currentTutorialInfoList[0].isFirstTap = true;
@@ -463,7 +461,7 @@ namespace Zallezo
             if (card != null && currentData == null)//ハンド
             {
                 widgets.cardDetailPanel_L.ClosePanel();
-                widgets.cardDetailPanel_R.Show(card, false, null, isYours: true);
+                widgets.cardDetailPanel_R.Show(card, false, null, youSide: true);
             }
             else if (card != null && currentData != null)
             {
@@ -476,7 +474,7 @@ namespace Zallezo
                 if (widgets.cardDetailPanel_R.gameObject.activeInHierarchy)
                 {
                     widgets.cardDetailPanel_L.ClosePanel();
-                    widgets.cardDetailPanel_R.Show(card, false, currentData, isYours: isYours);
+                    widgets.cardDetailPanel_R.Show(card, false, currentData, youSide: isYours);
                 }
             }
             else

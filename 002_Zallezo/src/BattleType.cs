@@ -5,6 +5,7 @@ namespace Zallezo
 	/// </summary>
 	public enum BattleType
 	{
+		None,
 		NormalMatch = 1,
 		Tournament,
 		GPSMatch,

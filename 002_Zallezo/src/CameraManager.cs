@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 
 using Zallezo;
-using T = Tile;
 using Shot = Zallezo.Skill.Action.Shot;
 
 namespace Zallezo
@@ -120,7 +119,7 @@ public class CameraManager : MonoBehaviourSingleton<CameraManager> {
 	/// Low quality always turns off both blooms whatever bloomType is; otherwise exactly one is on.
 	/// </summary>
 	public void ChangeBloom(){
-		if (QualityManager.Instance.quality == QualityManager.QualityType.Low) {
+		if (QualityManager.Instance.quality == QualityType.Low) {
 			bloom.enabled = false;
 			bloomForModelView.enabled = false;
 		}else{

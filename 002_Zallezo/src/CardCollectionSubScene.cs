@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using RCData;
-using gd.util;
 
 namespace Zallezo
 {
@@ -100,9 +98,9 @@ namespace Zallezo
 			deckEditor.Searchflg = false;
 			deckEditor.gemCase.gameObject.SetActive(false);
 			deckEditor.searchCondition.Clear();
-			// A BattleMenu return target is sent to MainMenu instead; any other target is used as
+			// No return target (None) is sent to MainMenu instead; any other target is used as
 			// stored.
-			if (MonoBehaviourSingleton<SubSceneManager>.Instance.returnBattleMenuSubSceneType == SSType.BattleMenu) {
+			if (MonoBehaviourSingleton<SubSceneManager>.Instance.returnBattleMenuSubSceneType == SSType.None) {
 				MonoBehaviourSingleton<HeaderController>.Instance.DeckModeIconTweenOut();
 				MonoBehaviourSingleton<SubSceneManager>.Instance.ChangeSubScene(SSType.MainMenu, 0.5f, false);
 			} else {
@@ -136,7 +134,7 @@ namespace Zallezo
 			// cardInfo.
 			DrawnCard dc = (e.data is DrawnCard) ? e.data as DrawnCard : null;
 			
-			if (e.type == DrawnCard.Type.Button) {
+			if (e.type == DrawnCardEventType.Click) {
 				OnClickCard(dc);
 			}
 		}

@@ -1,9 +1,5 @@
-using destiny.constant;
 using UnityEngine;
 using System.Collections.Generic;
-using Deploy;
-using RCData;
-using RCDefine;
 
 namespace Zallezo
 {

@@ -2,12 +2,6 @@ using UnityEngine;
 
 namespace Zallezo
 {
-    // ドラッグ方向の列挙型です。
-    public enum DragType
-    {
-        Up, LeftRight, Down, None
-    }
-
     // 3Dカードのイベント受信クラスです。
     // バトルの内容には影響しません。
     public class CardEvent3D : MonoBehaviour

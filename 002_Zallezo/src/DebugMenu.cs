@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using gd.util;
-using PRTData;
 
 namespace Zallezo
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Zallezo;
-using Player;
 using Zallezo.ProtocolService;
 
 namespace Zallezo
@@ -65,14 +64,14 @@ public class DeckCardDetailSubScene : SubScene
 	                    
 	                    championcard = championInfo;
 
-						CardType cardType = (global::CardType)_cardInfo.spellType;
+						CardType cardType = (CardType)_cardInfo.spellType;
 
-						if(cardType == global::CardType.Champion)
+						if(cardType == CardType.Champion)
 						{
 							championDetailContent.gameObject.SetActive(true);
 							championDetailContent.championCardInfo = value;
 						}
-						else if(cardType == global::CardType.Creature)
+						else if(cardType == CardType.Creature)
 						{
 							creatureDetailContent.gameObject.SetActive(true);
 							creatureDetailContent.cardInfo = value;
@@ -115,7 +114,7 @@ public class DeckCardDetailSubScene : SubScene
 						}
 
 						// アスピロイ系のコントロール
-						if(cardType == global::CardType.Champion)
+						if(cardType == CardType.Champion)
 						{
 							// With enable_flag 2 the champion is locked. It can only be unlocked
 							// here, so Add and Remove are hidden and the unlock cost is shown
@@ -314,7 +313,7 @@ public class DeckCardDetailSubScene : SubScene
 								cCam.clearFlags = CameraClearFlags.Depth;
 								viewHeaderButton.alpha = 0.0f;
 								cardDetail.bgVisible = false;
-								MonoBehaviourSingleton<CameraManager>.Instance.MoveToDeckCardDetail();
+								MonoBehaviourSingleton<CameraManager>.Instance.MoveToDeckCardDetail(true);
 								cardDetail.focusMode = false;
 								bg.depth = -1;
 								MonoBehaviourSingleton<CameraManager>.Instance.ResetCreatureCamera(false);

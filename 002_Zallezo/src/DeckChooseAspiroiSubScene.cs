@@ -115,6 +115,11 @@ public class DeckChooseAspiroiSubScene : SubScene
 
 	}
 	
+	void OnClickFaction(FactionType type)
+	{
+		OnClickFaction(type, false);
+	}
+
 	void OnClickFaction(FactionType type, bool isForce = false)
 	{
 		if(pauseEvent)

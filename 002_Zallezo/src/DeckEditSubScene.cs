@@ -3,8 +3,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SubSceneParameters;
-using Logger;
 
 #endregion
 
@@ -405,7 +403,7 @@ namespace Zallezo
             deckEditor.ResetChampion();
 
             MonoBehaviourSingleton<SubSceneManager>.Instance.ChangeSubScene(SSType.DeckChooseAspiroi,
-                                                                            wait: .5f);
+                                                                            delay: .5f);
 
            
         }
@@ -472,7 +470,7 @@ namespace Zallezo
 			{
 				return;
 			}
-			MonoBehaviourSingleton<SubSceneManager>.Instance.ChangeSubScene(SSType.DeckMenu, wait: .5f);
+			MonoBehaviourSingleton<SubSceneManager>.Instance.ChangeSubScene(SSType.DeckMenu, delay: .5f);
         }
         #endregion
     }

@@ -146,12 +146,12 @@ namespace Zallezo
 		{
 			switch ( _cardInfo.spellType )
 			{
-				case SpellType.CHAMPION:
+				case (int)SpellType.Champion:
 					UpdateUIForChampion();
 
 					break;
 
-				case SpellType.CREATURE:
+				case (int)SpellType.Creature:
 					UpdateUIForCreature( isMaxSet );
 
 					break;

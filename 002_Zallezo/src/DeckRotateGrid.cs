@@ -83,7 +83,7 @@ namespace Zallezo
 					
 					// Non-champion cards with none owned, or any card with enableFlag 0, are drawn
 					// grey.
-					if ( cInfo.spellType != Zallezo.SpellType.CHAMPION && cInfo.num <= 0 )
+					if ( cInfo.spellType != (int)Zallezo.SpellType.Champion && cInfo.num <= 0 )
 					{
 						commonCard.drawnCard.SwitchGrey( true );
 					}

@@ -135,8 +135,8 @@ namespace Zallezo
 			deckEditor.Searchflg = false;
 			deckEditor.searchCondition.Clear();
 			MonoBehaviourSingleton<HeaderController>.Instance.DeckModeIconTweenOut();
-			// Undefined means no battle menu to return to, so back goes to the main menu.
-			if(MonoBehaviourSingleton<SubSceneManager>.Instance.returnBattleMenuSubSceneType == SSType.Undefined){
+			// None means no battle menu to return to, so back goes to the main menu.
+			if(MonoBehaviourSingleton<SubSceneManager>.Instance.returnBattleMenuSubSceneType == SSType.None){
 				MonoBehaviourSingleton<SubSceneManager>.Instance.ChangeSubScene(SSType.MainMenu, 0.5f, false);
 			}
 			else{

@@ -1,5 +1,4 @@
 using Zallezo.ProtocolService;
-using Zallezo.ProtocolService.Enum;
 using System.Collections.Generic;
 using UnityEngine;
 

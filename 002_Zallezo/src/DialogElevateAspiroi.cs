@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Zallezo.ProtocolService;
-using Zallezo.ProtocolService.Enum;
 
 
 namespace Zallezo

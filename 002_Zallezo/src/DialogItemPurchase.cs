@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Zallezo.ProtocolService;
-using Zallezo.ProtocolService.Enum;
 
 namespace Zallezo
 {

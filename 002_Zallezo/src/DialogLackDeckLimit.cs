@@ -45,8 +45,8 @@ namespace Zallezo
 
 		private void InitPrice()
 		{
-			// No DeckLimit sale item leaves the price label unchanged.
-			var item = MonoBehaviourSingleton<ApplicationModel>.Instance.GetSellItemList().Find (a => a.objectType == (int)Zallezo.ProtocolService.Enum.ItemType.DeckLimit);
+			// No Deck (deck slot) sale item leaves the price label unchanged.
+			var item = MonoBehaviourSingleton<ApplicationModel>.Instance.GetSellItemList().Find (a => a.objectType == (int)ItemType.Deck);
 			if(item == null)
 				return;
 			priceLabel.text = item.price;

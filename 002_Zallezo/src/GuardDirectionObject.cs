@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using UnityEngine;
-using TUnit;
 
 namespace Zallezo {
 	/// <summary>

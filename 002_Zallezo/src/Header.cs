@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using UnityEngine;
 
-using CommonUtils;
 
 namespace Zallezo
 {

@@ -21,7 +21,7 @@ namespace Zallezo
 
         public BattleStage scene;
 
-        private UICamera mUICam;
+        private Camera mUICam;
         private Camera mGameCam;
 
         private bool isManaFade;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Zallezo;
 using System.Collections.Generic;
 
 /// <summary>

@@ -15,7 +15,7 @@ namespace Zallezo
         string _osVer =  null;
         string _id = null;
         string _socialID = null;
-        LoginType _loginType = LoginType.NONE;
+        LoginType _loginType = LoginType.Default;
         bool _isLocationLoaded;        
         GrowthPushManager _growthPush;
 

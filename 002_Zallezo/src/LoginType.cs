@@ -2,6 +2,7 @@ namespace Zallezo
 {
 	public enum LoginType
 	{
+		NONE = -1,
 		/// <summary>
 		/// Default is 0. Google is 3.
 		/// </summary>

@@ -138,7 +138,7 @@ namespace Zallezo
 				Zallezo.data.MatchingRequest matchingRequest = new Zallezo.data.MatchingRequest();
 				matchingRequest.user_id = MonoBehaviourSingleton<ApplicationModel>.Instance.userInfo.userId;
 				matchingRequest.matchingCond = this.condition;
-				this.soc.sendRequest(new CommonSocketData(1000u, matchingRequest.user_id, matchingRequest, true));
+				this.soc.sendRequest(new CommonSocketData(1000, matchingRequest.user_id, matchingRequest, true));
 			}
 		}
 
@@ -156,7 +156,7 @@ namespace Zallezo
 			{
 				Zallezo.data.MatchingCancelRequest matchingCancelRequest = new Zallezo.data.MatchingCancelRequest();
 				matchingCancelRequest.user_id = MonoBehaviourSingleton<ApplicationModel>.Instance.userInfo.userId;
-				this.soc.sendRequest(new CommonSocketData(1010u, matchingCancelRequest.user_id, matchingCancelRequest, true));
+				this.soc.sendRequest(new CommonSocketData(1010, matchingCancelRequest.user_id, matchingCancelRequest, true));
 			}
 		}
 
@@ -174,7 +174,7 @@ namespace Zallezo
 				Zallezo.data.PracticeMatchingRequest practiceMatchingRequest = new Zallezo.data.PracticeMatchingRequest();
 				practiceMatchingRequest.user_id = MonoBehaviourSingleton<ApplicationModel>.Instance.userInfo.userId;
 				practiceMatchingRequest.npc_id = this.npc_id;
-				this.soc.sendRequest(new CommonSocketData(1006u, practiceMatchingRequest.user_id, practiceMatchingRequest, true));
+				this.soc.sendRequest(new CommonSocketData(1006, practiceMatchingRequest.user_id, practiceMatchingRequest, true));
 				this.matchingComplete = false;
 			}
 		}
@@ -194,7 +194,7 @@ namespace Zallezo
 				tutorialMatchingRequest.user_id = MonoBehaviourSingleton<ApplicationModel>.Instance.userInfo.userId;
 				tutorialMatchingRequest.tutorialStage = this.stagenum;
 				tutorialMatchingRequest.mode = this.mode;
-				this.soc.sendRequest(new CommonSocketData(1007u, tutorialMatchingRequest.user_id, tutorialMatchingRequest, true));
+				this.soc.sendRequest(new CommonSocketData(1007, tutorialMatchingRequest.user_id, tutorialMatchingRequest, true));
 				this.matchingComplete = false;
 				base.StartCoroutine(this.WorkMatchingWait(new Action(this.SendMatchingCancel)));
 			}

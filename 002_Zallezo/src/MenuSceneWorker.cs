@@ -1,12 +1,8 @@
 using UnityEngine;
-using Net;
 using UnityEngine.UI;
 using Zallezo;
 using Zallezo.ProtocolService;
-using FaceBook;
-using TW.Marubatsu;
 using System.IO;
-using MobageAndroidAd;
 
 namespace Zallezo
 {

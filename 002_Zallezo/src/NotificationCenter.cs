@@ -1,4 +1,5 @@
 using UnityEngine;
+using Zallezo;
 
 public class NotificationCenter : MonoBehaviour {
 

@@ -1,6 +1,5 @@
 using System;
 
-using CommonUtils;
 using Zallezo.parser;
 
 namespace Zallezo

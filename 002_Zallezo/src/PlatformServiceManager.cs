@@ -1,5 +1,6 @@
 using UnityEngine;
 using Zallezo;
+using ProtocolService = Zallezo.ProtocolService;
 
 
 

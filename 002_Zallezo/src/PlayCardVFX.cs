@@ -1,4 +1,3 @@
-using PK.FX;
 using System;
 using UnityEngine;
 

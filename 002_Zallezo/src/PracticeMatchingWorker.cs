@@ -10,7 +10,7 @@ namespace Zallezo
 			MonoBehaviourSingleton<AdSDKManager>.Instance.SendAnalyticsEvent(AdSDKAppEvent.MatchingStart);
 			Zallezo.data.PracticeMatchingRequest practiceMatchingRequest = new Zallezo.data.PracticeMatchingRequest();
 			practiceMatchingRequest.user_id = MonoBehaviourSingleton<ApplicationModel>.Instance.userInfo.userId;
-			this.soc.sendRequest(new CommonSocketData(1006u, practiceMatchingRequest.user_id, practiceMatchingRequest, true));
+			this.soc.sendRequest(new CommonSocketData(1006, practiceMatchingRequest.user_id, practiceMatchingRequest, true));
 		}
 	}
 }

@@ -2,15 +2,6 @@ using UnityEngine;
 
 namespace Zallezo
 {
-    public enum QualityType
-    {
-        /// <summary>
-        /// The stored preference is inverted: PPKey.QualityLow is 1 for Low and 0 for High.
-        /// </summary>
-        High = 1,
-        Low = 0
-    }
-
 public class QualityManager : MonoBehaviourSingleton<QualityManager> {
     public static readonly int HIGH_FPS = 30;
     public static readonly int LOW_FPS = 5;

@@ -36,7 +36,7 @@ namespace Zallezo {
 			else {
 				MonoBehaviourSingleton<SoundManager>.Instance.PlayLoopBGM(BgmPlayType.FirstMain);
 			}
-			StartCoroutine (questManager.Init());
+			StartCoroutine (questManager.Init(true));
 			okBtn.gameObject.SetActive(true);
 		}
 		

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Zallezo;
-using PegasusUtil;
-using Store;
 using Zallezo.ProtocolService;
-using MS.MiniJSON;
 
 namespace Zallezo {
 

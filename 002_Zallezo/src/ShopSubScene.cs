@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Gamelogic;
 
 namespace Zallezo
 {

@@ -20,7 +20,7 @@ public class RequestParams
 	public int historyId = 1;
 	public int abilityId = 1;
 	public int deck_id = 1;
-	public System.Collections.Generic.List<TargetInfo> targetInfoList = new System.Collections.Generic.List<TargetInfo>();
+	public System.Collections.Generic.List<data.TargetInfo> targetInfoList = new System.Collections.Generic.List<data.TargetInfo>();
 	public System.Collections.Generic.List<DcidInfo> dcidList = new System.Collections.Generic.List<DcidInfo>();
 }
 
@@ -358,7 +358,7 @@ public class SocketTest2SceneWorker : SceneWorker
 		// Appends to the lists without clearing them, so each call adds two more targets and five
 		// more dcids.
 		for(int i=0;i<2;i++){
-			TargetInfo info = new TargetInfo ();
+			data.TargetInfo info = new data.TargetInfo ();
 			info.targetType = i+1;
 			info.targetId = i+11;
 			reqParams.targetInfoList.Add (info);

@@ -636,7 +636,7 @@ namespace Zallezo
         }
 
         // SE鳴らす
-        public void PlaySE(SePattern pattern, SePlayType SeLoop = SePlayType.OneShot)
+        public void PlaySE(SePattern pattern, SePlayType SeLoop = SePlayType.Once)
         {
             if (SeLoop == SePlayType.Loop)
             {

@@ -1,7 +1,8 @@
 namespace Zallezo
 {
 	/// <summary>
-	/// Same names and values as the public CardType, 0 to 5.
+	/// Same names and values as the public CardType, 0 to 5. UNIT and NET are other names of
+	/// Creature and Champion; AbilityWithoutTargetSelect, 6, is a spell that needs no target.
 	/// </summary>
 	internal enum SpellType
 	{
@@ -10,6 +11,9 @@ namespace Zallezo
 		Sorcery,
 		Enchant,
 		Weapon,
-		Champion
+		Champion,
+		AbilityWithoutTargetSelect,
+		UNIT = Creature,
+		NET = Champion
 	}
 }

@@ -8,8 +8,8 @@ using Prime31;
 namespace Zallezo
 {
 	/// <summary>
-	/// Holds no state and takes no arguments; Start only creates one and keeps it in a static
-	/// field.
+	/// Holds no state and takes no arguments; nothing creates one (Start creates the global
+	/// StoreEventHandler that subscribes the billing events).
 	/// </summary>
 	class StoreEventHandler
 	{
@@ -25,7 +25,7 @@ namespace Zallezo
 	 */
 	public class StoreManager : MonoBehaviourSingleton<StoreManager>
 	{
-		static StoreEventHandler handler;
+		static global::StoreEventHandler handler;
 		public bool isTest
 		{
 			get
@@ -76,7 +76,7 @@ namespace Zallezo
 
 		public override void Start()
 		{
-			handler = new StoreEventHandler();
+			handler = new global::StoreEventHandler();
 		}
 
 		/// <summary>

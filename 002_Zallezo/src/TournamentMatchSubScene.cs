@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Zallezo.data;
 using Zallezo.ProtocolService;
-using Zallezo.Craft;
-using ProtocolService;
 
 namespace Zallezo
 {

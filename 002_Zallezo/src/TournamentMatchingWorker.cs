@@ -1,8 +1,5 @@
 using UnityEngine;
-using Zallezo.Common;
-using ProtocolService;
 using Zallezo.ProtocolService;
-using Zallezo.Craft;
 using Zallezo.data;
 
 namespace Zallezo

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Force;
 using Zallezo.ProtocolService;
 
 namespace Zallezo

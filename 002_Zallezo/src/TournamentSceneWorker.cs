@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Net.Sockets;
-using ProtocolService;
-using Zallezo.Common;
 using Zallezo.ProtocolService;
-using Zallezo.Craft;
 using Zallezo.data;
 
 namespace Zallezo

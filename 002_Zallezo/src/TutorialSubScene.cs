@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Force;
 using Zallezo.ProtocolService;
 
 namespace Zallezo

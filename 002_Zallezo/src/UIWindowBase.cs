@@ -1,4 +1,5 @@
 using UnityEngine;
+using Zallezo;
 
 /// <summary>
 /// UIに表示されるウィンドウの基底クラス

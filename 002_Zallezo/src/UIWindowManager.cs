@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using Zallezo;
 
 /// <summary>
 /// 汎用UIウィンドウ管理クラス

@@ -109,14 +109,14 @@ namespace Zallezo
 				{
 						string text = "Are you sure want to block this user";
 
-						DialogTwoButton.Create (text, this.BlockUser);
+						DialogTwoButton.Create (text, this.BlockUser, null);
 				}
 
 				public void CreateDialogUnblock ()
 				{
 						string text = "Are you sure want to Unblock this user";
 						
-						DialogTwoButton.Create (text, this.UnBlockUser);
+						DialogTwoButton.Create (text, this.UnBlockUser, null);
 				}
 				
 				public void UnBlockUser(){
@@ -144,7 +144,7 @@ namespace Zallezo
 				string uid = Singleton<TemporaryData>.Instance.selectedUserId.ToString ();
 				// NGUI calls SendMesg by name with the dialog input.
 				EventDelegate del = new EventDelegate (this, "SendMesg");
-				DialogComposeMessage.Create (uid, del);
+				DialogComposeMessage.Create (uid, del, null);
 		}
 
 		public void SendMesg (UIInput input)
@@ -170,7 +170,7 @@ namespace Zallezo
 		{
 				string text = "Are you sure want to unfriend";
 
-				DialogTwoButton.Create (text, this.DeleteFriend);
+				DialogTwoButton.Create (text, this.DeleteFriend, null);
 		}
 
 		public void OnBlockClick ()

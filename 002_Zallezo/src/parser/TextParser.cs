@@ -1,5 +1,4 @@
 using System.Text;
-using CommonUtils;
 
 namespace Zallezo.parser
 {

@@ -1,7 +1,6 @@
 using System;
 
 using Zallezo.parser;
-using CommonUtils;
 using MsgPack;
 
 using debugging;

@@ -1,0 +1,6 @@
+/// <summary>
+/// The event that a DataEventHandlerFunction receives.
+/// </summary>
+public class CEvent
+{
+}

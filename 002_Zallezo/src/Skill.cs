@@ -1,0 +1,20 @@
+namespace Zallezo
+{
+	/// <summary>
+	/// Skill names the battle cameras alias (Skill.Action.Shot, Skill.Attribute); they hold no
+	/// data yet.
+	/// </summary>
+	public class Skill
+	{
+		public class Action
+		{
+			public class Shot
+			{
+			}
+		}
+
+		public class Attribute
+		{
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for the Adjust SDK's AdjustEvent: an event token with callback parameters.
+using System.Collections.Generic;
+
+namespace com.adjust.sdk
+{
+	public class AdjustEvent
+	{
+		Dictionary<string, string> callbackParameters = new Dictionary<string, string>();
+
+		public AdjustEvent(string eventToken)
+		{
+			EventToken = eventToken;
+		}
+
+		public string EventToken { get; private set; }
+
+		public void addCallbackParameter(string key, string value)
+		{
+			callbackParameters[key] = value;
+		}
+	}
+}

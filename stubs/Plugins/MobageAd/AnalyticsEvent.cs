@@ -1,0 +1,25 @@
+// Stand-in for the Mobage ad SDK's AnalyticsEvent: an event id with a user id and key/value
+// payload.
+using System.Collections.Generic;
+
+namespace Mobage.Ad
+{
+	public class AnalyticsEvent
+	{
+		Dictionary<string, string> payload = new Dictionary<string, string>();
+
+		public AnalyticsEvent(string eventId)
+		{
+			EventId = eventId;
+		}
+
+		public string EventId { get; private set; }
+
+		public string UserId { get; set; }
+
+		public void PutPayload(string key, string value)
+		{
+			payload[key] = value;
+		}
+	}
+}

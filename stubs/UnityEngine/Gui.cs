@@ -1,0 +1,53 @@
+// Stands in for the engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUILayoutOption): nothing is drawn
+// and no button is ever pressed.
+namespace UnityEngine
+{
+	public class GUIStyle
+	{
+		public static implicit operator GUIStyle(string str) { return new GUIStyle(); }
+	}
+
+	public sealed class GUISkin : Object
+	{
+		public GUIStyle box { get; set; } = new GUIStyle();
+	}
+
+	public sealed class GUILayoutOption
+	{
+		internal GUILayoutOption() { }
+	}
+
+	public static class GUI
+	{
+		static GUISkin skinValue;
+		public static GUISkin skin { get { if (skinValue == null) skinValue = new GUISkin(); return skinValue; } set { skinValue = value; } }
+		public static Color color { get; set; } = Color.white;
+		public static Color backgroundColor { get; set; } = Color.white;
+		public static bool Button(Rect position, string text) { return false; }
+		public static void DrawTexture(Rect position, Texture image) { }
+	}
+
+	public static class GUILayout
+	{
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
+		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
+		public static GUILayoutOption MaxWidth(float maxWidth) { return new GUILayoutOption(); }
+
+		public static void BeginArea(Rect screenRect) { }
+		public static void EndArea() { }
+		public static void BeginHorizontal(params GUILayoutOption[] options) { }
+		public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { }
+		public static void EndHorizontal() { }
+		public static void BeginVertical(params GUILayoutOption[] options) { }
+		public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
+		public static void EndVertical() { }
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options) { return scrollPosition; }
+		public static void EndScrollView() { }
+		public static void FlexibleSpace() { }
+
+		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+		public static void Label(string text, params GUILayoutOption[] options) { }
+		public static void Box(string text, params GUILayoutOption[] options) { }
+	}
+}
