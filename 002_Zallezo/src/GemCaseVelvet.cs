@@ -67,12 +67,13 @@ namespace Zallezo
 		}
 
 		/// <summary>
-		/// Takes a gem out of the case; the caller decides where the gem goes next.
+		/// Takes a gem out of the case with its holder; the caller decides where the gem goes next.
 		/// </summary>
 		public void Remove(DrawnCard dc, bool playSE)
 		{
 			if (!gems.Remove(dc))
 				return;
+			dc.transform.parent.parent = null;
 			dc.drawnCardEvent -= OnCardEvent;
 			if (playSE)
 				MonoBehaviourSingleton<SoundManager>.Instance.PlaySE(SePattern.GLA09_Deck_Gem_Disappear, SePlayType.Once);
@@ -87,6 +88,8 @@ namespace Zallezo
 			foreach (DrawnCard dc in gems)
 			{
 				dc.drawnCardEvent -= OnCardEvent;
+				// Hidden at once so that a layout in the same frame no longer counts it.
+				dc.transform.parent.gameObject.SetActive(false);
 				Destroy(dc.transform.parent.gameObject);
 			}
 			gems.Clear();

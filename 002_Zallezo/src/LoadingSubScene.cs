@@ -1,4 +1,3 @@
-using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -27,8 +26,7 @@ namespace Zallezo
 
 			if (!string.IsNullOrEmpty(model.assetBundleUrl))
 			{
-				yield return StartCoroutine(abo.DownloadManagerData(ASSET_LIST_NAME, PlayerPrefs.GetInt(PPKey.AssetbundleListVer)));
-				PlayerPrefs.SetInt(PPKey.AssetbundleListVer, abo.listver);
+				yield return StartCoroutine(abo.DownloadManagerData(ASSET_LIST_NAME, abo.listver));
 
 				Dictionary<string, int> resources = new Dictionary<string, int>();
 				foreach (KeyValuePair<string, AssetListData> asset in abo.listAsset)

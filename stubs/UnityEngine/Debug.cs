@@ -15,7 +15,7 @@ namespace UnityEngine
 		public static void LogError(object message) { Write(LogType.Error, Text(message), null); }
 		public static void LogException(Exception exception)
 		{
-			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
+			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.ToString());
 		}
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
@@ -25,7 +25,8 @@ namespace UnityEngine
 			lock (gate)
 			{
 				string prefix = type == LogType.Log ? "" : type + ": ";
-				Console.Out.WriteLine(prefix + text.Replace("\r", "").Replace("\n", " | "));
+				string line = type == LogType.Exception ? stackTrace : text;
+				Console.Out.WriteLine(prefix + line.Replace("\r", "").Replace("\n", " | "));
 				Console.Out.Flush();
 			}
 			if (stackTrace == null) stackTrace = type == LogType.Log ? "" : Environment.StackTrace;

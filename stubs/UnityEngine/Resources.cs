@@ -103,6 +103,7 @@ namespace UnityEngine
 	{
 		static Dictionary<string, Object> cache = new Dictionary<string, Object>();
 		static Dictionary<string, Type> behaviourTypes = new Dictionary<string, Type>();
+		internal static Dictionary<string, Action<GameObject>> prefabBuilders = new Dictionary<string, Action<GameObject>>();
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -115,7 +116,12 @@ namespace UnityEngine
 			if (!cache.TryGetValue(key, out o) || o == null)
 			{
 				string last = path.Substring(path.LastIndexOf('/') + 1);
-				if (prefab) o = Placeholder(last);
+				Action<GameObject> build;
+				if (prefab)
+				{
+					o = Placeholder(last);
+					if (prefabBuilders.TryGetValue(path, out build)) build((GameObject)o);
+				}
 				else if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
 				else { o = (Object)Activator.CreateInstance(type, true); o.name = last; }
 				cache[key] = o;
@@ -158,6 +164,8 @@ namespace UnityEngine
 			Fill(c, typeof(MonoBehaviour), go, true);
 			return go;
 		}
+
+		internal static void FillFields(Component c) { Fill(c, typeof(MonoBehaviour), c.gameObject, true); }
 
 		static void Fill(object target, Type stopAt, GameObject root, bool descend)
 		{

@@ -48,6 +48,15 @@ namespace UnityEngine
 		}
 
 		// Tells the engine what a scene holds: the builder creates its objects when the scene is loaded.
+		/// <summary>The player's version (the engine's bundle version), which the Java bridge gives as versionName.</summary>
+		public static string bundleVersion = "1.0.0";
+
+		/// <summary>How the start tells the engine what a prefab holds beyond its blank placeholder.</summary>
+		public static void RegisterPrefab(string path, Action<GameObject> build) { Resources.prefabBuilders[path] = build; }
+
+		/// <summary>Fills a behaviour's null widget fields with child objects, as a blank placeholder prefab's are.</summary>
+		public static void FillFields(Component component) { Resources.FillFields(component); }
+
 		public static void RegisterScene(string name, Action build)
 		{
 			if (!scenes.ContainsKey(name)) sceneNames.Add(name);
@@ -74,7 +83,7 @@ namespace UnityEngine
 			invokes.Clear();
 			destroyQueue.Clear();
 			loads.Clear();
-			if (clearScenes) { scenes.Clear(); sceneNames.Clear(); }
+			if (clearScenes) { scenes.Clear(); sceneNames.Clear(); Resources.prefabBuilders.Clear(); }
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.ResetForTests();

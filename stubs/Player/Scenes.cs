@@ -1,0 +1,117 @@
+// The start (stand-in for the engine's player): what the first three scenes hold, as the engine would load them
+// from its scene files. Each object is the blank placeholder that Resources gives for its class (its widget fields
+// filled by child objects), with the inspector values the start chain reads set here.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Zallezo;
+
+namespace StandInPlayer
+{
+	public static class Scenes
+	{
+		public const string Splash = "PreLoad";
+
+		static readonly string[] coreObjects = {
+			"SystemSetting", "ApplicationModel", "ProtocolManager", "SocketManager", "SoundManager", "ErrorManager",
+			"SceneManager", "StoreManager", "DialogManager", "TutorialController", "LocalMasterManager", "AssetsBundleObj",
+			"AdSDKManager", "PlatformServiceManager", "WebViewManager", "QualityManager", "LoadingCircle", "InputMask",
+			"OverlayFade", "UIManager", "UIWindowManager", "GORefManager", "TweenManager3D",
+		};
+
+		static readonly string[] mainObjects = {
+			"HeaderController", "FooterController", "BoxController", "SubSceneTitleManager", "CameraManager",
+			"RoomManager", "LightManager", "InsightController", "LadonHeartController", "ASCreatureTemp",
+		};
+
+		// The components that objects find on themselves with GetComponent.
+		static readonly Dictionary<string, Type[]> sameObject = new Dictionary<string, Type[]> {
+			{ "LoadingCircle", new[] { typeof(UIPanel), typeof(Animator) } },
+			{ "InputMask", new[] { typeof(UIPanel) } },
+			{ "OverlayFade", new[] { typeof(UIPanel) } },
+			{ "HeaderController", new[] { typeof(UIPanel) } },
+			{ "FooterController", new[] { typeof(UIPanel) } },
+			{ "CameraManager", new[] { typeof(UICamera), typeof(BattleCamera3D) } },
+			{ "LightManager", new[] { typeof(Animator) } },
+		};
+
+		/// <summary>Registers the splash scene, "ApplicationCore" and "Main"; the game API is at host:port.</summary>
+		public static void Register(string host, int port)
+		{
+			// What the login screen's prefab carries beside its own class.
+			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => go.AddComponent<GrowthPushManager>());
+
+			StandIn.RegisterScene(Splash, () => {
+				PreLoadSceneWorker splash = Place("PreLoadSceneWorker", null).GetComponent<PreLoadSceneWorker>();
+				splash.fadeDuration = 0.5f;
+				splash.dontFadeDuration = 0.5f;
+			});
+
+			StandIn.RegisterScene("ApplicationCore", () => {
+				Transform root = Place("ApplicationCore", null).transform;
+				foreach (string name in coreObjects) {
+					Place(name, root);
+				}
+				SystemSetting.host = host;
+				SystemSetting.port = port;
+			});
+
+			StandIn.RegisterScene("Main", () => {
+				GameObject root = Place("MainSceneWorker", null);
+				root.name = "Main";
+				root.AddComponent<SubSceneManager>().subScenes = SubScenes();
+				root.AddComponent<UITweenManager>();
+				foreach (string name in mainObjects) {
+					Place(name, root.transform);
+				}
+			});
+		}
+
+		/// <summary>Each SSType that has a sub-scene class, with that class's name as prefab name.</summary>
+		static List<SubSceneManager.SubSceneInfo> SubScenes()
+		{
+			var list = new List<SubSceneManager.SubSceneInfo>();
+			foreach (SSType type in Enum.GetValues(typeof(SSType))) {
+				string prefab = type + "SubScene";
+				if (Type.GetType("Zallezo." + prefab + ", Zallezo") == null) {
+					continue;
+				}
+				SubSceneGroup group = SubSceneGroup.Menu;
+				string name = type.ToString();
+				if (type == SSType.BattleStage) {
+					group = SubSceneGroup.Battle;
+				} else if (name.StartsWith("Deck") || type == SSType.CardCollection || type == SSType.ChampionList) {
+					group = SubSceneGroup.DeckEditor;
+				} else if (name.StartsWith("Shop") || name.Contains("Pack")) {
+					group = SubSceneGroup.Shop;
+				}
+				list.Add(new SubSceneManager.SubSceneInfo { name = type, group = group, prefabName = prefab });
+			}
+			return list;
+		}
+
+		static GameObject Place(string className, Transform parent)
+		{
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(className));
+			go.name = className;
+			Type[] extra;
+			if (sameObject.TryGetValue(className, out extra)) {
+				foreach (Type type in extra) {
+					go.AddComponent(type);
+				}
+			}
+			if (parent != null) {
+				go.transform.parent = parent;
+			}
+			// The footer's gauges are whole in the scene: the behaviours on its children get their widgets too.
+			for (int level = 0; className == "FooterController" && level < 2; level++) {
+				foreach (MonoBehaviour behaviour in go.GetComponentsInChildren<MonoBehaviour>(true)) {
+					if (behaviour.transform != go.transform && behaviour.GetType().Assembly == typeof(SceneWorker).Assembly) {
+						StandIn.FillFields(behaviour);
+					}
+				}
+			}
+			return go;
+		}
+	}
+}
