@@ -12,7 +12,9 @@
 // {httpPort} and {tcpPort} = the ports; a string that is only "{httpPort}" or "{tcpPort}" is sent as an integer.
 // JSON objects are packed as MsgPack maps with string keys, integers as integers, other numbers as doubles.
 // Request and response bodies go through the client's own CryptUtil.CryptBytes, as ProtocolManager and
-// SocketManager do. POSTs to ".../public/index.php/error" (ErrorManager's reports) are logged and answered 200.
+// SocketManager do. Each request is printed ("[GameServer] POST /api/Login/ {...}") and kept in the lists
+// below (ApiCalls: API names in order; Requests and Packets: what came with them). POSTs to
+// ".../public/index.php/error" (ErrorManager's reports) are kept in ErrorReports and answered 200.
 using System;
 using System.Buffers;
 using System.Collections.Generic;
@@ -30,12 +32,15 @@ namespace GameServer
 {
 	public class StandInServer : IDisposable
 	{
-		/// <summary>One request the server got: the API name or packet id, the unpacked map and its JSON.</summary>
+		/// <summary>One request the server got: the API name or packet id, the unpacked map and its JSON,
+		/// and for HTTP the user-id and session-id headers (null when not sent).</summary>
 		public class Call
 		{
 			public string Name;
 			public Dictionary<object, object> Map;
 			public string Json;
+			public string UserId;
+			public string SessionId;
 		}
 
 		public const string Host = "127.0.0.1";
@@ -46,7 +51,7 @@ namespace GameServer
 		public string BaseUrl { get { return "http://" + Host + ":" + HttpPort + "/"; } }
 		public string SessionId { get; private set; }
 
-		// Logs, in order of arrival. Lock the list to read it while the server runs.
+		// Logs, in order of arrival. Lock a list to read it while the server runs.
 		public List<string> ApiCalls = new List<string>();
 		public List<Call> Requests = new List<Call>();
 		public List<Call> Packets = new List<Call>();
@@ -242,13 +247,10 @@ namespace GameServer
 		private byte[] AnswerApi(string name, byte[] body, string userId, string session)
 		{
 			byte[] packed = CryptUtil.CryptBytes(body);
-			var call = new Call { Name = name, Map = Unpack(packed), Json = MessagePackSerializer.ConvertToJson(packed) };
+			var call = new Call { Name = name, Map = Unpack(packed), Json = MessagePackSerializer.ConvertToJson(packed), UserId = userId, SessionId = session };
 			Log("POST /api/" + name + "/ " + call.Json);
-			lock (ApiCalls)
-			{
-				ApiCalls.Add(name);
-				Requests.Add(call);
-			}
+			lock (Requests) Requests.Add(call);
+			lock (ApiCalls) ApiCalls.Add(name);
 
 			string file = Path.Combine(DataFolder, "api", name + ".json");
 			string json = File.Exists(file) ? File.ReadAllText(file) : "{}";
@@ -371,9 +373,9 @@ namespace GameServer
 				{
 					int id = reply.GetProperty("id").GetInt32();
 					JsonElement replyBody;
-					string bodyJson = reply.TryGetProperty("body", out replyBody) ? replyBody.GetRawText() : "{}";
+					byte[] packed = Pack(reply.TryGetProperty("body", out replyBody) ? replyBody.GetRawText() : "{}", null);
 					// ResponseParser undoes the one-argument CryptBytes.
-					byte[] data = CryptUtil.CryptBytes(Pack(bodyJson, null));
+					byte[] data = CryptUtil.CryptBytes(packed);
 					byte[] header = new byte[22];
 					Encoding.ASCII.GetBytes("GLPH").CopyTo(header, 0);
 					BitConverter.GetBytes(pver).CopyTo(header, 4);
@@ -381,7 +383,7 @@ namespace GameServer
 					BitConverter.GetBytes(data.Length).CopyTo(header, 10);
 					BitConverter.GetBytes(id).CopyTo(header, 14);
 					BitConverter.GetBytes(uid).CopyTo(header, 18);
-					Log("socket send " + id + " " + bodyJson);
+					Log("socket send " + id + " " + MessagePackSerializer.ConvertToJson(packed));
 					stream.Write(header, 0, header.Length);
 					stream.Write(data, 0, data.Length);
 				}

@@ -38,8 +38,12 @@ namespace StandInPlayer
 		/// <summary>Registers the splash scene, "ApplicationCore" and "Main"; the game API is at host:port.</summary>
 		public static void Register(string host, int port)
 		{
-			// What the login screen's prefab carries beside its own class.
-			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => go.AddComponent<GrowthPushManager>());
+			// The sub-scene prefabs are whole: the behaviours on their children have their widgets too; some carry more.
+			foreach (SubSceneManager.SubSceneInfo info in SubScenes()) {
+				StandIn.RegisterPrefab("SubScenes/" + info.prefabName, go => Whole(go));
+			}
+			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => Whole(go).AddComponent<GrowthPushManager>());
+			StandIn.RegisterPrefab("SubScenes/MainMenuSubScene", go => Whole(go).GetComponent<MainMenuSubScene>().newsManager.gameObject.AddComponent<UIPanel>());
 
 			StandIn.RegisterScene(Splash, () => {
 				PreLoadSceneWorker splash = Place("PreLoadSceneWorker", null).GetComponent<PreLoadSceneWorker>();
@@ -103,8 +107,14 @@ namespace StandInPlayer
 			if (parent != null) {
 				go.transform.parent = parent;
 			}
-			// The footer's gauges are whole in the scene: the behaviours on its children get their widgets too.
-			for (int level = 0; className == "FooterController" && level < 2; level++) {
+			// The footer's gauges are whole in the scene.
+			return className == "FooterController" ? Whole(go) : go;
+		}
+
+		/// <summary>Gives the game's behaviours on the children of a placeholder their widgets too, two more levels.</summary>
+		static GameObject Whole(GameObject go)
+		{
+			for (int level = 0; level < 2; level++) {
 				foreach (MonoBehaviour behaviour in go.GetComponentsInChildren<MonoBehaviour>(true)) {
 					if (behaviour.transform != go.transform && behaviour.GetType().Assembly == typeof(SceneWorker).Assembly) {
 						StandIn.FillFields(behaviour);

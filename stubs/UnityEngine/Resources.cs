@@ -154,7 +154,8 @@ namespace UnityEngine
 
 		// A prefab asset named after the path's last segment, carrying the behaviour of that class name when one exists,
 		// its null serialized Component/GameObject fields (also those of [Serializable] classes in its fields) filled by
-		// children named after the fields. One level only.
+		// children named after the fields (null strings, arrays and lists empty, as the engine's serializer leaves them). One
+		// level only.
 		static GameObject Placeholder(string name)
 		{
 			GameObject go = new GameObject(name, true);
@@ -184,6 +185,11 @@ namespace UnityEngine
 						if (ft == typeof(GameObject)) f.SetValue(target, child);
 						else if (ft == typeof(Transform)) f.SetValue(target, child.transform);
 						else f.SetValue(target, child.AddComponent(ft));
+					}
+					else if (v == null && (ft == typeof(string) || ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))))
+					{
+						// The engine's serializer gives a serialized string, array or list an empty value, never null.
+						f.SetValue(target, ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
 					}
 					else if (descend && Object.IsSerializableClass(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)
 					{
