@@ -19,11 +19,11 @@ namespace Zallezo
 		public int maxDeckNum;
 		public int tutorialField;
 		/// <summary>
-		/// True once the battle tutorial is done.
+		/// True while the battle tutorial is still to be played.
 		/// </summary>
 		public bool battleTutorial;
 		/// <summary>
-		/// True once the deck editor tutorial is done.
+		/// True while the deck editor tutorial is still to be played.
 		/// </summary>
 		public bool deckEditorTutorial;
 		public bool isSystemUser;

@@ -9,6 +9,8 @@
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Globalization;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using GameServer;
@@ -87,7 +89,7 @@ namespace StandInPlayer
 					return "usage: call <object> <method> [arg]";
 				}
 				if (rest.Length > 1) {
-					target.SendMessage(rest[0], rest[1]);
+					target.SendMessage(rest[0], Argument(target, rest[0], rest[1]));
 				} else {
 					target.SendMessage(rest[0]);
 				}
@@ -109,6 +111,23 @@ namespace StandInPlayer
 				return "set " + words[1];
 			}
 			return "commands: call <object> <method> [arg], set <object> <text>, tree, wait <seconds>, quit";
+		}
+
+		/// <summary>The typed text as the first parameter of that method on the object takes it (an enum value, a number...).</summary>
+		static object Argument(GameObject target, string method, string text)
+		{
+			foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>()) {
+				for (Type type = behaviour.GetType(); type != null; type = type.BaseType) {
+					foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+						ParameterInfo[] ps = m.GetParameters();
+						if (m.Name == method && ps.Length > 0) {
+							Type p = ps[0].ParameterType;
+							return p.IsEnum ? Enum.Parse(p, text) : p == typeof(string) ? text : Convert.ChangeType(text, p, CultureInfo.InvariantCulture);
+						}
+					}
+				}
+			}
+			return text;
 		}
 
 		static void Print(Transform t, int depth, StringBuilder text)

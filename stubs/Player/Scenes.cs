@@ -43,6 +43,8 @@ namespace StandInPlayer
 				StandIn.RegisterPrefab("SubScenes/" + info.prefabName, go => Whole(go));
 			}
 			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => Whole(go).AddComponent<GrowthPushManager>());
+			StandIn.RegisterPrefab("SubScene3Ds/DeckBody", go => Whole(go));
+			StandIn.RegisterPrefab("SubScene3Ds/ShopBody", go => { StandIn.FillFields(go.AddComponent<ShopAnimationController>()); Whole(go); });
 			StandIn.RegisterPrefab("SubScenes/MainMenuSubScene", go => Whole(go).GetComponent<MainMenuSubScene>().newsManager.gameObject.AddComponent<UIPanel>());
 
 			StandIn.RegisterScene(Splash, () => {
@@ -64,6 +66,8 @@ namespace StandInPlayer
 				GameObject root = Place("MainSceneWorker", null);
 				root.name = "Main";
 				root.AddComponent<SubSceneManager>().subScenes = SubScenes();
+				root.GetComponent<SubSceneManager>().optionPartsList.Add(new SubSceneManager.Option3DPartsInfo { name = OptionPartsType.DeckEditor, prefabName = "DeckBody", parentObject = root.GetComponent<MainSceneWorker>().widgets.root3D });
+				root.GetComponent<SubSceneManager>().optionPartsList.Add(new SubSceneManager.Option3DPartsInfo { name = OptionPartsType.ShopBody, prefabName = "ShopBody", parentObject = root.GetComponent<MainSceneWorker>().widgets.root3D });
 				root.AddComponent<UITweenManager>();
 				foreach (string name in mainObjects) {
 					Place(name, root.transform);
