@@ -13,8 +13,8 @@
  * Each file: UTF-8 text, first row the column names, then one row per record, cells separated by
  * commas. The column names are the field names of the table's Param class (Entity_m_*.Param);
  * columns in any order, unknown columns are skipped, a missing or empty cell is 0 / empty. Numbers
- * are plain decimal text (1 or 0 for a flag). A cell holding commas or line breaks is put in double
- * quotes, a quote inside it doubled.
+ * are plain decimal text (1 or 0 for a flag). A cell holding commas is put in double quotes, a
+ * quote inside it doubled; a cell cannot hold a line break.
  *
  * For GetCard(101) to find a card, m_card.csv must hold a header naming at least mid and a row with
  * mid 101, e.g.

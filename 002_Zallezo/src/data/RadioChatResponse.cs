@@ -1,16 +1,12 @@
 using System;
-using UnityEngine;
-using Zallezo;
 
 namespace Zallezo.data
 {
     /// <summary>
-    /// ラジオチャット送信レスポンス（PRTID:12015使用）
+    /// ラジオチャット送信レスポンス（PRTID:12015使用）: the same body as the chat notice.
     /// </summary>
     [Serializable]
-    public class RadioChatResponse : CommonResponse
+    public class RadioChatResponse : RadiochatNotifyResponse
     {
-        public int              chat_number;      //!< ラジオチャットＩＤ
-        public int              side;             //!< 陣営ＩＤ
     }
 }
