@@ -81,9 +81,8 @@ namespace Zallezo
 						// be set before the detail view opens.
 						Singleton<TemporaryData>.Instance.selectedFriend = info;
 						Singleton<TemporaryData>.Instance.selectedUserId = info.uid;
-						// Items in this list are friends; the block list is marked as blocking
-						// elsewhere.
-						Singleton<TemporaryData>.Instance.isBlockingUser = false;
+						// Items in this list are friends; those of the block list are blocked users.
+						Singleton<TemporaryData>.Instance.isBlockingUser = this is BlackList;
 						friendSS.UserDetail ();
 				}
 

@@ -151,8 +151,6 @@ namespace Zallezo
 			mWorker.matchingComplete = true;
 			countdialog = null;		// カウントダイアログを閉じる
 			mWorker.CancelMatching();
-			// Stopping by name only affects coroutines started with the string overload; the
-			// resend coroutine is started with an IEnumerator.
 			StopCoroutine("CoResendMatchingWithoutRating");
 			mWorker.connectSuccess -= new SocketWorker.OnConnectSuccess(OnConnectSuccess);
 			mWorker.onConnectionError -= new SocketWorker.OnConnectionError(OnCancelConnection);
@@ -168,7 +166,7 @@ namespace Zallezo
 		{
 			// Unsubscribe right away so a later reconnect does not schedule a second resend.
 			mWorker.connectSuccess -= new SocketWorker.OnConnectSuccess(OnConnectSuccess);
-			StartCoroutine(CoResendMatchingWithoutRating());
+			StartCoroutine("CoResendMatchingWithoutRating");
 		}
 
 		void OnCancelConnection()

@@ -231,7 +231,8 @@ namespace Zallezo
             Debug.Log("[Protocol:Res] " + url + "\nresult=" + service.resultCode + " status=" + service.statusCode);
 
             // Only RESULT_OK reaches ReceiveResponse. Every other code clears the loading circle
-            // and input mask, and most of them lead to a logout through the dialog.
+            // and input mask, and most of them lead to a logout through the dialog; then
+            // ReceiveResponseError tells the caller.
             if (service.resultCode == ProtocolResultCode.RESULT_OK)
             {
                 service.ReceiveResponse();
@@ -293,6 +294,7 @@ namespace Zallezo
                         break;
                 }
                 InputMask.enabled = false;
+                service.ReceiveResponseError();
             }
             // Releases the head slot so the next waiting request can run.
             if (queued)

@@ -75,6 +75,7 @@ namespace Zallezo
 			
 			string ip = MonoBehaviourSingleton<ApplicationModel>.Instance.tournament.worldHost;
 			int port = MonoBehaviourSingleton<ApplicationModel>.Instance.tournament.worldPort;
+			mWorker.connectSuccess = mWorker.SendMatching;
 			// With no tournament host or port 0, the worker connects to its own default address.
 			if(string.IsNullOrEmpty(ip) || port == 0) {
 				mWorker.Connect();

@@ -76,8 +76,10 @@ namespace UnityEngine
 		// and log callbacks; registered scenes stay unless clearScenes.
 		public static void Reset(bool clearScenes = false)
 		{
-			foreach (GameObject go in liveObjects.ToArray())
-				if (go.transform.parentValue == null) go.DestroyNow();
+			// Objects that OnDestroy makes while everything ends are ended too.
+			for (int round = 0; round < 10 && liveObjects.Count > 0; round++)
+				foreach (GameObject go in liveObjects.ToArray())
+					if (go.transform.parentValue == null) go.DestroyNow();
 			liveObjects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
@@ -85,12 +87,16 @@ namespace UnityEngine
 			loads.Clear();
 			if (clearScenes) { scenes.Clear(); sceneNames.Clear(); Resources.prefabBuilders.Clear(); }
 			Time.Reset();
+			fixedTime = 0;
 			Input.Reset();
 			PlayerPrefs.ResetForTests();
 			Application.ResetForTests();
 			Resources.ResetForTests();
 			building = false;
 		}
+
+		const float FixedStep = 0.02f;
+		static float fixedTime;
 
 		// Runs one frame of deltaSeconds (real seconds; scaled by Time.timeScale for Time.time and Time.deltaTime).
 		public static void Frame(float deltaSeconds)
@@ -104,6 +110,10 @@ namespace UnityEngine
 					object r = Invoke(mb, "Start", null);
 					if (r is IEnumerator) StartCoroutine(mb, (IEnumerator)r, null);
 				}
+			// FixedUpdate as often as whole fixed steps (0.02 s of game time) have passed.
+			for (fixedTime += Time.deltaTime; fixedTime >= FixedStep; fixedTime -= FixedStep)
+				foreach (MonoBehaviour mb in Behaviours())
+					if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "FixedUpdate");
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "Update");
 			RunCoroutines(false);

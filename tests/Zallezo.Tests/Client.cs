@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using StandInPlayer;
@@ -25,6 +26,13 @@ namespace Zallezo.Tests
 			string data = Path.Combine(Folder, "data");
 			Copy(StandInServer.DefaultDataFolder(), data);
 			StandIn.Reset(true);
+			// One process runs every test: the billing plug-in's listeners from earlier tests go.
+			foreach (FieldInfo f in typeof(Prime31.GoogleIABManager).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) {
+					f.SetValue(null, null);
+				}
+			}
+			AssetBundleManager.UnloadAllBundles();
 			StandIn.persistentDataPath = Path.Combine(Folder, "save");
 			Server = new StandInServer(data);
 			Server.Start();

@@ -1,0 +1,277 @@
+using System;
+using System.IO;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Zallezo.Tests
+{
+	/// <summary>The play menu and the matching socket (J25-J32).</summary>
+	public class MatchingTests
+	{
+		const string Matched = "[{\"id\": 30000, \"body\": {\"battle_id\": \"20261214010000_1_20\", \"connect_ip\": \"{host}\", \"connect_port\": \"{tcpPort}\", \"tutorialStage\": 2}}]";
+
+		[Fact]
+		public void RankedMatchSearchesWithTheChosenDeckAndOpensTheBattleTheNoticeNames()
+		{
+			using (var client = new Client()) {
+				client.StartToMainMenu();
+				Go<PlayMenuSubScene>(client, SSType.PlayMenu).onClickGoNormalMatch();
+				NormalMatchSubScene match = Current<NormalMatchSubScene>(client, SSType.NormalMatch);
+				Assert.Equal(new[] { "1500", ClientTextDefs.VisitNormalMatch }, new[] { match.Rating.text, Belt() });
+				Socket(client, 1000, Matched);
+				ApplicationModel.Instance.consumptionStamina = 1;	// the cost a paid mode sets; the ranked screen sets none
+				match.OnClickStart();
+				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
+
+				StandInServer.Call sent = Packets(client).First();
+				Assert.Equal("1000", sent.Name);
+				Assert.Equal("{\"user_id\":1,\"matchingCond\":1}", sent.Json);
+				BattleInfo b = ApplicationModel.Instance.battleInfo;
+				Assert.Equal(new object[] { "20261214010000_1_20", "127.0.0.1", client.Server.TcpPort, BattleType.NormalMatch, 1, 2 },
+					new object[] { b.battle_id, b.ip, b.port, b.battle_type, b.deckNo, b.tutorialStage });
+				Assert.Equal(new[] { 4, 1800, 0 }, new[] { ApplicationModel.Instance.userInfo.stamina, ApplicationModel.Instance.userInfo.staminaRecoverTime, ApplicationModel.Instance.consumptionStamina });
+			}
+		}
+
+		[Fact]
+		public void CancellingARankedSearchSendsTheCancelClosesTheSocketAndSearchesNoMore()
+		{
+			using (var client = new Client()) {
+				client.StartToMainMenu();
+				NormalMatchSubScene match = Go<NormalMatchSubScene>(client, SSType.NormalMatch);
+				Socket(client, 1010, "[{\"id\": 11010, \"body\": {\"result\": 0}}]");
+				match.OnClickStart();
+				Assert.True(client.RunUntil(() => Packets(client).Length == 1, 2));
+				match.OnClickCancel();
+				client.Run(8);
+				Assert.Equal(new[] { "1000{\"user_id\":1,\"matchingCond\":1}", "1010{\"user_id\":1}" }, Packets(client).Select(p => p.Name + p.Json).ToArray());
+				Assert.False(SocketManager.Instance.connected);
+				Assert.Equal(SSType.NormalMatch, SubSceneManager.Instance.currentSSType);
+			}
+		}
+
+		[Fact]
+		public void PracticePicksTheDeckThenAnNpcFromTheListAndMatchesAgainstIt()
+		{
+			using (var client = new Client()) {
+				File.AppendAllText(Path.Combine(client.Server.DataFolder, "files", "master", "m_card.csv"), "10002,Order Champion,,,c10002,0,1,5,0,1,0,0,20,0,0,0\n");
+				client.Api("PracticeList", "{\"practiceInfoList\": [{\"npcId\": 5, \"championMid\": 10002}, {\"npcId\": 9, \"championMid\": 10002}]}");
+				client.StartToMainMenu();
+				Go<PlayMenuSubScene>(client, SSType.PlayMenu).onClickGoPractice();
+				Current<PracticeBattleSubScene>(client, SSType.PracticeBattle).OnClickChoose();
+				PracticeChooseSubScene choose = Current<PracticeChooseSubScene>(client, SSType.PracticeChoose);
+				Assert.True(client.RunUntil(() => choose.GetComponentsInChildren<NPCListItem>().Length == 2));
+				NPCListItem npc = choose.GetComponentsInChildren<NPCListItem>()[1];
+				Assert.Equal("(" + GameWord.CardType(5, UpperType.None) + ": Order Champion)", npc.aspiroiLabel.text);
+				Assert.Equal("Lawful", npc.factionLabel.text);
+				npc.ClickButton();
+				Socket(client, 1006, Matched);
+				choose.OnPlayClick();
+				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
+
+				Assert.Equal("1006{\"user_id\":1,\"npc_id\":9}", Packets(client).Select(p => p.Name + p.Json).Single());
+				BattleInfo b = ApplicationModel.Instance.battleInfo;
+				Assert.Equal(new object[] { "20261214010000_1_20", BattleType.Practice, 1 }, new object[] { b.battle_id, b.battle_type, b.deckNo });
+			}
+		}
+
+		[Fact]
+		public void GpsDuelFindsNoLocationHereAndAfterAFixConfirmsTheFoundEnemy()
+		{
+			using (var client = new Client()) {
+				client.StartToMainMenu();
+				GameObject go = new GameObject("GPSMatch");
+				GPSMatchingWorker worker = go.AddComponent<GPSMatchingWorker>();
+				GPSMatchSceneWorker scene = go.AddComponent<GPSMatchSceneWorker>();
+				client.Run(0.1f);
+				scene.OnClickStart();
+				client.Run(1);
+				Assert.Empty(Packets(client));
+
+				Socket(client, 1002, "[{\"id\": 30002, \"body\": {\"enemy_user_id\": 20, \"name\": \"Ann\", \"rating\": 1600}}]");
+				Socket(client, 1003, Matched);
+				ApplicationModel.Instance.location = new Location { latitude = 35.5f, longitude = 139.75f };
+				worker.OnLocationComplete();
+				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogFoundEnermy>() != null, 5));
+				DialogFoundEnermy found = UnityEngine.Object.FindObjectOfType<DialogFoundEnermy>();
+				Assert.Equal(new[] { "20", "Ann" }, new[] { found.userIdLabel.text, found.userNameLabel.text });
+				found.OnClickAccept();
+				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
+
+				Assert.Equal(new[] { "1002{\"user_id\":1,\"locationInfo\":{\"latitude\":35.5,\"longitude\":139.75}}", "1003{\"user_id\":1,\"enemy_user_id\":20,\"battle_flag\":1}" },
+					Packets(client).Select(p => p.Name + p.Json).ToArray());
+				Assert.Equal("20261214010000_1_20", ApplicationModel.Instance.battleInfo.battle_id);
+				Assert.False(ApplicationModel.Instance.battleInfo.isDummy);
+			}
+		}
+
+		[Fact]
+		public void AnInviterSendsAndCancelsAnInviteAndAnInviteeAcceptsOne()
+		{
+			using (var client = new Client()) {
+				client.Api("MatchInfo", "{\"battleUid\": 20, \"battleName\": \"Ann\"}");
+				client.StartToMainMenu();
+				InviteBattleWorker inviter = new GameObject("UserDetail").AddComponent<InviteBattleWorker>();
+				client.Run(0.1f);
+				Socket(client, 1010, "[{\"id\": 11010, \"body\": {}}]");
+				inviter.enermyId = 30;
+				inviter.SendRequest();
+				Assert.True(client.RunUntil(() => Packets(client).Length == 1, 5));
+				inviter.CancelRequest();
+				Assert.True(client.RunUntil(() => Packets(client).Length == 2 && !SocketManager.Instance.connected, 5));
+
+				GameObject go = new GameObject("Menu");
+				go.AddComponent<InviteBattleWorker>();
+				MenuSceneWorker menu = go.AddComponent<MenuSceneWorker>();
+				client.Run(0.1f);
+				menu.OnInviteBattleClick();
+				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogTwoButton>() != null, 5));
+				DialogData invite = UnityEngine.Object.FindObjectOfType<DialogTwoButton>().dialogData;
+				Assert.Equal("20 invited you to battle", invite.textData["Message"]);
+				Socket(client, 1005, Matched);
+				invite.eventData["OK"].Execute();
+				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
+
+				Assert.Equal(new[] { "1004{\"user_id\":1,\"target_user_id\":30}", "1010{\"user_id\":1}", "1005{\"user_id\":1,\"enemy_user_id\":20,\"battle_flag\":1}" },
+					Packets(client).Take(3).Select(p => p.Name + p.Json).ToArray());
+				Assert.Equal("20261214010000_1_20", ApplicationModel.Instance.battleInfo.battle_id);
+			}
+		}
+
+		[Fact]
+		public void ASpectatorPicksARunningBattleFromTheTournamentsListAndWatchesIt()
+		{
+			using (var client = new Client()) {
+				client.Api("TournamentInfo", Tournament);
+				client.Api("BattleListCall", "{\"battleInfoList\": [{\"battleId\": \"20261214010000_20_21\", \"battlePlayerInfoList\": [{\"uid\": 20, \"name\": \"Ann\", \"rating\": 1600}, {\"uid\": 21, \"name\": \"Bob\", \"rating\": 1400}]}],"
+					+ " \"pagenum\": 1, \"pagemax\": 1, \"spectatorHost\": \"{host}\", \"spectatorPort\": \"{tcpPort}\"}");
+				client.StartToMainMenu();
+				Go<PlayMenuSubScene>(client, SSType.PlayMenu).LoadTournament();
+				Current<TournamentSubScene>(client, SSType.Tournament).OnClickMatchList();
+				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<MatchElement>() != null, 5));
+				MatchElement row = UnityEngine.Object.FindObjectOfType<MatchElement>();
+				Assert.Equal(new[] { "Ann", "Rank: 1600", "Bob", "Uid: 21" }, new[] { row.name1.text, row.rank1.text, row.name2.text, row.uid2.text });
+				row.SendMessage("OnClick");
+				Assert.True(client.RunUntil(() => Packets(client).Length >= 2, 10));
+
+				BattleInfo b = ApplicationModel.Instance.battleInfo;
+				Assert.Equal(new object[] { "20261214010000_20_21", "127.0.0.1", client.Server.TcpPort, true }, new object[] { b.battle_id, b.ip, b.port, b.isSpectator });
+				Assert.Equal(new[] { "2014", "3000{\"battle_id\":\"20261214010000_20_21\",\"side\":1}" }, Packets(client).Take(2).Select(p => p.Name == "3000" ? p.Name + p.Json : p.Name).ToArray());
+			}
+		}
+
+		const string Tournament = "{\"tournamentId\": 101, \"information\": \"Spring Cup\", \"term\": 3, \"entryFlag\": 1, \"joinType\": 0, \"worldHost\": \"{host}\", \"worldPort\": \"{tcpPort}\"}";
+
+		[Fact]
+		public void ATournamentIsJoinedThenMatchedOnItsWorldServerAndAMissedMatchIsClosed()
+		{
+			using (var client = new Client()) {
+				client.Api("TournamentInfo", Tournament);
+				client.StartToMainMenu();
+				Go<PlayMenuSubScene>(client, SSType.PlayMenu).LoadTournament();
+				TournamentSubScene tournament = Current<TournamentSubScene>(client, SSType.Tournament);
+				Assert.Equal("Spring Cup", tournament.tmView.infoLabel.text);
+				Assert.True(tournament.tmView.joinBtn.gameObject.activeSelf);
+				tournament.onClickJoinTournament();
+				Assert.True(client.RunUntil(() => Belt() == "Join Success", 5));
+				Assert.Equal(new[] { 101, 1 }, Ints(client, "TournamentJoin", "tournamentId", "joinType"));
+				UnityEngine.Object.FindObjectsOfType<DialogBelt>().Last().dialogData.eventData["ButtonCenter"].Execute();
+				Assert.Equal(new object[] { 1, "Join Already", false }, new object[] { ApplicationModel.Instance.tournament.joinType, tournament.tmView.joinBtn.GetComponentInChildren<UILabel>().text, tournament.tmView.joinBtn.isEnabled });
+
+				tournament.onClickGoBattle();
+				TournamentMatchSubScene match = Current<TournamentMatchSubScene>(client, SSType.TournamentMatch);
+				Socket(client, 1001, "[{\"id\": 30001, \"body\": {\"battle_id\": \"b3\"}}]");
+				match.OnClickStart();
+				Assert.True(client.RunUntil(() => client.Server.ApiCalls.Contains("BattleEnd"), 5));
+				match.OnClickCancel();
+				Assert.True(client.RunUntil(() => Packets(client).Length == 2, 5));
+				Assert.Equal(new[] { "1001{\"user_id\":1,\"tournament_id\":101}", "1010{\"user_id\":1,\"tournament_id\":101}" }, Packets(client).Select(p => p.Name + p.Json).ToArray());
+				lock (client.Server.Requests) Assert.Equal("b3", client.Server.Requests.Last(r => r.Name == "BattleEnd").Map["battleId"]);
+			}
+		}
+
+		[Fact]
+		public void TheTutorialListOpensClearedStagesAndTheNextAndStartsTheChosenStage()
+		{
+			using (var client = new Client()) {
+				client.Api("GambitList", "{\"gambitInfoList\": [" + Stage(1, 1) + ", " + Stage(2, 0) + ", " + Stage(3, 0) + "]}");
+				client.StartToMainMenu();
+				Go<PlayMenuSubScene>(client, SSType.PlayMenu).onClickGoTutorial();
+				TutorialSubScene tutorial = Current<TutorialSubScene>(client, SSType.Tutorial);
+				Assert.True(client.RunUntil(() => tutorial.factory.GetComponentsInChildren<TutorialParam>().Length == 3, 5));
+				Assert.Equal(new[] { 1, 1 }, Ints(client, "GambitList", "userId", "mode"));
+				TutorialParam[] stages = tutorial.factory.GetComponentsInChildren<TutorialParam>();
+				Assert.Equal(new[] { true, true, false }, stages.Select(t => t.isRelease).ToArray());
+				Assert.Equal(new[] { "CLEARED", "", "" }, stages.Select(t => t.CrealLabel.text).ToArray());
+				stages[2].OnClickMatching();
+				Assert.Equal(-1, tutorial.currentStageNumber);
+				stages[1].OnClickMatching();
+				Assert.Equal("tip 2", tutorial.commentLabel.text);
+				Socket(client, 1007, Matched);
+				tutorial.OnClickTutorialButton();
+				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
+
+				Assert.Equal("1007{\"user_id\":1,\"tutorialStage\":2,\"mode\":1}", Packets(client)[0].Name + Packets(client)[0].Json);
+				BattleInfo b = ApplicationModel.Instance.battleInfo;
+				Assert.Equal(new object[] { 99, "Stage 2", 1, 2 }, new object[] { b.mode, b.stageName, b.tutorialFlag, b.tutorialStage });
+			}
+		}
+
+		[Fact]
+		public void InTheBattleTutorialThePlayMenuOffersOnlyTheTutorialAndThreeClearedStagesSkipIt()
+		{
+			using (var client = new Client()) {
+				client.Api("GambitList", "{\"gambitInfoList\": [" + Stage(1, 1) + ", " + Stage(2, 1) + ", " + Stage(3, 1) + "]}");
+				client.Api("SkipTutorial", "{\"tutorialField\": 4}");
+				client.StartToMainMenu();
+				ApplicationModel.Instance.userInfo.battleTutorial = true;
+				PlayMenuSubScene menu = Go<PlayMenuSubScene>(client, SSType.PlayMenu);
+				Assert.Equal(new[] { false, false, false, false, true }, new[] { menu.NormalB.enabled, menu.DuelB.enabled, menu.TornamentB.enabled, menu.PracticeB.enabled, menu.TutorialB.gameObject.activeSelf });
+				menu.onClickGoTutorial();
+				Assert.True(client.RunUntil(() => ApplicationModel.Instance.userInfo.tutorialField == 4 && SubSceneManager.Instance.nextSSType == SSType.Loading, 10));
+				Assert.Equal(new[] { 1 }, Ints(client, "SkipTutorial", "tutorialType"));
+			}
+		}
+
+		static string Stage(int n, int clear)
+		{
+			return "{\"tutorialStage\": " + n + ", \"clearFlag\": " + clear + ", \"mode\": 1, \"name\": \"Stage " + n + "\", \"comment\": \"tip " + n + "\"}";
+		}
+
+		static int[] Ints(Client client, string api, params string[] keys)
+		{
+			lock (client.Server.Requests) return keys.Select(k => Convert.ToInt32(client.Server.Requests.Last(r => r.Name == api).Map[k])).ToArray();
+		}
+
+		static string Belt()
+		{
+			DialogBelt belt = UnityEngine.Object.FindObjectsOfType<DialogBelt>().LastOrDefault(d => d.dialogData != null);
+			return belt == null ? null : belt.dialogData.textData["Message"];
+		}
+
+		static T Go<T>(Client client, SSType type) where T : Component
+		{
+			SubSceneManager.Instance.ChangeSubScene(type, 0.5f);
+			return Current<T>(client, type);
+		}
+
+		static T Current<T>(Client client, SSType type) where T : Component
+		{
+			Assert.True(client.RunUntil(() => SubSceneManager.Instance.currentSSType == type && !InputMask.enabled), "no " + type);
+			return SubSceneManager.Instance.currentSubScene.GetComponent<T>();
+		}
+
+		static void Socket(Client client, int pid, string json)
+		{
+			Directory.CreateDirectory(Path.Combine(client.Server.DataFolder, "socket"));
+			File.WriteAllText(Path.Combine(client.Server.DataFolder, "socket", pid + ".json"), json);
+		}
+
+		static StandInServer.Call[] Packets(Client client)
+		{
+			lock (client.Server.Packets) return client.Server.Packets.ToArray();
+		}
+	}
+}
