@@ -32,7 +32,9 @@ namespace Zallezo.Tests
 					f.SetValue(null, null);
 				}
 			}
+			// Nor are the bundles and the downloads that earlier tests' ended coroutines left.
 			AssetBundleManager.UnloadAllBundles();
+			((System.Collections.IList)typeof(AssetBundleManager).GetField("downloading", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 			StandIn.persistentDataPath = Path.Combine(Folder, "save");
 			Server = new StandInServer(data);
 			Server.Start();
