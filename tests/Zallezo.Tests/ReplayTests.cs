@@ -24,7 +24,7 @@ namespace Zallezo.Tests
 				Assert.Equal(new[] { "LAWFUL 3 (66.7%)", "CHAOTIC 0 (0%)" }, Rows(log));
 
 				log.battlelogManager.OnClickAspiroi();
-				Assert.Equal(new[] { "Neutral Champion 4 (25%)" }, Rows(log));
+				Assert.Equal(new[] { "Order Champion 4 (25%)" }, Rows(log));
 			}
 		}
 
