@@ -70,6 +70,10 @@ namespace StandInPlayer
 				foreach (string name in mainObjects) {
 					Place(name, root.transform);
 				}
+				// The header works on the scene's one deck editor.
+				HeaderController header = root.GetComponentInChildren<HeaderController>();
+				UnityEngine.Object.DestroyImmediate(header._deckEditor.gameObject);
+				header._deckEditor = root.GetComponent<MainSceneWorker>().widgets.deckEditor;
 				// The box's field colliders take touches; its opening direction is whole, without a sub-scene of its own.
 				BoxController.Widgets box = root.GetComponentInChildren<BoxController>().widgets;
 				box.fieldFrameCollidersObj.AddComponent<UIEventTrigger>();
