@@ -15,7 +15,7 @@ namespace Zallezo
         string _osVer =  null;
         string _id = null;
         string _socialID = null;
-        LoginType _loginType = LoginType.Default;
+        LoginType _loginType = LoginType.NONE;
         bool _isLocationLoaded;        
         GrowthPushManager _growthPush;
 
