@@ -15,8 +15,7 @@ namespace Zallezo
 
 		/// <summary>
 		/// Mids of the creature cards that may not share a deck with their own champion (same names in
-		/// ChampionMids). These master ids are not in the repository: the values below match no card,
-		/// so the check stays off until the real ids are set.
+		/// ChampionMids). The values below match no card, so the check never fires.
 		/// </summary>
 		public enum AspiroidMids
 		{
@@ -27,7 +26,7 @@ namespace Zallezo
 		}
 
 		/// <summary>
-		/// Mids of the champions matching AspiroidMids; not in the repository either (see above).
+		/// Mids of the champions matching AspiroidMids.
 		/// </summary>
 		public enum ChampionMids
 		{

@@ -2,7 +2,7 @@ namespace Zallezo
 {
 	/// <summary>
 	/// Skill names the battle cameras alias (Skill.Action.Shot, Skill.Attribute); they hold no
-	/// data yet.
+	/// data.
 	/// </summary>
 	public class Skill
 	{

@@ -25,11 +25,10 @@ namespace Zallezo
 		}
 
 		/// <summary>
-		/// Tutorial kinds sent to SkipTutorialService: 1 battle, 2 cabal (deck edit).
+		/// Tutorial kinds sent to SkipTutorialService: 2 cabal (deck edit).
 		/// </summary>
 		public enum tutorialDivisions
 		{
-			BATTLE = 1,
 			DECK_EDIT = 2
 		}
 

@@ -1,11 +1,10 @@
 namespace Zallezo
 {
 	/// <summary>
-	/// Voice clips by name, as BgmPattern and SePattern name the music and sounds. No voice is
-	/// recorded yet (SoundPath has no voice paths).
+	/// Voice clips by name, as BgmPattern and SePattern name the music and sounds. It has no values,
+	/// as SoundPath holds no voice paths.
 	/// </summary>
 	public enum VoicePattern
 	{
-		None
 	}
 }

@@ -32,10 +32,8 @@ namespace UnityEngine
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
 		static LogCallback logHandler;
-		internal static string loadedLevelNameValue = "";
 		internal static int loadedLevelValue = -1;
 
-		public static string loadedLevelName { get { return loadedLevelNameValue; } }
 		public static int loadedLevel { get { return loadedLevelValue; } }
 		public static void LoadLevel(string name) { StandIn.RequestLoad(name, false, false); }
 		public static void LoadLevel(int index) { LoadLevel(StandIn.SceneName(index) ?? index.ToString()); }
@@ -48,7 +46,6 @@ namespace UnityEngine
 		{
 			get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : (OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer); }
 		}
-		public static bool isEditor { get { return false; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		// The language of the machine's culture (English for the invariant culture).
 		public static SystemLanguage systemLanguage
@@ -79,7 +76,6 @@ namespace UnityEngine
 		internal static void ResetForTests()
 		{
 			logHandler = null;
-			loadedLevelNameValue = "";
 			loadedLevelValue = -1;
 			targetFrameRate = -1;
 		}

@@ -14,20 +14,12 @@ namespace UnityEngine
 		public Camera camera { get { return go.GetComponent<Camera>(); } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
 
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 
 		internal override void DestroyNow()
 		{
@@ -40,7 +32,7 @@ namespace UnityEngine
 				if (this is MonoBehaviour)
 				{
 					StandIn.StopAll((MonoBehaviour)this);
-					StandIn.CancelInvokes((MonoBehaviour)this, null);
+					StandIn.CancelInvokes((MonoBehaviour)this);
 					if (b.awoken) StandIn.Call(this, "OnDestroy");
 				}
 			}

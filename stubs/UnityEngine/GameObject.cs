@@ -98,7 +98,6 @@ namespace UnityEngine
 			return r.ToArray();
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 		Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			Component[] all = GetComponentsInChildren(type, includeInactive);
@@ -106,7 +105,6 @@ namespace UnityEngine
 		}
 		public T[] GetComponentsInChildren<T>() { return Cast<T>(GetComponentsInChildren(typeof(T), false)); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> r = new List<Component>();
@@ -145,20 +143,6 @@ namespace UnityEngine
 					if (c is MonoBehaviour && !c.destroyed && StandIn.Send((MonoBehaviour)c, methodName, value)) received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			bool received = false;
-			List<GameObject> all = new List<GameObject>();
-			if (activeInHierarchy) Collect(all, false);
-			foreach (GameObject go in all)
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour && !c.destroyed && StandIn.Send((MonoBehaviour)c, methodName, parameter)) received = true;
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name)

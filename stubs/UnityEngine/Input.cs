@@ -49,7 +49,6 @@ namespace UnityEngine
 		static readonly LocationService locationService = new LocationService();
 		public static LocationService location { get { return locationService; } }
 		static HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		internal static Vector3 mousePositionValue;
 
 		internal static void Press(KeyCode key) { lock (pending) pending.Add(key); }
 		internal static void BeginFrame()
@@ -64,7 +63,6 @@ namespace UnityEngine
 		{
 			lock (pending) pending.Clear();
 			down.Clear(); held.Clear(); up.Clear();
-			mousePositionValue = Vector3.zero;
 		}
 
 		static KeyCode Parse(string name)
@@ -82,7 +80,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
-		public static Vector3 mousePosition { get { return mousePositionValue; } }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static float GetAxis(string axisName) { return 0f; }
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { return new Touch(); }

@@ -1,4 +1,4 @@
-// Stands in for the engine's MonoBehaviour, its yield instructions and Coroutine: Invoke, coroutines, print.
+// Stands in for the engine's MonoBehaviour, its yield instructions and Coroutine: Invoke and coroutines.
 using System;
 using System.Collections;
 
@@ -30,14 +30,7 @@ namespace UnityEngine
 	{
 		internal bool started;
 
-
-
-		public void Invoke(string methodName, float time) { StandIn.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { StandIn.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { StandIn.CancelInvokes(this, null); }
-		public void CancelInvoke(string methodName) { StandIn.CancelInvokes(this, methodName); }
-		public bool IsInvoking() { return StandIn.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return StandIn.IsInvoking(this, methodName); }
+		public void Invoke(string methodName, float time) { StandIn.AddInvoke(this, methodName, time); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return StandIn.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -48,9 +41,8 @@ namespace UnityEngine
 			if (e == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return StandIn.StartCoroutine(this, e, methodName);
 		}
-		public void StopCoroutine(Coroutine routine) { StandIn.StopCoroutine(this, routine, null, null); }
-		public void StopCoroutine(IEnumerator routine) { StandIn.StopCoroutine(this, null, routine, null); }
-		public void StopCoroutine(string methodName) { StandIn.StopCoroutine(this, null, null, methodName); }
+		public void StopCoroutine(IEnumerator routine) { StandIn.StopCoroutine(this, routine, null); }
+		public void StopCoroutine(string methodName) { StandIn.StopCoroutine(this, null, methodName); }
 		public void StopAllCoroutines() { StandIn.StopAll(this); }
 	}
 }

@@ -27,7 +27,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public string name;
-			public float time, rate;
+			public float time;
 		}
 
 		// Where Application.persistentDataPath (and so the PlayerPrefs file) points; set it for tests.
@@ -63,14 +63,11 @@ namespace UnityEngine
 			scenes[name] = build;
 		}
 
-		// The PlayerPrefs file (under persistentDataPath).
-		public static string playerPrefsPath { get { return PlayerPrefs.FilePath; } }
 		// Forgets the PlayerPrefs held in memory, so that the next use reads the file again (as a new run would).
 		public static void ReloadPlayerPrefs() { PlayerPrefs.Reload(); }
 
 		// Presses a key for the next frame (GetKeyDown and GetKey during it; for a mouse button, KeyCode.Mouse0 + n).
 		public static void PressKey(KeyCode key) { Input.Press(key); }
-		public static void SetMousePosition(Vector3 position) { Input.mousePositionValue = position; }
 
 		// Ends every object and clears time, coroutines, invokes, pending loads, input, PlayerPrefs (without reading its file)
 		// and log callbacks; registered scenes stay unless clearScenes.
@@ -295,10 +292,10 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, Coroutine co, IEnumerator routine, string methodName)
+		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			foreach (Coroutine c in coroutines)
-				if (c.owner == owner && (c == co || (routine != null && c.routine == routine) || (methodName != null && c.methodName == methodName)))
+				if (c.owner == owner && ((routine != null && c.routine == routine) || (methodName != null && c.methodName == methodName)))
 					c.done = true;
 		}
 		internal static void StopAll(MonoBehaviour owner)
@@ -309,30 +306,25 @@ namespace UnityEngine
 
 		// ---- Invoke
 
-		internal static void AddInvoke(MonoBehaviour owner, string name, float delay, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string name, float delay)
 		{
 			InvokeEntry e = new InvokeEntry();
 			e.owner = owner;
 			e.name = name;
 			e.time = Time.time + delay;
-			e.rate = rate;
 			invokes.Add(e);
 		}
-		internal static void CancelInvokes(MonoBehaviour owner, string name)
+		internal static void CancelInvokes(MonoBehaviour owner)
 		{
-			invokes.RemoveAll(e => e.owner == owner && (name == null || e.name == name));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return invokes.Exists(e => e.owner == owner && (name == null || e.name == name));
+			invokes.RemoveAll(e => e.owner == owner);
 		}
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry e in invokes.ToArray())
 			{
 				if (!invokes.Contains(e) || Time.time < e.time) continue;
-				if (e.owner.destroyed) { invokes.Remove(e); continue; }
-				if (e.rate > 0f) e.time += e.rate; else invokes.Remove(e);
+				invokes.Remove(e);
+				if (e.owner.destroyed) continue;
 				if (!Send(e.owner, e.name, null))
 					Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called.");
 			}
@@ -381,7 +373,6 @@ namespace UnityEngine
 			{
 				foreach (GameObject go in liveObjects.ToArray())
 					if (!go.destroyed && go.transform.parentValue == null && !go.keepOnLoad) go.DestroyNow();
-				Application.loadedLevelNameValue = name;
 				Application.loadedLevelValue = sceneNames.IndexOf(name);
 			}
 			building = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -55,15 +56,18 @@ namespace Zallezo.Tests
 				&& SubSceneManager.Instance.nextSSType == SSType.MainMenu && !InputMask.enabled), "the main menu was not reached");
 		}
 
-		/// <summary>Runs 1/30 s frames until the condition holds (true) or the game time runs out (false).</summary>
+		/// <summary>
+		/// Runs 1/30 s frames until the condition holds (true) or the game time runs out (false); on a busy machine it
+		/// goes on for at least 10 s of real time, so that the server stand-in's threads get their turn.
+		/// </summary>
 		public bool RunUntil(Func<bool> condition, float seconds = 30f)
 		{
-			for (float t = 0; t < seconds; t += 1f / 30f) {
+			Stopwatch clock = Stopwatch.StartNew();
+			for (float t = 0; t < seconds || clock.Elapsed.TotalSeconds < 10; t += 1f / 30f) {
 				if (condition()) {
 					return true;
 				}
-				StandIn.Frame(1f / 30f);
-				Thread.Sleep(1);
+				Frame();
 			}
 			return condition();
 		}
@@ -71,7 +75,15 @@ namespace Zallezo.Tests
 		/// <summary>Runs frames for that much game time.</summary>
 		public void Run(float seconds)
 		{
-			RunUntil(() => false, seconds);
+			for (float t = 0; t < seconds; t += 1f / 30f) {
+				Frame();
+			}
+		}
+
+		static void Frame()
+		{
+			StandIn.Frame(1f / 30f);
+			Thread.Sleep(1);
 		}
 
 		public void Dispose()

@@ -60,14 +60,6 @@ namespace Zallezo.csv
 			if (s.Length == 0) {
 				return type.IsValueType ? Activator.CreateInstance(type) : null;
 			}
-			if (type.IsEnum) {
-				return Enum.Parse(type, s, true);
-			}
-			if (type == typeof(bool)) {
-				if (s == "1") return true;
-				if (s == "0") return false;
-				return bool.Parse(s);
-			}
 			return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
 		}
 

@@ -5,14 +5,13 @@ namespace com.adjust.sdk
 {
 	public class AdjustEvent
 	{
+		string eventToken;
 		Dictionary<string, string> callbackParameters = new Dictionary<string, string>();
 
 		public AdjustEvent(string eventToken)
 		{
-			EventToken = eventToken;
+			this.eventToken = eventToken;
 		}
-
-		public string EventToken { get; private set; }
 
 		public void addCallbackParameter(string key, string value)
 		{

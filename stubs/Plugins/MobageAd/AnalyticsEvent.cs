@@ -6,14 +6,13 @@ namespace Mobage.Ad
 {
 	public class AnalyticsEvent
 	{
+		string eventId;
 		Dictionary<string, string> payload = new Dictionary<string, string>();
 
 		public AnalyticsEvent(string eventId)
 		{
-			EventId = eventId;
+			this.eventId = eventId;
 		}
-
-		public string EventId { get; private set; }
 
 		public string UserId { get; set; }
 
