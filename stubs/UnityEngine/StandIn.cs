@@ -49,7 +49,7 @@ namespace UnityEngine
 
 		// Tells the engine what a scene holds: the builder creates its objects when the scene is loaded.
 		/// <summary>The player's version (the engine's bundle version), which the Java bridge gives as versionName.</summary>
-		public static string bundleVersion = "1.0.0";
+		internal const string bundleVersion = "1.0.0";
 
 		/// <summary>How the start tells the engine what a prefab holds beyond its blank placeholder.</summary>
 		public static void RegisterPrefab(string path, Action<GameObject> build) { Resources.prefabBuilders[path] = build; }
