@@ -173,7 +173,8 @@ namespace GameServer
 				{
 					return;
 				}
-				ThreadPool.QueueUserWorkItem(_ => Answer(context));
+				// A request still being answered when Stop closes the listener ends quietly.
+				ThreadPool.QueueUserWorkItem(_ => { try { Answer(context); } catch (Exception) { } });
 			}
 		}
 

@@ -1,13 +1,19 @@
 // The start (stand-in for the engine's player): starts the game-server stand-in on free loopback ports, loads the
-// splash scene and runs frames in real time, reading typed commands that stand in for touches:
+// splash scene (or the scene named with --scene, as the editor opens one) and runs frames in real time, reading typed
+// commands that stand in for touches, keys and the immediate-mode GUI:
 //   call <object> <method> [arg]   SendMessage on the named GameObject, as a wired button does
 //   set <object> <text>            sets the UIInput or UILabel on that object
+//   key <KeyCode>                  presses a key for one frame (d, F8, Return...)
+//   gui <text>                     presses the immediate-mode GUI button drawn with that text
 //   tree                           prints the live hierarchy with the text of each label
 //   wait <seconds>                 runs frames for that long before the next command
 //   quit
-// Usage: dotnet run --project stubs/Player [dataFolder]
+// An <object> is a name or a path ending in it (Parent/Child); "name#n" is the n-th active one, as `tree` numbers them.
+// Usage: dotnet run --project stubs/Player [dataFolder] [--scene Name] [--location latitude,longitude]
+//   --location gives the device's position (the location service is off without it).
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
@@ -24,11 +30,22 @@ namespace StandInPlayer
 
 		public static int Main(string[] args)
 		{
-			using (StandInServer server = new StandInServer(args.Length > 0 ? args[0] : null))
+			string data = null, scene = Scenes.Splash;
+			for (int i = 0; i < args.Length; i++) {
+				if (args[i] == "--scene" && i + 1 < args.Length) {
+					scene = args[++i];
+				} else if (args[i] == "--location" && i + 1 < args.Length) {
+					string[] at = args[++i].Split(',');
+					StandIn.SetLocation(float.Parse(at[0], CultureInfo.InvariantCulture), float.Parse(at[1], CultureInfo.InvariantCulture));
+				} else {
+					data = args[i];
+				}
+			}
+			using (StandInServer server = new StandInServer(data))
 			{
 				server.Start();
 				Scenes.Register(StandInServer.Host, server.HttpPort);
-				StandIn.LoadSceneNow(Scenes.Splash);
+				StandIn.LoadSceneNow(scene);
 
 				var commands = new BlockingCollection<string>();
 				new Thread(() => {
@@ -70,16 +87,28 @@ namespace StandInPlayer
 		/// <summary>Runs one typed command and returns what it prints.</summary>
 		public static string Run(string[] words)
 		{
-			GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			GameObject target = words.Length > 1 ? Find(words[1]) : null;
 			switch (words[0]) {
 			case "tree":
 				var text = new StringBuilder();
-				foreach (GameObject go in GameObject.FindObjectsOfType(typeof(GameObject))) {
-					if (go.transform.parent == null) {
-						Print(go.transform, 0, text);
-					}
+				var seen = new Dictionary<string, int>();
+				foreach (Transform root in Roots()) {
+					Print(root, 0, text, seen);
 				}
 				return text.ToString();
+			case "key":
+				KeyCode key;
+				if (words.Length < 2 || !Enum.TryParse(words[1].Length == 1 && char.IsDigit(words[1][0]) ? "Alpha" + words[1] : words[1], true, out key)) {
+					return "usage: key <KeyCode>";
+				}
+				StandIn.PressKey(key);
+				return "pressed " + key;
+			case "gui":
+				if (words.Length < 2) {
+					return "usage: gui <button text>";
+				}
+				StandIn.PressGuiButton(string.Join(" ", words, 1, words.Length - 1));
+				return "pressed GUI button " + string.Join(" ", words, 1, words.Length - 1);
 			case "call":
 				if (target == null) {
 					return "no object " + words[1];
@@ -110,7 +139,7 @@ namespace StandInPlayer
 				}
 				return "set " + words[1];
 			}
-			return "commands: call <object> <method> [arg], set <object> <text>, tree, wait <seconds>, quit";
+			return "commands: call <object> <method> [arg], set <object> <text>, key <KeyCode>, gui <text>, tree, wait <seconds>, quit";
 		}
 
 		/// <summary>The typed text as the first parameter of that method on the object takes it (an enum value, a number...).</summary>
@@ -130,11 +159,63 @@ namespace StandInPlayer
 			return text;
 		}
 
-		static void Print(Transform t, int depth, StringBuilder text)
+		/// <summary>The live root objects, in the order `tree` prints them.</summary>
+		static List<Transform> Roots()
+		{
+			var roots = new List<Transform>();
+			foreach (GameObject go in GameObject.FindObjectsOfType(typeof(GameObject))) {
+				if (go.transform.parent == null) {
+					roots.Add(go.transform);
+				}
+			}
+			return roots;
+		}
+
+		/// <summary>The n-th active object ("name#n", 1 without #) whose path ends with the given name or path, in tree order.</summary>
+		static GameObject Find(string spec)
+		{
+			int hash = spec.LastIndexOf('#'), n = 1;
+			if (hash > 0 && int.TryParse(spec.Substring(hash + 1), out n)) {
+				spec = spec.Substring(0, hash);
+			} else {
+				n = 1;
+			}
+			var all = new List<Transform>();
+			foreach (Transform root in Roots()) {
+				Collect(root, all);
+			}
+			foreach (Transform t in all) {
+				string path = t.name;
+				for (Transform p = t.parent; p != null && path.Length < spec.Length; p = p.parent) {
+					path = p.name + "/" + path;
+				}
+				if (t.gameObject.activeInHierarchy && path == spec && --n == 0) {
+					return t.gameObject;
+				}
+			}
+			return null;
+		}
+
+		static void Collect(Transform t, List<Transform> into)
+		{
+			into.Add(t);
+			foreach (Transform child in t) {
+				Collect(child, into);
+			}
+		}
+
+		static void Print(Transform t, int depth, StringBuilder text, Dictionary<string, int> seen)
 		{
 			text.Append(' ', depth * 2).Append(t.gameObject.name);
-			if (!t.gameObject.activeSelf) {
-				text.Append(" (inactive)");
+			if (!t.gameObject.activeInHierarchy) {
+				text.Append(t.gameObject.activeSelf ? "" : " (inactive)");
+			} else {
+				// The n-th active object of a name is reached as "name#n".
+				int n;
+				seen[t.name] = n = seen.TryGetValue(t.name, out n) ? n + 1 : 1;
+				if (n > 1) {
+					text.Append('#').Append(n);
+				}
 			}
 			UILabel label = t.GetComponent<UILabel>();
 			if (label != null && !string.IsNullOrEmpty(label.text)) {
@@ -142,7 +223,7 @@ namespace StandInPlayer
 			}
 			text.AppendLine();
 			foreach (Transform child in t) {
-				Print(child, depth + 1, text);
+				Print(child, depth + 1, text, seen);
 			}
 		}
 	}

@@ -75,7 +75,12 @@ namespace StandInPlayer
 				UnityEngine.Object.DestroyImmediate(header._deckEditor.gameObject);
 				header._deckEditor = root.GetComponent<MainSceneWorker>().widgets.deckEditor;
 				// The box's field colliders take touches; its opening direction is whole, without a sub-scene of its own.
-				BoxController.Widgets box = root.GetComponentInChildren<BoxController>().widgets;
+				// The box's animator is on the box; each cover state's clip ends with its MoveComplete event.
+				BoxController boxController = root.GetComponentInChildren<BoxController>();
+				UnityEngine.Object.DestroyImmediate(boxController.animator.gameObject);
+				boxController.animator = boxController.gameObject.AddComponent<Animator>();
+				StandIn.AddClipEvent(boxController.animator, "state", 0.5f, "MoveComplete");
+				BoxController.Widgets box = boxController.widgets;
 				box.fieldFrameCollidersObj.AddComponent<UIEventTrigger>();
 				StandIn.FillFields(box.initDirectionController);
 				UnityEngine.Object.DestroyImmediate(box.initDirectionController.widgets.subScene.gameObject);

@@ -1,5 +1,6 @@
 // Stands in for the engine's animation and particles (Animation, Animator, AnimatorStateInfo, AnimationCurve, Keyframe,
-// ParticleSystem): the values set are kept and curves evaluate for real; nothing moves by itself.
+// ParticleSystem): the values set are kept and curves evaluate for real; nothing moves by itself, but a clip's end event
+// that the start gives an animator is raised when the clip would end.
 using System;
 using System.Collections.Generic;
 
@@ -61,14 +62,34 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
+		// An event of the animator's clips (the engine keeps them in the clip assets): a change of the parameter plays a
+		// clip of that length, at whose end the function is sent to the animator's object. StandIn.AddClipEvent sets it.
+		internal class ClipEvent
+		{
+			public string parameter;
+			public float seconds;
+			public string function;
+		}
+		internal List<ClipEvent> clipEvents = new List<ClipEvent>();
+
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
 		string state;
 		public void Play(string stateName) { state = stateName; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { AnimatorStateInfo i = new AnimatorStateInfo(); i.stateName = state; return i; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetTrigger(string name) { parameters[name] = true; }
+		public void SetBool(string name, bool value) { Set(name, value, false); }
+		public void SetFloat(string name, float value) { Set(name, value, false); }
+		public void SetInteger(string name, int value) { Set(name, value, false); }
+		public void SetTrigger(string name) { Set(name, true, true); }
+
+		void Set(string name, object value, bool trigger)
+		{
+			object old;
+			bool changed = trigger || !parameters.TryGetValue(name, out old) || !Equals(old, value);
+			parameters[name] = value;
+			if (changed)
+				foreach (ClipEvent e in clipEvents)
+					if (e.parameter == name) StandIn.QueueClipEvent(this, e.function, e.seconds);
+		}
 	}
 
 	public class ParticleSystem : Component

@@ -1,5 +1,5 @@
-// Stands in for the engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUILayoutOption): nothing is drawn
-// and no button is ever pressed.
+// Stands in for the engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUILayoutOption): nothing is drawn;
+// a button is pressed in the OnGUI pass after StandIn.PressGuiButton named its text.
 namespace UnityEngine
 {
 	public class GUIStyle
@@ -23,7 +23,15 @@ namespace UnityEngine
 		public static GUISkin skin { get { if (skinValue == null) skinValue = new GUISkin(); return skinValue; } set { skinValue = value; } }
 		public static Color color { get; set; } = Color.white;
 		public static Color backgroundColor { get; set; } = Color.white;
-		public static bool Button(Rect position, string text) { return false; }
+		// The text of the button pressed in this OnGUI pass; the first button drawn with it takes the press.
+		internal static string pressed;
+		internal static bool Press(string text)
+		{
+			if (pressed == null || text != pressed) return false;
+			pressed = null;
+			return true;
+		}
+		public static bool Button(Rect position, string text) { return Press(text); }
 		public static void DrawTexture(Rect position, Texture image) { }
 	}
 
@@ -46,7 +54,7 @@ namespace UnityEngine
 		public static void EndScrollView() { }
 		public static void FlexibleSpace() { }
 
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Press(text); }
 		public static void Label(string text, params GUILayoutOption[] options) { }
 		public static void Box(string text, params GUILayoutOption[] options) { }
 	}

@@ -1,5 +1,5 @@
 // Stands in for the engine's Input: no keys, buttons or touches unless the start presses one through StandIn.PressKey;
-// no location service.
+// a location only where the start sets one (StandIn.SetLocation).
 using System;
 using System.Collections.Generic;
 
@@ -29,19 +29,23 @@ namespace UnityEngine
 
 	public struct LocationInfo
 	{
-		public float latitude { get { return 0f; } }
-		public float longitude { get { return 0f; } }
+		internal float lat, lon;
+		public float latitude { get { return lat; } }
+		public float longitude { get { return lon; } }
 	}
 
-	// There is no location device here: the user has not enabled it and the service never runs.
+	// The location device: it reports the position that the setting StandIn.SetLocation gives, and is off (not enabled
+	// by the user) without one.
 	public class LocationService
 	{
 		internal LocationService() { }
-		public bool isEnabledByUser { get { return false; } }
-		public LocationServiceStatus status { get { return LocationServiceStatus.Stopped; } }
-		public LocationInfo lastData { get { return new LocationInfo(); } }
-		public void Start() { }
-		public void Stop() { }
+		internal static LocationInfo? setting;
+		bool running;
+		public bool isEnabledByUser { get { return setting.HasValue; } }
+		public LocationServiceStatus status { get { return running ? LocationServiceStatus.Running : LocationServiceStatus.Stopped; } }
+		public LocationInfo lastData { get { return running ? setting.Value : new LocationInfo(); } }
+		public void Start() { running = setting.HasValue; }
+		public void Stop() { running = false; }
 	}
 
 	public static class Input

@@ -63,6 +63,7 @@ namespace UnityEngine
 			for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
 			return r;
 		}
+		// An array of that type, as the engine gives.
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> r = new List<Object>();
@@ -73,7 +74,9 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					if (type.IsInstanceOfType(c) && !c.destroyed) r.Add(c);
 			}
-			return r.ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(type, r.Count);
+			r.CopyTo(typed);
+			return typed;
 		}
 
 		public static Object Instantiate(Object original) { return Copy(original); }

@@ -69,6 +69,36 @@ namespace UnityEngine
 		// Presses a key for the next frame (GetKeyDown and GetKey during it; for a mouse button, KeyCode.Mouse0 + n).
 		public static void PressKey(KeyCode key) { Input.Press(key); }
 
+		// Gives the animator a clip whose end event calls the function on its object, played when the parameter changes.
+		public static void AddClipEvent(Animator animator, string parameter, float clipSeconds, string function)
+		{
+			animator.clipEvents.Add(new Animator.ClipEvent { parameter = parameter, seconds = clipSeconds, function = function });
+		}
+		static List<KeyValuePair<Animator, InvokeEntry>> clipEvents = new List<KeyValuePair<Animator, InvokeEntry>>();
+		internal static void QueueClipEvent(Animator animator, string function, float seconds)
+		{
+			clipEvents.Add(new KeyValuePair<Animator, InvokeEntry>(animator, new InvokeEntry { name = function, time = Time.time + seconds }));
+		}
+		static void RunClipEvents()
+		{
+			foreach (KeyValuePair<Animator, InvokeEntry> e in clipEvents.ToArray())
+			{
+				if (Time.time < e.Value.time) continue;
+				clipEvents.Remove(e);
+				if (!e.Key.destroyed && e.Key.gameObject.activeInHierarchy) e.Key.gameObject.SendMessage(e.Value.name);
+			}
+		}
+
+		// The position the location device reports (until Reset, it has none and is off).
+		public static void SetLocation(float latitude, float longitude)
+		{
+			LocationService.setting = new LocationInfo { lat = latitude, lon = longitude };
+		}
+
+		static Queue<string> guiPresses = new Queue<string>();
+		// Presses the immediate-mode GUI button drawn with that text in the next OnGUI pass.
+		public static void PressGuiButton(string text) { lock (guiPresses) guiPresses.Enqueue(text); }
+
 		// Ends every object and clears time, coroutines, invokes, pending loads, input, PlayerPrefs (without reading its file)
 		// and log callbacks; registered scenes stay unless clearScenes.
 		public static void Reset(bool clearScenes = false)
@@ -80,12 +110,15 @@ namespace UnityEngine
 			liveObjects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
+			clipEvents.Clear();
 			destroyQueue.Clear();
 			loads.Clear();
 			if (clearScenes) { scenes.Clear(); sceneNames.Clear(); Resources.prefabBuilders.Clear(); }
 			Time.Reset();
 			fixedTime = 0;
 			Input.Reset();
+			lock (guiPresses) guiPresses.Clear();
+			LocationService.setting = null;
 			PlayerPrefs.ResetForTests();
 			Application.ResetForTests();
 			Resources.ResetForTests();
@@ -115,8 +148,14 @@ namespace UnityEngine
 				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "Update");
 			RunCoroutines(false);
 			RunInvokes();
+			RunClipEvents();
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "LateUpdate");
+			// The OnGUI pass, with the button press named since the last one.
+			lock (guiPresses) GUI.pressed = guiPresses.Count > 0 ? guiPresses.Dequeue() : null;
+			foreach (MonoBehaviour mb in Behaviours())
+				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "OnGUI");
+			GUI.pressed = null;
 			RunCoroutines(true);
 			RunDestroys();
 			RunLoads();
