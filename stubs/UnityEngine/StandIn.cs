@@ -54,6 +54,26 @@ namespace UnityEngine
 		/// <summary>How the start tells the engine what a prefab holds beyond its blank placeholder.</summary>
 		public static void RegisterPrefab(string path, Action<GameObject> build) { Resources.prefabBuilders[path] = build; }
 
+		/// <summary>How the start gives a prefab that it builds a child at the path (made where missing, as assets like the
+		/// prefab), with those components (added where missing); returns the child.</summary>
+		public static GameObject PrefabChild(GameObject parent, string path, params Type[] components)
+		{
+			foreach (string name in path.Split('/'))
+			{
+				Transform t = parent.transform.Find(name);
+				if (t == null)
+				{
+					GameObject child = parent.live ? new GameObject(name) : new GameObject(name, true);
+					child.transform.SetParent(parent.transform, false);
+					t = child.transform;
+				}
+				parent = t.gameObject;
+			}
+			foreach (Type type in components)
+				if (parent.GetComponent(type) == null) parent.AddComponent(type);
+			return parent;
+		}
+
 		/// <summary>Fills a behaviour's null widget fields with child objects, as a blank placeholder prefab's are.</summary>
 		public static void FillFields(Component component) { Resources.FillFields(component); }
 
