@@ -164,10 +164,6 @@ namespace Zallezo
             {
                 return;
             }
-            // Each accepted Back consumes the flag and nothing here sets it true again, so only
-            // one Back per Init is handled.
-            isClickBack = false;
-
             switch(state)
             {
                 case State.SelectSeries:
