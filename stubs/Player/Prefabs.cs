@@ -158,6 +158,7 @@ namespace StandInPlayer
 					go.GetComponent<BattleMaterialPack>().matList.Add(new MaterialPack.MaterialPackElement { key = key, mat = Resources.Load<Material>(key) });
 				}
 			});
+			RegisterPlay();
 		}
 
 		/// <summary>
