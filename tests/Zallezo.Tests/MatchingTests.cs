@@ -78,22 +78,20 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
-		public void GpsDuelFindsNoLocationHereAndAfterAFixConfirmsTheFoundEnemy()
+		public void DuelSearchesNothingWithoutALocationAndWithOneConfirmsTheFoundEnemy()
 		{
 			using (var client = new Client()) {
 				client.StartToMainMenu();
-				GameObject go = new GameObject("GPSMatch");
-				GPSMatchingWorker worker = go.AddComponent<GPSMatchingWorker>();
-				GPSMatchSceneWorker scene = go.AddComponent<GPSMatchSceneWorker>();
-				client.Run(0.1f);
-				scene.OnClickStart();
+				Go<PlayMenuSubScene>(client, SSType.PlayMenu).onClickGoDuel();
+				DuelSubScene duel = Current<DuelSubScene>(client, SSType.Duel);
+				duel.OnClickStart();
 				client.Run(1);
 				Assert.Empty(Packets(client));
 
 				Socket(client, 1002, "[{\"id\": 30002, \"body\": {\"enemy_user_id\": 20, \"name\": \"Ann\", \"rating\": 1600}}]");
 				Socket(client, 1003, Matched);
-				ApplicationModel.Instance.location = new Location { latitude = 35.5f, longitude = 139.75f };
-				worker.OnLocationComplete();
+				StandIn.SetLocation(35.5f, 139.75f);
+				duel.OnClickStart();
 				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogFoundEnermy>() != null, 5));
 				DialogFoundEnermy found = UnityEngine.Object.FindObjectOfType<DialogFoundEnermy>();
 				Assert.Equal(new[] { "20", "Ann" }, new[] { found.userIdLabel.text, found.userNameLabel.text });
@@ -102,8 +100,8 @@ namespace Zallezo.Tests
 
 				Assert.Equal(new[] { "1002{\"user_id\":1,\"locationInfo\":{\"latitude\":35.5,\"longitude\":139.75}}", "1003{\"user_id\":1,\"enemy_user_id\":20,\"battle_flag\":1}" },
 					Packets(client).Select(p => p.Name + p.Json).ToArray());
-				Assert.Equal("20261214010000_1_20", ApplicationModel.Instance.battleInfo.battle_id);
-				Assert.False(ApplicationModel.Instance.battleInfo.isDummy);
+				BattleInfo b = ApplicationModel.Instance.battleInfo;
+				Assert.Equal(new object[] { "20261214010000_1_20", BattleType.GPSMatch, 1, false }, new object[] { b.battle_id, b.battle_type, b.deckNo, b.isDummy });
 			}
 		}
 
@@ -220,24 +218,76 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
-		public void InTheBattleTutorialThePlayMenuOffersOnlyTheTutorialAndThreeClearedStagesSkipIt()
+		public void InTheBattleTutorialThreeClearedStagesSkipItOnceAndTheFullMenusFollow()
 		{
 			using (var client = new Client()) {
 				client.Api("GambitList", "{\"gambitInfoList\": [" + Stage(1, 1) + ", " + Stage(2, 1) + ", " + Stage(3, 1) + "]}");
-				client.Api("SkipTutorial", "{\"tutorialField\": 4}");
+				client.Api("SkipTutorial", "{\"tutorialField\": 1}");
+				MenuTests.GameStart(client, "\"tutorialField\": 3", "\"tutorialField\": 0");
 				client.StartToMainMenu();
-				ApplicationModel.Instance.userInfo.battleTutorial = true;
 				PlayMenuSubScene menu = Go<PlayMenuSubScene>(client, SSType.PlayMenu);
 				Assert.Equal(new[] { false, false, false, false, true }, new[] { menu.NormalB.enabled, menu.DuelB.enabled, menu.TornamentB.enabled, menu.PracticeB.enabled, menu.TutorialB.gameObject.activeSelf });
 				menu.onClickGoTutorial();
-				Assert.True(client.RunUntil(() => ApplicationModel.Instance.userInfo.tutorialField == 4 && SubSceneManager.Instance.nextSSType == SSType.Loading, 10));
+				MainMenuSubScene main = Current<MainMenuSubScene>(client, SSType.MainMenu);
 				Assert.Equal(new[] { 1 }, Ints(client, "SkipTutorial", "tutorialType"));
+				Assert.True(client.RunUntil(() => client.Server.ApiCalls.Contains("HeartBeat"), 5));
+				Assert.True(main.buttonTopBarPanel.gameObject.activeSelf && !TutorialController.Instance.tutorialArrow.activeSelf);
+
+				main.onClickGoPlay();
+				menu = Current<PlayMenuSubScene>(client, SSType.PlayMenu);
+				Assert.True(menu.NormalB.enabled && menu.DuelB.enabled && menu.PracticeB.enabled);
+				Assert.True(ApplicationModel.Instance.deckEditorTutorial, "the deck editor's tutorial is still to come");
+				Assert.Single(client.Server.ApiCalls, "SkipTutorial");
 			}
 		}
 
-		static string Stage(int n, int clear)
+		[Fact]
+		public void GambitListsTheModesStagesAndStartsThePickedOneAsAGambitBattleThatCostsItsStamina()
 		{
-			return "{\"tutorialStage\": " + n + ", \"clearFlag\": " + clear + ", \"mode\": 1, \"name\": \"Stage " + n + "\", \"comment\": \"tip " + n + "\"}";
+			using (var client = new Client()) {
+				client.Api("GambitList", "{\"gambitInfoList\": [" + Stage(1, 1, 1) + ", " + Stage(2, 0, 2) + ", " + Stage(3, 0, 9) + "]}");
+				client.StartToMainMenu();
+				Go<PlayMenuSubScene>(client, SSType.PlayMenu).onClickGoGamBit();
+				GamBitSubScene gambit = Current<GamBitSubScene>(client, SSType.GamBit);
+				Assert.True(client.RunUntil(() => gambit.factory.GetComponentsInChildren<TutorialParam>().Length == 3, 5));
+				Assert.Equal(new[] { 1, 2 }, Ints(client, "GambitList", "userId", "mode"));
+				Assert.Equal(ClientTextDefs.VisitGambit, Belt());
+				TutorialParam[] stages = gambit.factory.GetComponentsInChildren<TutorialParam>();
+				Assert.Equal(new[] { true, true, false }, stages.Select(t => t.isRelease).ToArray());
+				stages[1].OnClickMatching();
+				Assert.Equal(new[] { "tip 2", "2" }, new[] { gambit.commentLabel.text, gambit.staminaLabel.text });
+				Socket(client, 1007, Matched);
+				gambit.OnClickStart();
+				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
+
+				Assert.Equal("1007{\"user_id\":1,\"tutorialStage\":2,\"mode\":2}", Packets(client)[0].Name + Packets(client)[0].Json);
+				BattleInfo b = ApplicationModel.Instance.battleInfo;
+				Assert.Equal(new object[] { BattleType.Gambit, 2, "Stage 2", 0 }, new object[] { b.battle_type, b.mode, b.stageName, b.tutorialFlag });
+				Assert.Equal(3, ApplicationModel.Instance.userInfo.stamina);
+			}
+		}
+
+		[Fact]
+		public void AGambitThatCostsMoreStaminaThanTheUserHasOffersToBuyAStaminaItemAndMatchesNothing()
+		{
+			using (var client = new Client()) {
+				client.Api("GambitList", "{\"gambitInfoList\": [" + Stage(1, 0, 9) + "]}");
+				client.StartToMainMenu();
+				GamBitSubScene gambit = Go<GamBitSubScene>(client, SSType.GamBit);
+				Assert.True(client.RunUntil(() => gambit.factory.GetComponentInChildren<TutorialParam>() != null, 5));
+				gambit.factory.GetComponentInChildren<TutorialParam>().OnClickMatching();
+				gambit.OnClickStart();
+				client.Run(1);
+				Assert.Equal("0", UnityEngine.Object.FindObjectOfType<DialogLackStaminaItem>().ItemNumLabel.text);
+				Assert.Empty(Packets(client));
+				gambit.onClickGoPlayMenu();
+				Current<PlayMenuSubScene>(client, SSType.PlayMenu);
+			}
+		}
+
+		static string Stage(int n, int clear, int stamina = 0)
+		{
+			return "{\"tutorialStage\": " + n + ", \"clearFlag\": " + clear + ", \"stamina\": " + stamina + ", \"mode\": " + (stamina == 0 ? 1 : 2) + ", \"name\": \"Stage " + n + "\", \"comment\": \"tip " + n + "\"}";
 		}
 
 		static int[] Ints(Client client, string api, params string[] keys)
