@@ -20,11 +20,10 @@ namespace StandInPlayer
 			for (int type = 0; type <= 6; type++) {
 				StandIn.RegisterPrefab("Prefab/Gem/" + type + "/DrawnCard3D", go => Whole(go));
 			}
-			StandIn.RegisterPrefab("Prefab/Dialog/DialogPresentList", go => Whole(go));
 
 			// Start and menu.
 			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => Whole(go).AddComponent<GrowthPushManager>());
-			StandIn.RegisterPrefab("SubScenes/MainMenuSubScene", go => News(Whole(go).GetComponent<MainMenuSubScene>().newsManager));
+			StandIn.RegisterPrefab("SubScenes/MainMenuSubScene", go => News(Whole(go).AddComponent<InviteBattleWorker>().GetComponent<MainMenuSubScene>().newsManager));
 			StandIn.RegisterPrefab("SubScenes/ConfigSubScene", go => Whole(go).AddComponent<SocialLogin>());
 			StandIn.RegisterPrefab("SubScenes/QuestListSubScene", go => {
 				Whole(go).GetComponent<QuestListSubScene>().questlistManager.questPrefab = Resources.Load<GameObject>("QuestBase");
@@ -114,9 +113,6 @@ namespace StandInPlayer
 			StandIn.RegisterPrefab("SubScenes/TournamentMatchSubScene", go => Whole(go).AddComponent<TournamentMatchingWorker>());
 
 			// Friends, messages, logs and replays.
-			StandIn.RegisterPrefab("SubScenes/MessageSubScene", go => {
-				Whole(go).GetComponent<MessageSubScene>().messeges.messagePrefab = Resources.Load<GameObject>("MessageBase");
-			});
 			StandIn.RegisterPrefab("SubScenes/BattleLogSubScene", go => {
 				Whole(go).GetComponent<BattleLogSubScene>().battlelogManager.BattleLogPrefab = Resources.Load<GameObject>("LogBase");
 			});
@@ -158,6 +154,7 @@ namespace StandInPlayer
 					go.GetComponent<BattleMaterialPack>().matList.Add(new MaterialPack.MaterialPackElement { key = key, mat = Resources.Load<Material>(key) });
 				}
 			});
+			RegisterSocial();
 		}
 
 		/// <summary>

@@ -87,12 +87,13 @@ namespace StandInPlayer
 			});
 		}
 
-		/// <summary>Each SSType that has a sub-scene class, with that class's name as prefab name.</summary>
+		/// <summary>Each SSType that has a sub-scene class, with that class's name as prefab name; the Message overlay (the
+		/// main menu's Friend button) is the friend screen, whose windows hold the message list.</summary>
 		static List<SubSceneManager.SubSceneInfo> SubScenes()
 		{
 			var list = new List<SubSceneManager.SubSceneInfo>();
 			foreach (SSType type in Enum.GetValues(typeof(SSType))) {
-				string prefab = type + "SubScene";
+				string prefab = type == SSType.Message ? "FriendSubScene" : type + "SubScene";
 				if (Type.GetType("Zallezo." + prefab + ", Zallezo") == null) {
 					continue;
 				}

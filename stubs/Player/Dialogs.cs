@@ -1,0 +1,60 @@
+// The start (stand-in for the engine's player): the dialog prefabs that DialogManager loads from Prefab/Dialog/<type>,
+// with the named children that DialogBase.InitUI fills from a dialog's text and event data: its labels, and its buttons
+// (each with the Label that a "button_label_" text sets), as each dialog's Create names them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Zallezo;
+
+namespace StandInPlayer
+{
+	public static partial class Scenes
+	{
+		// Each dialog type a job opens whose InitUI looks its children up by name: its labels, then its buttons.
+		static readonly (DialogType type, string labels, string buttons)[] dialogs = {
+			(DialogType.DialogBelt, "Message", "ButtonCenter"),
+			(DialogType.DialogTwoButton, "Title Message", "Cancel OK"),
+			(DialogType.DialogOneButton, "Title Message", "OK"),
+			(DialogType.DialogMessage, "Message PackNum CardNum", "Save Delete Reply Close"),
+			(DialogType.DialogFriendAdd, "", "Add Cancel"),
+			(DialogType.DialogComposeMessage, "ToUser", "Send Cancel"),
+			(DialogType.DialogWaitingWithButton, "", "Title Cancel"),
+			(DialogType.DialogPresentList, "Title", "Gain Close"),
+			(DialogType.DialogMenuBattle, "", "Concede AutoBattle ResumeTest"),
+			(DialogType.DialogMenuGambit, "", "Concede"),
+			(DialogType.DialogRadioChat, "", "1 2 3 4 5 6"),
+			(DialogType.DialogChampion, "", "Cancel Choose"),
+			(DialogType.DialogHistory, "", "DoneBtn"),
+			(DialogType.DialogShopInfo, "", "Close"),
+		};
+
+		// What else a dialog's code takes from its prefab: the belt's aligned label is its Message, the text inputs and
+		// the history's text list are found with GetComponentInChildren, and the radio chat's prefab holds DialogChatBox.
+		static readonly Dictionary<DialogType, Action<GameObject>> dialogParts = new Dictionary<DialogType, Action<GameObject>> {
+			{ DialogType.DialogBelt, go => go.GetComponent<DialogBelt>().messageLabel.name = "Message" },
+			{ DialogType.DialogFriendAdd, go => StandIn.PrefabChild(go, "Text", typeof(UIInput)) },
+			{ DialogType.DialogComposeMessage, go => StandIn.PrefabChild(go, "Text", typeof(UIInput)) },
+			{ DialogType.DialogHistory, go => StandIn.PrefabChild(go, "TextList", typeof(UITextList)) },
+			{ DialogType.DialogRadioChat, go => go.AddComponent<DialogChatBox>() },
+		};
+
+		static void RegisterDialogs()
+		{
+			foreach (var dialog in dialogs) {
+				StandIn.RegisterPrefab("Prefab/Dialog/" + dialog.type, go => {
+					Action<GameObject> part;
+					if (dialogParts.TryGetValue(dialog.type, out part)) {
+						part(go);
+					}
+					foreach (string label in dialog.labels.Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
+						StandIn.PrefabChild(go, label, typeof(UILabel));
+					}
+					foreach (string button in dialog.buttons.Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
+						StandIn.PrefabChild(StandIn.PrefabChild(go, button, typeof(UIButton)), "Label", typeof(UILabel));
+					}
+					Whole(go);
+				});
+			}
+		}
+	}
+}
