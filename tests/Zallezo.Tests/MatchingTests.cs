@@ -108,34 +108,30 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
-		public void AnInviterSendsAndCancelsAnInviteAndAnInviteeAcceptsOne()
+		public void AFriendsDetailInvitesHerAndCancelsAndTheMainMenuRefusesAndAcceptsAnInvite()
 		{
 			using (var client = new Client()) {
-				client.Api("MatchInfo", "{\"battleUid\": 20, \"battleName\": \"Ann\"}");
-				client.StartToMainMenu();
-				InviteBattleWorker inviter = new GameObject("UserDetail").AddComponent<InviteBattleWorker>();
-				client.Run(0.1f);
+				SocialTests.Api(client, "FriendsListCall", "{'friendListInfoList':[{'uid':20,'name':'Ann','title_id':1}],'pagenum':1,'pagemax':1}");
+				SocialTests.Api(client, "GetUserInfo", "{'userInfo':{'userId':20,'userName':'Ann'}}");
+				FriendSubScene friends = SocialTests.OpenFriendScreen(client);
+				SocialTests.Sent(client, "GetUserInfo", () => friends.friendWD.GetComponentInChildren<FriendElement>().SendMessage("OnClick"));
 				Socket(client, 1010, "[{\"id\": 11010, \"body\": {}}]");
-				inviter.enermyId = 30;
-				inviter.SendRequest();
+				friends.userDetaiWD.GetComponent<UserDetailWindow>().OnInviteBattle();
 				Assert.True(client.RunUntil(() => Packets(client).Length == 1, 5));
-				inviter.CancelRequest();
+				// The waiting dialog's Cancel sends the cancel, whose answer closes the socket.
+				SocialTests.Press<DialogWaitingWithButton>("Cancel");
 				Assert.True(client.RunUntil(() => Packets(client).Length == 2 && !SocketManager.Instance.connected, 5));
 
-				GameObject go = new GameObject("Menu");
-				go.AddComponent<InviteBattleWorker>();
-				MenuSceneWorker menu = go.AddComponent<MenuSceneWorker>();
-				client.Run(0.1f);
-				menu.OnInviteBattleClick();
-				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogTwoButton>() != null, 5));
-				DialogData invite = UnityEngine.Object.FindObjectOfType<DialogTwoButton>().dialogData;
-				Assert.Equal("20 invited you to battle", invite.textData["Message"]);
+				friends.onClickGoMenu();
+				MainMenuSubScene menu = Current<MainMenuSubScene>(client, SSType.MainMenu);
+				menu.OnCancelInviteBattle();
+				Assert.True(client.RunUntil(() => Packets(client).Length == 3, 5));
 				Socket(client, 1005, Matched);
-				invite.eventData["OK"].Execute();
+				menu.OnAcceptInviteBattle();
 				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
 
-				Assert.Equal(new[] { "1004{\"user_id\":1,\"target_user_id\":30}", "1010{\"user_id\":1}", "1005{\"user_id\":1,\"enemy_user_id\":20,\"battle_flag\":1}" },
-					Packets(client).Take(3).Select(p => p.Name + p.Json).ToArray());
+				Assert.Equal(new[] { "1004{\"user_id\":1,\"target_user_id\":20}", "1010{\"user_id\":1}" }, Packets(client).Take(2).Select(p => p.Name + p.Json).ToArray());
+				Assert.Equal(new[] { "1005 0", "1005 1" }, Packets(client).Skip(2).Take(2).Select(p => p.Name + " " + p.Map["battle_flag"]).ToArray());
 				Assert.Equal("20261214010000_1_20", ApplicationModel.Instance.battleInfo.battle_id);
 			}
 		}

@@ -71,30 +71,6 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
-		public void TheMessageScreenListsTheMessagesAndOpeningOneClaimsItsGiftsOnce()
-		{
-			using (var client = new Client()) {
-				Api(client, "MessageList", "{'messageInfoList':[{'message_id':7,'uid':20,'subject':'Gift','state':0,'senttime':100,'protection':0}],'pagenum':1,'pagemax':1}");
-				Api(client, "MessageOpen", "{'message':'Thanks','itemInfoList':[{'type':2,'id':1,'num':3},{'type':1,'id':101,'num':5}],'cardInfoList':[{'mid':102,'num':2}]}");
-				client.StartToMainMenu();
-				Assert.Equal(1, Int(Sent(client, "MessageList", () => Object.FindObjectOfType<MainMenuSubScene>().onClickFriend()), "pagenum"));
-				Assert.Equal(SSType.Message, SubSceneManager.Instance.currentSSType);
-				Assert.True(client.RunUntil(() => Object.FindObjectOfType<MessageBase>() != null));
-				MessageBase row = Object.FindObjectOfType<MessageBase>();
-				Assert.Equal("Gift", row.MessageContent.text);
-
-				UserInfo me = ApplicationModel.Instance.userInfo;
-				int packs = me.packnum;
-				Assert.Equal(7, Int(Sent(client, "MessageOpen", () => row.SendMessage("OnClick")), "message_id"));
-				// Only the pack items (type 2) count as packs; the cards join the collection.
-				Assert.True(client.RunUntil(() => me.packnum == packs + 3));
-				Assert.Equal(5, ApplicationModel.Instance.cardInfoList.Find(c => c.mid == 102).num);
-				Sent(client, "MessageOpen", () => row.SendMessage("OnClick"));
-				Assert.Equal(packs + 3, me.packnum);
-			}
-		}
-
-		[Fact]
 		public void TheMessageWindowSortsByTimeApprovesRequestsAndSavesRepliesToAndDeletesAMessage()
 		{
 			using (var client = new Client()) {
@@ -169,82 +145,15 @@ namespace Zallezo.Tests
 			}
 		}
 
-		/// <summary>Opens the Message overlay from the main menu with the friend screen as its prefab, built as the
-		/// scene holds it: FriendSubScene with its friend list (shown first), message list, user detail, black list and other window.</summary>
-		static FriendSubScene OpenFriendScreen(Client client)
+		/// <summary>Opens the Message overlay, the friend screen, from the main menu's Friend button; its friend list shows first.</summary>
+		internal static FriendSubScene OpenFriendScreen(Client client)
 		{
-			Dialogs();
-			StandIn.RegisterPrefab("SubScenes/FriendSubScene", go => {
-				FriendSubScene scene = go.GetComponent<FriendSubScene>();
-				Window<FriendList>(scene, scene.friendWD).friendElement = Resources.Load<GameObject>("FriendElement");
-				Window<BlackList>(scene, scene.blackList).friendElement = Resources.Load<GameObject>("FriendElement");
-				Child(scene.mesgWD, "Scroll", typeof(UIScrollView));
-				MessageList messages = Window<MessageList>(scene, scene.mesgWD);
-				messages.messPrefab = Resources.Load<GameObject>("MessageElement");
-				messages.friendRequestPrefab = Resources.Load<GameObject>("FriendRequestElement");
-				foreach (string name in new[] { "UserName", "Rating", "Win", "Avatar", "Uid", "UnFriend/Label", "Block/Label" }) {
-					Child(scene.userDetaiWD, name, name == "Avatar" ? typeof(UITexture) : typeof(UILabel));
-				}
-				scene.userDetaiWD.AddComponent<UserDetailWindow>().friendSS = scene;
-				GameObject other = Resources.Load<GameObject>("OtherWindow");
-				other.transform.parent = go.transform;
-				WindowManager windows = go.AddComponent<WindowManager>();
-				windows.windows.Add(new WindowManager.WindowInfo { pattern = WindowPattern.Other, window = other.GetComponent<OtherWindow>() });
-				windows.windows.Add(new WindowManager.WindowInfo { pattern = WindowPattern.BlackList, window = scene.blackList.GetComponent<BlackList>() });
-				foreach (GameObject window in new[] { scene.mesgWD, scene.userDetaiWD, scene.blackList, other }) {
-					window.SetActive(false);
-				}
-			});
 			client.StartToMainMenu();
-			SubSceneManager.Instance.subScenes.Find(s => s.name == SSType.Message).prefabName = "FriendSubScene";
 			Object.FindObjectOfType<MainMenuSubScene>().onClickFriend();
 			Assert.True(client.RunUntil(() => SubSceneManager.Instance.currentSSType == SSType.Message && Object.FindObjectOfType<FriendSubScene>() != null));
 			FriendSubScene scene = Object.FindObjectOfType<FriendSubScene>();
 			Assert.True(client.RunUntil(() => (Label(scene.friendWD.GetComponent<FriendList>(), "PagingLabel") ?? "").Contains("/")));
 			return scene;
-		}
-
-		/// <summary>A paged list window: the Next and Previous buttons, the page label and the grid its Awake finds.</summary>
-		static T Window<T>(FriendSubScene scene, GameObject go) where T : WindowItemListType
-		{
-			Child(go, "Next", typeof(UIButton));
-			Child(go, "Previous", typeof(UIButton));
-			Child(go, "PagingLabel", typeof(UILabel));
-			Child(go, "Grid", typeof(UIGrid));
-			T window = go.AddComponent<T>();
-			window.GetType().GetField("friendSS").SetValue(window, scene);
-			StandIn.FillFields(window);
-			return window;
-		}
-
-		/// <summary>The dialogs' buttons (each with its label) and text input, named as their Create methods name them.</summary>
-		static void Dialogs()
-		{
-			foreach (string[] dialog in new[] { new[] { "DialogTwoButton", "OK", "Cancel" }, new[] { "DialogFriendAdd", "Add", "Cancel", "Text" },
-				new[] { "DialogComposeMessage", "Send", "Cancel", "Text" }, new[] { "DialogMessage", "Save", "Delete", "Reply", "Close" } }) {
-				StandIn.RegisterPrefab("Prefab/Dialog/" + dialog[0], go => {
-					foreach (string button in dialog.Skip(1)) {
-						Child(go, button, button == "Text" ? typeof(UIInput) : typeof(UIButton));
-						Child(go, button + "/Label", typeof(UILabel));
-					}
-				});
-			}
-		}
-
-		static int assets;
-
-		/// <summary>A child object of a prefab (an asset, as the prefab is) at the path, with a component.</summary>
-		static void Child(GameObject parent, string path, Type component)
-		{
-			foreach (string name in path.Split('/')) {
-				Transform t = parent.transform.Find(name);
-				if (t == null) {
-					t = Resources.Load<GameObject>("asset" + assets++ + "/" + name).transform;
-					t.parent = parent.transform;
-				}
-				parent = t.gameObject;
-			}
-			parent.AddComponent(component);
 		}
 
 		static string Label(Component window, string path)
@@ -254,7 +163,7 @@ namespace Zallezo.Tests
 		}
 
 		/// <summary>Clicks the named button of the open dialog of that type.</summary>
-		static void Press<T>(string button) where T : DialogBase
+		internal static void Press<T>(string button) where T : DialogBase
 		{
 			Object.FindObjectsOfType<T>().Last(d => d.dialogData != null).transform.Find(button).gameObject.SendMessage("OnClick");
 		}
