@@ -65,7 +65,7 @@ public class LightManager : MonoBehaviourSingleton<LightManager> {
     public void Start() {
         // With startAnimDelay 1 and startAnimDuration 1, the main sky reaches the basic exposure
         // about two seconds after Start.
-        LeanTween.delayedCall( startAnimDelay, () => {
+        LeanTween.delayedCall( gameObject, startAnimDelay, () => {
             ChangeMainBrightness( _camExposure, startAnimDuration );
         } );
     }

@@ -13,7 +13,7 @@ namespace Zallezo
 	public class LocalDataTestSceneWorker : SceneWorker
 	{
 		string localFilePath;
-		string serverFilePath = "http://dev1.assets.example/assetbundle/TestData.csv";
+		public string serverFilePath = "http://dev1.assets.example/assetbundle/TestData.csv";
 		int index;
 		string logstr = string.Empty;
 		public GUIStyle scrollbar = new GUIStyle();

@@ -148,6 +148,11 @@ public class UIWindowManager : MonoBehaviourSingleton<UIWindowManager>
         {
             this.initUIRoot();
         }
+        // As with a show by type, the first show loads the window list.
+        if (this.windows == null)
+        {
+            this.Initialize();
+        }
 
         if (this.winList == null)
         {

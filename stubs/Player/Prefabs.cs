@@ -23,7 +23,7 @@ namespace StandInPlayer
 			StandIn.RegisterPrefab("Prefab/Dialog/DialogPresentList", go => Whole(go));
 
 			// Start and menu.
-			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => Whole(go).AddComponent<GrowthPushManager>());
+			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => LoginDebug(Whole(go)).AddComponent<GrowthPushManager>());
 			StandIn.RegisterPrefab("SubScenes/MainMenuSubScene", go => News(Whole(go).GetComponent<MainMenuSubScene>().newsManager));
 			StandIn.RegisterPrefab("SubScenes/ConfigSubScene", go => Whole(go).AddComponent<SocialLogin>());
 			StandIn.RegisterPrefab("SubScenes/QuestListSubScene", go => {
@@ -58,6 +58,7 @@ namespace StandInPlayer
 			// Shop.
 			StandIn.RegisterPrefab("SubScene3Ds/ShopBody", go => {
 				StandIn.FillFields(go.AddComponent<ShopAnimationController>());
+				StandIn.FillFields(go.GetComponent<ShopAnimationController>().cardDetail3d);
 				foreach (MecanimController part in go.GetComponentsInChildren<MecanimController>(true)) {
 					part.gameObject.AddComponent<Animator>();
 				}
@@ -158,6 +159,7 @@ namespace StandInPlayer
 					go.GetComponent<BattleMaterialPack>().matList.Add(new MaterialPack.MaterialPackElement { key = key, mat = Resources.Load<Material>(key) });
 				}
 			});
+			RegisterDebug();
 		}
 
 		/// <summary>

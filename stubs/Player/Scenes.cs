@@ -35,6 +35,8 @@ namespace StandInPlayer
 			{ "LightManager", new[] { typeof(Animator) } },
 		};
 
+		static Action core;
+
 		/// <summary>Registers the splash scene, "ApplicationCore" and "Main"; the game API is at host:port.</summary>
 		public static void Register(string host, int port)
 		{
@@ -46,7 +48,7 @@ namespace StandInPlayer
 				splash.dontFadeDuration = 0.5f;
 			});
 
-			StandIn.RegisterScene("ApplicationCore", () => {
+			StandIn.RegisterScene("ApplicationCore", core = () => {
 				Transform root = Place("ApplicationCore", null).transform;
 				foreach (string name in coreObjects) {
 					Place(name, root);
@@ -84,7 +86,9 @@ namespace StandInPlayer
 				box.fieldFrameCollidersObj.AddComponent<UIEventTrigger>();
 				StandIn.FillFields(box.initDirectionController);
 				UnityEngine.Object.DestroyImmediate(box.initDirectionController.widgets.subScene.gameObject);
+				DebugPanel(root);
 			});
+			RegisterTestScenes(host, port);
 		}
 
 		/// <summary>Each SSType that has a sub-scene class, with that class's name as prefab name.</summary>

@@ -10,7 +10,10 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		public string text { get { return ""; } }
+		readonly string content = "";
+		public TextAsset() { }
+		public TextAsset(string text) { content = text; }
+		public string text { get { return content; } }
 	}
 
 	public class Shader : Object

@@ -34,29 +34,113 @@ namespace Zallezo.Tests
 			}
 		}
 
+		static LoginSubScene Login(Client client)
+		{
+			PlayerPrefs.SetInt(PPKey.FirstLogin, 0);
+			StandIn.LoadSceneNow(Scenes.Splash);
+			Assert.True(client.RunUntil(() => Object.FindObjectOfType<LoginSubScene>() != null));
+			return Object.FindObjectOfType<LoginSubScene>();
+		}
+
+		static void Press(Client client, params string[] buttons)
+		{
+			foreach (string button in buttons) {
+				StandIn.PressGuiButton(button);
+				client.Run(1f / 30f);
+			}
+		}
+
 		[Fact]
-		public void TheLocalDataTestSceneSavesACsvTableAndLoadsItBack()
+		public void TheLoginScreensLocalDataTestSavesTheServersCsvAndReadsItBack()
 		{
 			using (var client = new Client()) {
-				StandIn.RegisterScene("_LocalDataTest", () => Object.Instantiate(Resources.Load<GameObject>("LocalDataTestSceneWorker")));
-				PlayerPrefs.SetInt(PPKey.FirstLogin, 0);
-				StandIn.LoadSceneNow(Scenes.Splash);
-				Assert.True(client.RunUntil(() => Object.FindObjectOfType<LoginSubScene>() != null));
-				Object.FindObjectOfType<LoginSubScene>().OnClickTest();
+				Login(client).OnClickTest();
 				Assert.True(client.RunUntil(() => Object.FindObjectOfType<LocalDataTestSceneWorker>() != null));
 				client.Run(0.1f);
-
 				var lines = new List<string>();
 				Application.RegisterLogCallback((text, stack, type) => lines.Add(text));
-				GameObject scene = Object.FindObjectOfType<LocalDataTestSceneWorker>().gameObject;
-				scene.SendMessage("OutputCurrentData");
-				scene.SendMessage("SaveAssetByCSV", "id,name\n1,Alpha\n2,\"Be, \"\"ta\"\"\"\n");
-				scene.SendMessage("LoadLocalData");
-				scene.SendMessage("OutputCurrentData");
+				Press(client, "Output CurrentData", "Download CSV");
+				Assert.True(client.RunUntil(() => lines.Contains("Save was completed."), 5));
+				Press(client, "Load LocalData", "Output CurrentData");
 
+				Assert.Equal(new[] { "TestData.csv" }, client.Server.FileRequests.ToArray());
 				Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "TestData.asset")));
 				string alpha = "id:1 name:Alpha", beta = "id:2 name:Be, \"ta\"";
-				Assert.Equal(new[] { "CurrentData is null.", alpha, beta, "Save was completed.", "Load localdata was completed.", alpha, beta }, lines.ToArray());
+				Assert.Equal(new[] { "CurrentData is null.", "Download was started." }, lines.GetRange(0, 2).ToArray());
+				Assert.Equal(new[] { alpha, beta, "Save was completed." }, lines.GetRange(lines.IndexOf("Download was completed.") + 1, 3).ToArray());
+				Assert.Equal(new[] { "Load localdata was completed.", alpha, beta }, lines.GetRange(lines.Count - 3, 3).ToArray());
+			}
+		}
+
+		[Fact]
+		public void TheLoginIdDbgOpensTheDebugPanelWhoseButtonsWork()
+		{
+			using (var client = new Client()) {
+				LoginSubScene login = Login(client);
+				login.widgets.inputId.value = "dbg";
+				login.OnClickStartButton();
+				login.OnClickStartButton();
+				DebugPerformancePanel panel = Object.FindObjectOfType<DebugPerformancePanel>();
+				Assert.True(InputMask.enabled);
+				Assert.Equal(1, QualitySettings.GetQualityLevel());
+
+				Press(client, "GRAPHICS", "Low", "CLOSE");
+				Assert.Equal(0, QualitySettings.GetQualityLevel());
+				Assert.False(panel.gameObject.activeSelf);
+				Assert.False(InputMask.enabled);
+				Assert.Empty(client.Server.ApiCalls);
+			}
+		}
+
+		[Fact]
+		public void ThePrtViewSceneSendsItsRequestsToTheServerAndShowsTheReplies()
+		{
+			using (var client = new Client()) {
+				// The master tables of an earlier login are kept.
+				foreach (string csv in Directory.GetFiles(Path.Combine(client.Server.DataFolder, "files", "master"))) {
+					LocalMasterManager.SaveLocalData(Path.GetFileNameWithoutExtension(csv), File.ReadAllText(csv));
+				}
+				StandIn.LoadSceneNow("PrtView");
+				client.Run(0.1f);
+				PrtView view = Object.FindObjectOfType<PrtView>();
+				view.login();
+				Assert.True(client.RunUntil(() => Object.FindObjectOfType<CommonAlert>() != null));
+				view.gameStart();
+				Assert.True(client.RunUntil(() => view.prms.cards != null));
+
+				Assert.Equal(new[] { "Login", "GameStart" }, client.Server.ApiCalls.ToArray());
+				Assert.Equal("debuguser2", client.Server.Requests[0].Map["id"]);
+				Assert.Equal(3, view.prms.cards.Count);
+				// The game start's reply replaces the login's in a new alert.
+				Object[] alerts = Object.FindObjectsOfType(typeof(CommonAlert));
+				Assert.Contains("<userName>Player</userName>", ((CommonAlert)alerts[alerts.Length - 1]).GetComponentInChildren<UILabel>().text);
+			}
+		}
+
+		[Theory]
+		[InlineData("_LocalDataTest")]
+		[InlineData("_ShopTest")]
+		[InlineData("_VFXTest")]
+		[InlineData("MovieTest")]
+		[InlineData("SocketTest2SceneWorker")]
+		[InlineData("SoundTestSceneWorker")]
+		[InlineData("VFXEditSceneWorker")]
+		[InlineData("CardVFXEditSceneWorker")]
+		[InlineData("UtilityTestController")]
+		[InlineData("TweenTest")]
+		[InlineData("TestVFX")]
+		[InlineData("TestBoxController")]
+		public void ATestSceneStartsByNameWithoutAnError(string scene)
+		{
+			using (var client = new Client()) {
+				var errors = new List<string>();
+				Application.LogCallback onLog = (text, stack, type) => { if (type != LogType.Log && type != LogType.Warning) errors.Add(text); };
+				Application.RegisterLogCallback(onLog);
+				StandIn.LoadSceneNow(scene);
+				// A scene's worker takes the log when it wakes.
+				Application.RegisterLogCallback(onLog);
+				client.Run(1f);
+				Assert.Empty(errors);
 			}
 		}
 

@@ -73,11 +73,8 @@ namespace Zallezo.Tests
 				other.Start();
 				client.StartToMainMenu();
 				LoginSubScene login = RestartToLogin(client, 0);
-				// No scene here holds the panel: it is put beside the login screen, hidden (alpha 0), as the game's own would be.
-				GameObject panelObject = (GameObject)Object.Instantiate(Resources.Load<GameObject>("LoginDebugPanel"));
-				UIPanel ui = panelObject.AddComponent<UIPanel>();
-				ui.alpha = 0f;
-				LoginDebugPanel panel = panelObject.GetComponent<LoginDebugPanel>();
+				LoginDebugPanel panel = login.GetComponentInChildren<LoginDebugPanel>();
+				UIPanel ui = panel.GetComponent<UIPanel>();
 				client.Run(0.1f);
 				Assert.Equal(client.Server.HttpPort.ToString(), panel.inp_port.value);
 
