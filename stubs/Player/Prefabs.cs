@@ -22,7 +22,7 @@ namespace StandInPlayer
 			}
 
 			// Start and menu.
-			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => Whole(go).AddComponent<GrowthPushManager>());
+			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => LoginDebug(Whole(go)).AddComponent<GrowthPushManager>());
 			StandIn.RegisterPrefab("SubScenes/MainMenuSubScene", go => News(Whole(go).AddComponent<InviteBattleWorker>().GetComponent<MainMenuSubScene>().newsManager));
 			StandIn.RegisterPrefab("SubScenes/ConfigSubScene", go => Whole(go).AddComponent<SocialLogin>());
 			StandIn.RegisterPrefab("SubScenes/QuestListSubScene", go => {
@@ -57,6 +57,7 @@ namespace StandInPlayer
 			// Shop.
 			StandIn.RegisterPrefab("SubScene3Ds/ShopBody", go => {
 				StandIn.FillFields(go.AddComponent<ShopAnimationController>());
+				StandIn.FillFields(go.GetComponent<ShopAnimationController>().cardDetail3d);
 				foreach (MecanimController part in go.GetComponentsInChildren<MecanimController>(true)) {
 					part.gameObject.AddComponent<Animator>();
 				}
@@ -156,6 +157,7 @@ namespace StandInPlayer
 			});
 			RegisterPlay();
 			RegisterSocial();
+			RegisterDebug();
 		}
 
 		/// <summary>
