@@ -1,5 +1,6 @@
 // Stands in for the engine's Resources, AssetBundle, ResourceRequest and the asset types (Texture, Texture2D, Material,
-// Shader, TextAsset, Mesh, ScriptableObject): missing art comes back as a blank object; a prefab as a blank placeholder.
+// Shader, TextAsset, Mesh, ScriptableObject): missing art comes back as a blank object; a prefab as a blank placeholder;
+// a bundle's asset as the blank of the kind its placeholder file names.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -90,10 +91,31 @@ namespace UnityEngine
 		public Object asset { get { return loaded; } }
 	}
 
+	// A bundle's content is packed by the engine's build, which the stand-in cannot read. A placeholder bundle file says
+	// in one line what its asset is: its type (Texture2D, Material, AudioClip, TextAsset), or GameObject followed by the
+	// components of the model ("GameObject MeshRenderer"). The asset comes back blank of that type, named as asked; a
+	// GameObject as a placeholder prefab carrying those components. A bundle that names no type gives what Resources does.
 	public class AssetBundle : Object
 	{
-		internal AssetBundle() { }
-		public Object Load(string name) { return Resources.Load(name); }
+		readonly string[] holds;
+		GameObject model;
+		internal AssetBundle(byte[] data) { holds = System.Text.Encoding.UTF8.GetString(data).Split((char[])null, StringSplitOptions.RemoveEmptyEntries); }
+		public Object Load(string name)
+		{
+			Type type = holds.Length > 0 ? typeof(Object).Assembly.GetType("UnityEngine." + holds[0]) : null;
+			if (type == null || !typeof(Object).IsAssignableFrom(type)) return Resources.Load(name);
+			if (type != typeof(GameObject)) return Resources.Load(name, type);
+			if (model == null)
+			{
+				model = Resources.Placeholder(name);
+				for (int i = 1; i < holds.Length; i++)
+				{
+					Type part = typeof(Object).Assembly.GetType("UnityEngine." + holds[i]) ?? Resources.BehaviourType(holds[i]);
+					if (model.GetComponent(part) == null) model.AddComponent(part);
+				}
+			}
+			return model;
+		}
 		public Object Load(string name, Type type) { return Resources.Load(name, type); }
 		public Object[] LoadAll() { return new Object[0]; }
 		public void Unload(bool unloadAllLoadedObjects) { }
@@ -156,7 +178,7 @@ namespace UnityEngine
 		// its null serialized Component/GameObject fields (also those of [Serializable] classes in its fields) filled by
 		// children named after the fields (null strings, arrays and lists empty, as the engine's serializer leaves them). One
 		// level only.
-		static GameObject Placeholder(string name)
+		internal static GameObject Placeholder(string name)
 		{
 			GameObject go = new GameObject(name, true);
 			Type t = BehaviourType(name);

@@ -284,10 +284,20 @@ namespace UnityEngine
 		{
 			MethodInfo m = FindMethod(mb.GetType(), name);
 			if (m == null) return false;
+			// Of overloads, the message goes to the one whose parameter takes the value (SetImage(Texture2D) beside SetImage(int)).
+			for (Type t = mb.GetType(); arg != null && !Takes(m, arg) && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (mi.Name == name && Takes(mi, arg)) { m = mi; break; }
 			// A message that returns IEnumerator runs as a coroutine, as in the engine.
 			IEnumerator e = InvokeMethod(mb, m, arg) as IEnumerator;
 			if (e != null) StartCoroutine(mb, e, null);
 			return true;
+		}
+
+		static bool Takes(MethodInfo m, object arg)
+		{
+			ParameterInfo[] ps = m.GetParameters();
+			return ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(arg);
 		}
 
 		// ---- coroutines

@@ -111,8 +111,8 @@ namespace UnityEngine
 			}
 		}
 		public Dictionary<string, string> responseHeaders { get { return done ? respHeaders : new Dictionary<string, string>(); } }
-		// The stand-in cannot read a bundle's content: it hands out placeholders as Resources does.
-		public AssetBundle assetBundle { get { return done && err == null ? new AssetBundle() : null; } }
+		// The stand-in cannot read a bundle's content: the placeholder bundle file says what it holds (see AssetBundle).
+		public AssetBundle assetBundle { get { return done && err == null ? new AssetBundle(data) : null; } }
 
 		public void Dispose()
 		{
