@@ -1,7 +1,8 @@
 // Stand-in for LeanTween: tweens of position, rotation, scale, alpha, colour and plain values,
 // and delayed calls. A hidden runner object (made on first use, kept across scene loads) steps
 // every tween by Time.deltaTime in the engine's frames; a tween reaches its end value after its
-// time, then its onComplete runs. A tween whose object has been destroyed is dropped.
+// time, then its onComplete runs. A tween whose object has been destroyed is dropped; a move, turn or scale asked
+// for no object is not made (null comes back), as LeanTween does.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -98,12 +99,14 @@ public class LeanTween
 
 	public static LTDescr move(GameObject gameObject, Vector3 to, float time)
 	{
+		if (gameObject == null) return null;
 		Transform t = gameObject.transform;
 		return Vector(gameObject, time, to, () => t.position, v => t.position = v, false);
 	}
 
 	public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time)
 	{
+		if (gameObject == null) return null;
 		Transform t = gameObject.transform;
 		return Vector(gameObject, time, to, () => t.localPosition, v => t.localPosition = v, false);
 	}
@@ -111,6 +114,7 @@ public class LeanTween
 	/// <summary>A tween of one coordinate of a position.</summary>
 	static LTDescr Axis(GameObject go, float to, float time, int axis, bool local)
 	{
+		if (go == null) return null;
 		Transform t = go.transform;
 		LTDescr d = Add(go, time);
 		float from = 0f;
@@ -146,12 +150,14 @@ public class LeanTween
 
 	public static LTDescr rotate(GameObject gameObject, Vector3 to, float time)
 	{
+		if (gameObject == null) return null;
 		Transform t = gameObject.transform;
 		return Vector(gameObject, time, to, () => t.eulerAngles, v => t.eulerAngles = v, true);
 	}
 
 	public static LTDescr rotateLocal(GameObject gameObject, Vector3 to, float time)
 	{
+		if (gameObject == null) return null;
 		Transform t = gameObject.transform;
 		return Vector(gameObject, time, to, () => t.localEulerAngles, v => t.localEulerAngles = v, true);
 	}
@@ -159,6 +165,7 @@ public class LeanTween
 	/// <summary>Turns by `add` degrees about the axis, in world space or in the object's own space.</summary>
 	static LTDescr Around(GameObject go, Vector3 axis, float add, float time, bool local)
 	{
+		if (go == null) return null;
 		Transform t = go.transform;
 		LTDescr d = Add(go, time);
 		Quaternion start = Quaternion.identity;
@@ -179,6 +186,7 @@ public class LeanTween
 
 	public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
 	{
+		if (gameObject == null) return null;
 		Transform t = gameObject.transform;
 		return Vector(gameObject, time, to, () => t.localScale, v => t.localScale = v, false);
 	}
