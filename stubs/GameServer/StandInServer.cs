@@ -7,6 +7,7 @@
 //                       seconds), session (the request's session-id, else this server's), userId (the
 //                       request's user-id, else 0), masterVersion 0.
 //   files/<path>        served as is by GET /files/<path> (master CSV, replay files, images).
+//   files/bundles/      the asset server GameStart names: Standalone/AssetBundleList.xml and the placeholder bundles.
 //   socket/<P>.json     for a TCP packet with id P, the packets sent back: [{"id": <pid>, "body": {map}}, ...].
 // Placeholders in JSON strings: {base} = "http://127.0.0.1:<httpPort>/", {host} = "127.0.0.1",
 // {httpPort} and {tcpPort} = the ports; a string that is only "{httpPort}" or "{tcpPort}" is sent as an integer.

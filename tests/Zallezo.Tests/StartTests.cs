@@ -115,7 +115,7 @@ namespace Zallezo.Tests
 					+ "<asset_data><path>Texture/a</path><version>2</version><load_type>1</load_type></asset_data>"
 					+ "<asset_data><path>Texture/b</path><version>1</version><load_type>0</load_type></asset_data></contents>");
 				File.WriteAllText(Path.Combine(files, "ab", "Standalone", "Texture", "a.unity3d"), "bundle");
-				client.Api("GameStart", File.ReadAllText(Path.Combine(client.Server.DataFolder, "api", "GameStart.json")).Replace("\"assetBundleUrl\": \"\"", "\"assetBundleUrl\": \"{base}files/ab/\""));
+				client.Api("GameStart", File.ReadAllText(Path.Combine(client.Server.DataFolder, "api", "GameStart.json")).Replace("\"assetBundleUrl\": \"{base}files/bundles\"", "\"assetBundleUrl\": \"{base}files/ab/\""));
 
 				client.StartToMainMenu();
 
