@@ -56,12 +56,6 @@ namespace StandInPlayer
 			});
 
 			// Shop.
-			StandIn.RegisterPrefab("SubScene3Ds/ShopBody", go => {
-				StandIn.FillFields(go.AddComponent<ShopAnimationController>());
-				foreach (MecanimController part in go.GetComponentsInChildren<MecanimController>(true)) {
-					part.gameObject.AddComponent<Animator>();
-				}
-			});
 			StandIn.RegisterPrefab("CardPackBase", go => go.AddComponent<UIEventTrigger>());
 			StandIn.RegisterPrefab("SubScenes/ChoosePackSubScene", go => {
 				Whole(go).GetComponent<ChoosePackSubScene>().packListPanel.packPrefab = Resources.Load<GameObject>("CardPackBase");
@@ -158,6 +152,7 @@ namespace StandInPlayer
 					go.GetComponent<BattleMaterialPack>().matList.Add(new MaterialPack.MaterialPackElement { key = key, mat = Resources.Load<Material>(key) });
 				}
 			});
+			RegisterShop();
 		}
 
 		/// <summary>

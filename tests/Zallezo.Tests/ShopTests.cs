@@ -80,9 +80,23 @@ namespace Zallezo.Tests
 				shop = Reach<ShopSubScene>(client, SSType.Shop);
 
 				shop.onClickGoGemGet();
-				Reach<ShopGetGemSubScene>(client, SSType.ShopGetGem);
+				ShopGetGemSubScene reveal = Reach<ShopGetGemSubScene>(client, SSType.ShopGetGem);
 				Assert.True(Called(client, "ReceiveCard"));
 				Assert.Equal(4, ApplicationModel.Instance.GetCard(102).num);
+
+				// The shopkeeper throws the gems: the card got shows with its art, its creature with its model, then OK goes back.
+				ShopAnimationController body = SubSceneManager.Instance.main.widgets.shop.GetComponent<ShopAnimationController>();
+				DrawnCard3D card = (DrawnCard3D)body.selectCardPanel.commonCardList.Single().drawnCard;
+				Assert.True(client.RunUntil(() => card.isSelectParticle), "the cards were not offered");
+				Assert.True(card.gameObject.activeInHierarchy);
+				Assert.Equal("card_102", card.widgets.rendImage.material.mainTexture.name);
+				Assert.NotNull(body.cardDetail3d.creature.renderer);
+				client.Run(1.5f);
+				reveal.OnCloseBtnClick();
+				Reach<ShopSubScene>(client, SSType.Shop).OnClickBack();
+				Reach<MainMenuSubScene>(client, SSType.MainMenu);
+				client.Run(2f);
+				Assert.Empty(client.Server.ErrorReports);
 			}
 		}
 
@@ -207,7 +221,7 @@ namespace Zallezo.Tests
 		{
 			using (var client = new Client()) {
 				Answer(client, Packs, "[]");
-				client.Api("PackOpen", NewCard);
+				client.Api("PackOpen", "{\"cardInfoList\": [{\"mid\": 102, \"num\": 1, \"newFlag\": 1}, {\"mid\": 103, \"num\": 1, \"newFlag\": 0}]}");
 				client.StartToMainMenu();
 				Shop(client).OnClickChooseOpenPack();
 				ChooseOpenPackSubScene choose = Reach<ChooseOpenPackSubScene>(client, SSType.ChooseOpenPack);
@@ -215,14 +229,28 @@ namespace Zallezo.Tests
 				// Six owned: one or five may be opened, not ten.
 				CardPackBase[] packs = PacksListed(choose.packListPanel);
 				Assert.Equal(new[] { 1, 5 }, packs.Select(p => p.sellItemInfo.objectNum).ToArray());
-				packs[1].SendMessage("OnClick");
-				Reach<ShopGetGemSubScene>(client, SSType.ShopGetGem);
+				packs[0].SendMessage("OnClick");
+				ShopGetGemSubScene reveal = Reach<ShopGetGemSubScene>(client, SSType.ShopGetGem);
 
 				var request = Calls(client, "PackOpen").Single().Map;
 				Assert.Equal(1, Convert.ToInt32(request["packId"]));
-				Assert.Equal(5, Convert.ToInt32(request["packNum"]));
+				Assert.Equal(1, Convert.ToInt32(request["packNum"]));
 				Assert.Equal(4, ApplicationModel.Instance.GetCard(102).num);
-				Assert.Equal(102, SubSceneManager.Instance.main.widgets.shop.GetComponent<ShopAnimationController>().rcvCardList.Single().mid);
+
+				// One pack's cards come face down; each is turned by a touch, and when all are, OK goes back to the shop.
+				SelectCardPanel panel = SubSceneManager.Instance.main.widgets.shop.GetComponent<ShopAnimationController>().selectCardPanel;
+				Assert.Equal(new[] { 103, 102 }, panel.commonCardList.Select(c => c.drawnCard.cardInfo.mid).OrderByDescending(m => m).ToArray());
+				Assert.True(client.RunUntil(() => panel.openPackEventFlag), "the cards were not laid out");
+				foreach (DrawnCard card in panel.drawnList) {
+					Assert.Equal(180f, card.transform.localEulerAngles.y, 3);
+					card.SendMessage("OnClick");
+					Assert.Equal(0f, card.transform.localEulerAngles.y);
+				}
+				Assert.True(client.RunUntil(() => panel.drawnList[0].isSelectParticle), "the cards were not offered");
+				client.Run(1.5f);
+				reveal.OnCloseBtnClick();
+				Reach<ShopSubScene>(client, SSType.Shop);
+				Assert.Empty(client.Server.ErrorReports);
 			}
 		}
 
