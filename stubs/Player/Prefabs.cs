@@ -55,13 +55,6 @@ namespace StandInPlayer
 			});
 
 			// Shop.
-			StandIn.RegisterPrefab("SubScene3Ds/ShopBody", go => {
-				StandIn.FillFields(go.AddComponent<ShopAnimationController>());
-				StandIn.FillFields(go.GetComponent<ShopAnimationController>().cardDetail3d);
-				foreach (MecanimController part in go.GetComponentsInChildren<MecanimController>(true)) {
-					part.gameObject.AddComponent<Animator>();
-				}
-			});
 			StandIn.RegisterPrefab("CardPackBase", go => go.AddComponent<UIEventTrigger>());
 			StandIn.RegisterPrefab("SubScenes/ChoosePackSubScene", go => {
 				Whole(go).GetComponent<ChoosePackSubScene>().packListPanel.packPrefab = Resources.Load<GameObject>("CardPackBase");
@@ -158,6 +151,7 @@ namespace StandInPlayer
 			RegisterPlay();
 			RegisterSocial();
 			RegisterDebug();
+			RegisterShop();
 		}
 
 		/// <summary>
