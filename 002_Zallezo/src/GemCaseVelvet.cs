@@ -54,12 +54,14 @@ namespace Zallezo
 		}
 
 		/// <summary>
-		/// Puts a gem in the case; its holder (the card's parent) moves into the case with it.
+		/// Puts a gem in the case; its holder (the card's parent) moves into the case with it. The gem is
+		/// marked as in the deck, which the card detail reads to offer Remove instead of Add.
 		/// </summary>
 		public void Add(DrawnCard dc, bool playSE)
 		{
 			dc.transform.parent.parent = transform;
 			gems.Add(dc);
+			dc.GetComponent<DeckCardBehavior>().isCardOnDetail = true;
 			dc.drawnCardEvent += OnCardEvent;
 			if (playSE)
 				MonoBehaviourSingleton<SoundManager>.Instance.PlaySE(SePattern.GLA08_Deck_Gem_Appear, SePlayType.Once);
@@ -74,6 +76,7 @@ namespace Zallezo
 			if (!gems.Remove(dc))
 				return;
 			dc.transform.parent.parent = null;
+			dc.GetComponent<DeckCardBehavior>().isCardOnDetail = false;
 			dc.drawnCardEvent -= OnCardEvent;
 			if (playSE)
 				MonoBehaviourSingleton<SoundManager>.Instance.PlaySE(SePattern.GLA09_Deck_Gem_Disappear, SePlayType.Once);

@@ -18,7 +18,7 @@ namespace StandInPlayer
 				StandIn.RegisterPrefab("SubScenes/" + info.prefabName, go => Whole(go));
 			}
 			for (int type = 0; type <= 6; type++) {
-				StandIn.RegisterPrefab("Prefab/Gem/" + type + "/DrawnCard3D", go => Whole(go));
+				StandIn.RegisterPrefab("Prefab/Gem/" + type + "/DrawnCard3D", go => Gem(go));
 			}
 			StandIn.RegisterPrefab("Prefab/Dialog/DialogPresentList", go => Whole(go));
 
@@ -34,7 +34,7 @@ namespace StandInPlayer
 			});
 
 			// Decks and cards.
-			StandIn.RegisterPrefab("SubScene3Ds/DeckBody", go => Battle(Whole(Whole(go))));
+			StandIn.RegisterPrefab("SubScene3Ds/DeckBody", go => DeckBody(Battle(Whole(Whole(go)))));
 			StandIn.RegisterPrefab("SubScenes/DeckSelectForEditSubScene", go => {
 				Whole(go).GetComponent<DeckSelectForEditSubScene>().deckListPanel.deckPrefab = Resources.Load<GameObject>("DrawnDeck");
 			});
@@ -43,17 +43,13 @@ namespace StandInPlayer
 			});
 			StandIn.RegisterPrefab("SubScenes/DeckCardDetailSubScene", go => {
 				// Its buttons are UIRect fields, which a placeholder leaves empty.
-				DeckCardDetailSubScene scene = Whole(go).GetComponent<DeckCardDetailSubScene>();
+				DeckCardDetailSubScene scene = Battle(go).GetComponent<DeckCardDetailSubScene>();
 				foreach (string field in new[] { "viewBtn", "addBtn", "removeBtn", "aspiroiChangeBtn", "unlockBtn", "trialBtn" }) {
-					typeof(DeckCardDetailSubScene).GetField(field).SetValue(scene, Child(go, "UIWidget").GetComponent<UIWidget>());
+					typeof(DeckCardDetailSubScene).GetField(field).SetValue(scene, StandIn.PrefabChild(go, field, typeof(UIWidget)).GetComponent<UIWidget>());
 				}
+				Detail(scene);
 			});
-			StandIn.RegisterPrefab("SubScenes/DeckSearchSubScene", go => {
-				DeckSearchSubScene scene = Whole(go).GetComponent<DeckSearchSubScene>();
-				for (int i = 0; i < 4; i++) {
-					scene.SaerchBtnslabel.Add(Child(go, "UILabel").GetComponent<UILabel>());
-				}
-			});
+			StandIn.RegisterPrefab("SubScenes/DeckSearchSubScene", go => Search(Whole(go).GetComponent<DeckSearchSubScene>()));
 
 			// Shop.
 			StandIn.RegisterPrefab("SubScene3Ds/ShopBody", go => {
@@ -158,6 +154,7 @@ namespace StandInPlayer
 					go.GetComponent<BattleMaterialPack>().matList.Add(new MaterialPack.MaterialPackElement { key = key, mat = Resources.Load<Material>(key) });
 				}
 			});
+			RegisterDeck();
 		}
 
 		/// <summary>

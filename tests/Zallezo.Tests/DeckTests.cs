@@ -24,7 +24,8 @@ namespace Zallezo.Tests
 		}
 
 		/// <summary>
-		/// Master data with three champions (10001 Neutral, 10011 Order, 10021 War: token cards, so listed as champions only),
+		/// Master data with three champions (10001 Neutral, 10011 Order with health 20, 10021 War: token cards, so listed as
+		/// champions only),
 		/// Order cards 1101..1117 (cost (i+1)/2; odd i up to 15 creatures with power i % 4 and health 2, the others sorceries)
 		/// and War cards 1201, 1202. The player owns three 1101, two of each other Order card up to 1115, one 1116, one 1201 and one Ladon
 		/// heart; champion 10021 is locked (a heart unlocks it, or "heart.10021" buys one). Decks: 1 the shipped one,
@@ -33,7 +34,7 @@ namespace Zallezo.Tests
 		static void WriteData(Client client, int maxDeckNum = 3)
 		{
 			var csv = new StringBuilder("mid,name_en,info_en,flavor_text,asset_name,token,rarity,spell_type,series,faction,mana_cost,power,health,tribe,creator_id,icon_type\n");
-			csv.Append("10001,Neutral Champion,,,c10001,1,1,5,0,5,0,0,9,0,0,0\n10011,Order Champion,,,c10011,1,1,5,0,1,0,0,9,0,0,0\n10021,War Champion,,,c10021,1,1,5,0,2,0,0,9,0,0,0\n");
+			csv.Append("10001,Neutral Champion,,,c10001,1,1,5,0,5,0,0,9,0,0,0\n10011,Order Champion,,,c10011,1,1,5,0,1,0,0,20,0,0,0\n10021,War Champion,,,c10021,1,1,5,0,2,0,0,9,0,0,0\n");
 			csv.Append("1201,War Axe,,,c1201,0,1,1,0,2,1,1,1,0,0,0\n1202,War Cry,,,c1202,0,1,2,0,2,3,0,0,0,0,0\n");
 			var owned = new JsonArray(new JsonObject { ["mid"] = 1201, ["num"] = 1 });
 			JsonArray order = new JsonArray(), full = new JsonArray();
@@ -77,25 +78,6 @@ namespace Zallezo.Tests
 			Scene<MainMenuSubScene>().onClickGoDeckEditor();
 			Assert.True(Reach(client, SSType.DeckSelectForEdit));
 			Assert.True(client.RunUntil(() => Editor.deckBody != null));
-			FillBody();
-		}
-
-		/// <summary>Gives the editor's body what its prefab holds: eight grid cells with a card prefab, and the five faction plates.</summary>
-		static void FillBody()
-		{
-			DeckRotateGrid grid = Editor.gridPage;
-			grid.deckCardPrefab = Resources.Load<GameObject>("DeckCard");
-			for (int i = 0; i < 8; i++) {
-				GameObject cell = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("DeckRotateCell"));
-				cell.transform.parent = grid.transform;
-				grid.cells.Add(cell.GetComponent<DeckRotateCell>());
-			}
-			for (int f = 1; f <= 5; f++) {
-				GameObject plate = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("FactionPlate"));
-				plate.transform.parent = Editor.factionCase.transform;
-				plate.GetComponent<FactionPlate>().type = (FactionType)f;
-				Editor.factionCase.plateList.Add(plate.GetComponent<FactionPlate>());
-			}
 		}
 
 		static DrawnDeck Deck(int id)
@@ -103,12 +85,30 @@ namespace Zallezo.Tests
 			return Scene<DeckSelectForEditSubScene>().deckListPanel.grid.GetComponentsInChildren<DrawnDeck>().First(d => d.deckId == id);
 		}
 
-		/// <summary>Picks deck 2 in the list and waits for the editor.</summary>
+		/// <summary>A touch on the object: pressed, released, clicked.</summary>
+		static void Tap(Component target)
+		{
+			target.gameObject.SendMessage("OnPress", true);
+			target.gameObject.SendMessage("OnPress", false);
+			target.SendMessage("OnClick");
+		}
+
+		/// <summary>Taps deck 2 in the list and waits for the editor.</summary>
 		static void EditOrderDeck(Client client)
 		{
-			Scene<DeckSelectForEditSubScene>().deckListPanel.act_onSelectDeck(Deck(2));
+			Tap(Deck(2));
 			Assert.True(Reach(client, SSType.DeckEdit));
 			client.Run(1);
+		}
+
+		/// <summary>Holds the card until its hold fires, lets go and waits for its detail.</summary>
+		static DeckCardDetailSubScene Hold(Client client, DrawnCard card)
+		{
+			card.SendMessage("OnPress");
+			client.Run(0.3f);
+			card.SendMessage("OnRelease");
+			Assert.True(Reach(client, SSType.DeckCardDetail));
+			return Scene<DeckCardDetailSubScene>();
 		}
 
 		static DrawnCard3D GridCard(int mid)
@@ -150,12 +150,13 @@ namespace Zallezo.Tests
 				ToDeckList(client);
 				Assert.Equal(new[] { "Deck 1", "Order", "Full" }, Scene<DeckSelectForEditSubScene>().deckListPanel.grid.GetComponentsInChildren<DrawnDeck>().Select(d => d.wgt.deckNameLabel.text).ToArray());
 
-				Deck(2).SendMessage("OnPresss");
-				Assert.Equal(2, PlayerPrefs.GetInt(PPKey.LastUseDeck));
-
 				EditOrderDeck(client);
+				Assert.Equal(2, PlayerPrefs.GetInt(PPKey.LastUseDeck));
 				Assert.Equal(2, Editor.editingDeckId);
 				Assert.Equal(10011, Editor.champion.championMid);
+				// The champion's health of 20 is on the two-digit face: tens, then ones.
+				Renderer health = Editor.selectedChampion.drawnCard.widgets.rendDef2;
+				Assert.Equal(new[] { "cre_2", "cre_0" }, health.materials.Select(m => m.mainTexture.name).ToArray());
 				Assert.Equal(FactionType.Order, Editor.currentFaction);
 				Assert.Equal(29, Editor.GetCardNum());
 				Assert.Equal("29/30", Editor.cardNumLabel.text);
@@ -194,14 +195,14 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
-		public void TheDeckMenuDeletesTheDeckAfterTheServerAnswers()
+		public void AHeldDeckOpensTheDeckMenuWhichDeletesItAfterTheServerAnswers()
 		{
 			using (var client = new Client()) {
 				WriteData(client);
 				ToDeckList(client);
-				EditOrderDeck(client);
-				Scene<DeckEditSubScene>().OnClickMenu();
+				Deck(2).gameObject.SendMessage("OnPress", true);
 				Assert.True(Reach(client, SSType.DeckMenu));
+				Assert.Equal(2, Editor.editingDeckId);
 				Scene<DeckMenuSubScene>().OnClickDelete();
 				PressDialog("OK");
 				Assert.Equal(2, Convert.ToInt32(Request(client, "DeckDelete").Map["deckId"]));
@@ -218,7 +219,7 @@ namespace Zallezo.Tests
 				ToDeckList(client);
 				Scene<DeckSelectForEditSubScene>().OnClickNewDeck();
 				Assert.True(Reach(client, SSType.DeckChooseFaction));
-				Editor.factionCase.ClickFaction(Editor.factionCase.plateList[0]);
+				Tap(Editor.factionCase.plateList[0]);
 				Assert.True(Reach(client, SSType.DeckChooseAspiroi));
 				client.Run(1);
 				Assert.Equal(new[] { 10011 }, Shown());
@@ -290,19 +291,12 @@ namespace Zallezo.Tests
 				Scene<CardCollectionSubScene>().OnClickSearch();
 				Assert.True(Reach(client, SSType.DeckSearch));
 
-				// The tab's toggle and the prefab of the value toggles, as the search prefab wires them.
 				DeckSearchSubScene search = Scene<DeckSearchSubScene>();
-				search.togglePrefab = Resources.Load<GameObject>("UIToggle");
-				Resources.Load<GameObject>("UILabel").transform.parent = search.togglePrefab.transform;
-				UIToggle tab = new GameObject("ManaTab").AddComponent<UIToggle>();
-				EventDelegate.Add(tab.onChange, search.OnTabMana);
-				client.Run(0.1f);
-				tab.SendMessage("OnClick");
+				search.transform.Find("tabMana").SendMessage("OnClick");
 				client.Run(0.2f);
 				Assert.Equal(9, search.grid.GetComponentsInChildren<UIToggle>().Length);
 				search.grid.transform.Find("Mana1").SendMessage("OnClick");
-				search.searchText.input.value = "KNIGHT";
-				search.searchText.OnTyping();
+				search.SearchWord.value = "KNIGHT";
 				search.OnClickSearch();
 
 				Assert.True(Reach(client, SSType.CardCollection));
@@ -410,12 +404,37 @@ namespace Zallezo.Tests
 				PressDialog("OK");
 				Assert.True(Reach(client, SSType.DeckSelectForEdit));
 				client.Run(1);
-				Scene<DeckSelectForEditSubScene>().deckListPanel.act_onSelectDeck(Deck(3));
+				Tap(Deck(3));
 				Assert.True(Reach(client, SSType.DeckEdit));
 				client.Run(1);
 				Scene<DeckEditSubScene>().OnClickBack();
 				Assert.True(Reach(client, SSType.DeckSelectForEdit));
 				lock (client.Server.Requests) Assert.DoesNotContain(client.Server.Requests, r => r.Name == "DeckEdit");
+			}
+		}
+
+		[Fact]
+		public void ACardsDetailAddsItToTheDeckAndADeckGemsDetailRemovesIt()
+		{
+			using (var client = new Client()) {
+				WriteData(client);
+				ToDeckList(client);
+				EditOrderDeck(client);
+				Scene<DeckEditSubScene>().OnClickRight();
+				client.Run(1);
+				DeckCardDetailSubScene detail = Hold(client, GridCard(1115));
+				Assert.True(detail.addBtn.gameObject.activeSelf && !detail.removeBtn.gameObject.activeSelf);
+				Assert.Null(UnityEngine.Object.FindObjectOfType<BattleStage>());
+				detail.OnAddClick();
+				Assert.True(Reach(client, SSType.DeckEdit));
+				Assert.Equal(2, Editor.InDeckCardNum(1115));
+
+				detail = Hold(client, Editor.gemCase.GetInDeckGemListByMid(1112)[0]);
+				Assert.True(detail.removeBtn.gameObject.activeSelf && !detail.addBtn.gameObject.activeSelf);
+				detail.OnRemoveClick();
+				Assert.True(Reach(client, SSType.DeckEdit));
+				Assert.Equal(1, Editor.InDeckCardNum(1112));
+				Assert.Equal("29/30", Editor.cardNumLabel.text);
 			}
 		}
 
