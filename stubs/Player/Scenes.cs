@@ -72,6 +72,17 @@ namespace StandInPlayer
 				foreach (string name in mainObjects) {
 					Place(name, root.transform);
 				}
+				// The footer's gauges (each 120 wide): all four on the main menu, stamina and stamina items on the other screens.
+				FooterController footer = root.GetComponentInChildren<FooterController>();
+				var gauges = new List<UIWidget>();
+				foreach (Component gauge in new Component[] { footer.insight, footer.itemInsight, footer.rating, footer.ladonHeart }) {
+					UIWidget widget = gauge.gameObject.AddComponent<UIWidget>();
+					widget.width = 120;
+					gauges.Add(widget);
+				}
+				foreach (SubSceneManager.SubSceneInfo info in manager.subScenes) {
+					footer.footerWidgets.Add(new FooterController.FooterWidgets { sceneType = info.name, drawFooter = info.name == SSType.MainMenu ? gauges : gauges.GetRange(0, 2) });
+				}
 				// The header works on the scene's one deck editor.
 				HeaderController header = root.GetComponentInChildren<HeaderController>();
 				UnityEngine.Object.DestroyImmediate(header._deckEditor.gameObject);

@@ -63,7 +63,7 @@ namespace Zallezo.Tests
 		{
 			using (var client = new Client()) {
 				client.StartToMainMenu();
-				InviteBattleWorker worker = new GameObject("Invite").AddComponent<InviteBattleWorker>();
+				InviteBattleWorker worker = UnityEngine.Object.FindObjectOfType<MainMenuSubScene>().GetComponent<InviteBattleWorker>();
 				int errors = 0;
 				worker.onConnectionError = () => errors++;
 				client.Run(0.1f);

@@ -55,16 +55,6 @@ namespace Zallezo.Tests
 			}
 		}
 
-		static UIWidget Widget(FooterController footer, int width)
-		{
-			GameObject go = new GameObject("w" + width);
-			go.transform.parent = footer.contentsPanel.transform;
-			UIWidget widget = go.AddComponent<UIWidget>();
-			widget.width = width;
-			widget.alpha = 0;
-			return widget;
-		}
-
 		[Fact]
 		public void TheFooterShowsTheContentsListedForTheSubSceneButAnOverlayKeepsThem()
 		{
@@ -72,20 +62,18 @@ namespace Zallezo.Tests
 				client.StartToMainMenu();
 				FooterController footer = FooterController.Instance;
 				footer.contentsPanel.SetRect(0, 0, 400, 100);
-				UIWidget stamina = Widget(footer, 120), items = Widget(footer, 80), rating = Widget(footer, 100);
-				footer.footerWidgets.Add(new FooterController.FooterWidgets { sceneType = SSType.PlayMenu, drawFooter = new List<UIWidget> { stamina, items } });
-				footer.footerWidgets.Add(new FooterController.FooterWidgets { sceneType = SSType.MainMenu, drawFooter = new List<UIWidget> { rating } });
-				footer.footerWidgets.Add(new FooterController.FooterWidgets { sceneType = SSType.Config, drawFooter = new List<UIWidget> { stamina } });
+				UIWidget[] gauges = { footer.insight.GetComponent<UIWidget>(), footer.itemInsight.GetComponent<UIWidget>(), footer.rating.GetComponent<UIWidget>() };
 
 				MenuTests.Go<SubScene>(client, Current().GetComponent<MainMenuSubScene>().onClickGoPlay, SSType.PlayMenu);
-				Assert.Equal(new[] { 1f, 1f, 0f }, new[] { stamina.alpha, items.alpha, rating.alpha });
-				Assert.Equal(new[] { 200f, 80f }, new[] { stamina.transform.localPosition.x, items.transform.localPosition.x });
-				Assert.Equal(270, footer.bgWidget.width);
+				// Laid out leftward from the panel's centre, each a widget's width left of the previous.
+				Assert.Equal(new[] { 1f, 1f, 0f }, gauges.Select(g => g.alpha));
+				Assert.Equal(new[] { 200f, 80f }, new[] { gauges[0].transform.localPosition.x, gauges[1].transform.localPosition.x });
+				Assert.Equal(310, footer.bgWidget.width);
 
 				MenuTests.Go<MainMenuSubScene>(client, () => SubSceneManager.Instance.ChangeSubScene(SSType.MainMenu), SSType.MainMenu);
 				MenuTests.Go<ConfigSubScene>(client, Current().GetComponent<MainMenuSubScene>().onClickConfig, SSType.Config);
-				Assert.Equal(new[] { 0f, 0f, 1f }, new[] { stamina.alpha, items.alpha, rating.alpha });
-				Assert.Equal(200f, rating.transform.localPosition.x);
+				Assert.Equal(new[] { 1f, 1f, 1f }, gauges.Select(g => g.alpha));
+				Assert.Equal(-40f, gauges[2].transform.localPosition.x);
 			}
 		}
 	}
