@@ -230,9 +230,10 @@ namespace UnityEngine
 		// ---- messages
 
 		// The most-derived method of that name (any access), with 0 or 1 parameter; null when none.
-		internal static MethodInfo FindMethod(Type type, string name)
+		// Among overloads of one parameter, the one that takes the value is called (a null value, one of a reference type).
+		internal static MethodInfo FindMethod(Type type, string name, object arg = null)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name;
+			string key = type.AssemblyQualifiedName + ":" + name + ":" + (arg == null ? "" : arg.GetType().FullName);
 			MethodInfo m;
 			lock (methods)
 			{
@@ -242,7 +243,7 @@ namespace UnityEngine
 					foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (mi.Name == name && mi.GetParameters().Length <= 1 && !mi.IsGenericMethodDefinition)
 						{
-							if (m == null || mi.GetParameters().Length == 0) m = mi;
+							if (m == null || mi.GetParameters().Length == 0 || (m.GetParameters().Length == 1 && !Takes(m, arg) && Takes(mi, arg))) m = mi;
 						}
 					if (m != null) break;
 				}
@@ -250,13 +251,18 @@ namespace UnityEngine
 				return m;
 			}
 		}
+		static bool Takes(MethodInfo m, object arg)
+		{
+			Type pt = m.GetParameters()[0].ParameterType;
+			return arg == null ? !pt.IsValueType : pt.IsInstanceOfType(arg);
+		}
 
 		internal static void Call(Component c, string name) { if (c is MonoBehaviour) Invoke((MonoBehaviour)c, name, null); }
 
 		// Calls the message; exceptions are logged as the engine does. Returns the method's result.
 		internal static object Invoke(MonoBehaviour mb, string name, object arg)
 		{
-			MethodInfo m = FindMethod(mb.GetType(), name);
+			MethodInfo m = FindMethod(mb.GetType(), name, arg);
 			if (m == null) return null;
 			return InvokeMethod(mb, m, arg);
 		}
@@ -282,7 +288,7 @@ namespace UnityEngine
 		}
 		internal static bool Send(MonoBehaviour mb, string name, object arg)
 		{
-			MethodInfo m = FindMethod(mb.GetType(), name);
+			MethodInfo m = FindMethod(mb.GetType(), name, arg);
 			if (m == null) return false;
 			// A message that returns IEnumerator runs as a coroutine, as in the engine.
 			IEnumerator e = InvokeMethod(mb, m, arg) as IEnumerator;
