@@ -90,7 +90,7 @@ namespace StandInPlayer
 				Object.DestroyImmediate(scene.replayManager.gameObject);
 				Whole(go).AddComponent<MatchingWorker>();
 				scene.scrollView.gameObject.AddComponent<UIGrid>();
-				scene.npcPrefab = Whole(Resources.Load<GameObject>("NPCListItem"));
+				scene.npcPrefab = Frames(Whole(Resources.Load<GameObject>("NPCListItem")));
 			});
 			StandIn.RegisterPrefab("TutorialParam", go => {
 				TutorialParam param = go.AddComponent<UISprite>().GetComponent<TutorialParam>();
@@ -122,7 +122,7 @@ namespace StandInPlayer
 			});
 			StandIn.RegisterPrefab("SubScenes/BattleReplaySubScene", go => {
 				BattleReplayManager replays = Whole(go).GetComponent<BattleReplaySubScene>().replayManager;
-				replays.ReplayPrefab = Whole(Resources.Load<GameObject>("ReplayElement"));
+				replays.ReplayPrefab = Frames(Whole(Resources.Load<GameObject>("ReplayElement")));
 				replays.gridReplay.gameObject.AddComponent<UIScrollView>();
 			});
 
@@ -147,17 +147,19 @@ namespace StandInPlayer
 				}
 				stage.pools.championPool.prefab = Battle(Resources.Load<GameObject>("DrawnChampion3D"));
 				stage.pools.creaturePool.prefab = Battle(Resources.Load<GameObject>("DrawnCreature3D"));
+				Directions(stage.GetComponent<DirectionController3D>());
 			});
-			StandIn.RegisterPrefab("SubScene3Ds/AnotherWorldBody", go => Battle(go));
+			StandIn.RegisterPrefab("SubScene3Ds/AnotherWorldBody", go => HandPoints(Battle(go)));
 			StandIn.RegisterPrefab("SubScene3Ds/TimeBoardController", go => Battle(go).AddComponent<Animator>());
-			StandIn.RegisterPrefab("SubScene3Ds/BattleBottoms", go => Battle(go).GetComponent<BattleBottoms>().wgt.defaultGround.AddComponent<UIEventTrigger>());
-			StandIn.RegisterPrefab("SubScene3Ds/HandConsole", go => Battle(go).GetComponent<HandConsole>().wgt.consoleMirror.AddComponent<UIEventTrigger>());
+			StandIn.RegisterPrefab("SubScene3Ds/BattleBottoms", go => Markers(Battle(go).GetComponent<BattleBottoms>()).wgt.defaultGround.AddComponent<UIEventTrigger>());
+			StandIn.RegisterPrefab("SubScene3Ds/HandConsole", go => DeckGems(HandPoints(Battle(go)).GetComponent<HandConsole>()).wgt.consoleMirror.AddComponent<UIEventTrigger>());
 			StandIn.RegisterPrefab("BattleMaterialPack", go => {
 				go.AddComponent<MeshRenderer>();
 				foreach (string key in new[] { "selectable", "selected", "actor", "guardSelectable", "bleach" }) {
 					go.GetComponent<BattleMaterialPack>().matList.Add(new MaterialPack.MaterialPackElement { key = key, mat = Resources.Load<Material>(key) });
 				}
 			});
+			RegisterBattle();
 		}
 
 		/// <summary>
