@@ -8,6 +8,13 @@
 //                       request's user-id, else 0), masterVersion 0.
 //   files/<path>        served as is by GET /files/<path> (master CSV, replay files, images).
 //   socket/<P>.json     for a TCP packet with id P, the packets sent back: [{"id": <pid>, "body": {map}}, ...].
+//                       A battle's notices come in ActNotify packets (id 20000, body {"seqId", "force", "noticelist"}),
+//                       each notice a map of its "header" and the fields that header uses. Every notice carries
+//                       "remainTurnTime", the seconds left in the turn: the time board takes it from each notice,
+//                       and a notice without it ends the player's turn at once (TurnEnd 2006, timeoutFlag 1).
+//                       A card in a notice's "cardList", either side's, carries a "mid" that the master CSV has.
+// The GameStart answer holds "resumeInfo" ({"battle_type": 0}: no battle left open), which a board notice (header
+// 20, the answer to a Resume 2014) reads.
 // Placeholders in JSON strings: {base} = "http://127.0.0.1:<httpPort>/", {host} = "127.0.0.1",
 // {httpPort} and {tcpPort} = the ports; a string that is only "{httpPort}" or "{tcpPort}" is sent as an integer.
 // JSON objects are packed as MsgPack maps with string keys, integers as integers, other numbers as doubles.
