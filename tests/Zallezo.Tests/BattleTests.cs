@@ -11,6 +11,7 @@ namespace Zallezo.Tests
 	{
 		const string Players = "\"players\": [{\"user_id\": 1, \"lp\": 20, \"championMid\": 10002, \"mid\": 10002, \"dcid\": 1, \"name\": \"Player\"}, {\"user_id\": 2, \"lp\": 20, \"championMid\": 10002, \"mid\": 10002, \"dcid\": 2, \"name\": \"Rival\"}]";
 		const string Init = "{\"header\": 1, \"side\": 1, \"activeSide\": 1, \"turnTime\": 60, \"remainTurnTime\": 60, " + Players + "}";
+		const string Creature = "{\"header\": 6, \"side\": 1, \"permanentList\": [{\"pid\": 10, \"dcid\": 11, \"mid\": 101, \"side\": 1, \"permanentType\": 1, \"active\": 1, \"position\": 1, \"power\": 2, \"health\": 3}]}";
 
 		/// <summary>An ActNotify (20000) packet carrying the notices.</summary>
 		static string Notify(int seqId, int force, params string[] notices)
@@ -29,14 +30,14 @@ namespace Zallezo.Tests
 			lock (client.Server.Packets) return new List<StandInServer.Call>(client.Server.Packets);
 		}
 
-		/// <summary>From the main menu, the battle as a match notice starts it: its server at the stand-in's TCP port.</summary>
+		/// <summary>From the main menu, the battle with the player's deck as a match notice starts it: its server at the stand-in's TCP port.</summary>
 		static BattleStage StartBattle(Client client)
 		{
 			File.AppendAllText(Path.Combine(client.Server.DataFolder, "files", "master", "m_card.csv"), "10002,Order Champion,,,c10002,0,1,5,0,1,0,0,20,0,0,0\n");
 			client.StartToMainMenu();
 			// The asset server has the champion's model (a bundle holding one renderer) and the card images.
 			ApplicationModel.Instance.assetBundleUrl = client.Server.BaseUrl + "files/bundles";
-			foreach (string bundle in new[] { "Creature/c10002_low", "Creature/c101_low", "Image/card/card_10002", "Image/card/card_101", "Image/card/card_102" }) {
+			foreach (string bundle in new[] { "Creature/c10002_low", "Creature/c101_low", "Image/card/card_10002", "Image/card/card_101", "Image/card/card_102", "Image/card/card_103" }) {
 				string file = Path.Combine(client.Server.DataFolder, "files", "bundles", "Standalone", bundle + ".unity3d");
 				Directory.CreateDirectory(Path.GetDirectoryName(file));
 				File.WriteAllText(file, "bundle");
@@ -49,20 +50,11 @@ namespace Zallezo.Tests
 			binfo.port = client.Server.TcpPort;
 			binfo.isDummy = false;
 			binfo.battle_type = BattleType.NormalMatch;
+			binfo.isCustom = true;
+			binfo.deckNo = 1;
 			SubSceneManager.Instance.ChangeSubScene(SSType.BattleStage, 0.5f, false);
 			Assert.True(client.RunUntil(() => Packets(client).Count > 0), "nothing was sent to the battle server");
 			return SubSceneManager.Instance.main.widgets.battleStage;
-		}
-
-		/// <summary>Runs frames until the condition holds; the box cover's animation ends at once (its end event).</summary>
-		static bool RunUntil(Client client, Func<bool> condition)
-		{
-			return client.RunUntil(() => {
-				if (BoxController.Instance.onBoxMoveComplete != null) {
-					BoxController.Instance.MoveComplete();
-				}
-				return condition();
-			});
 		}
 
 		/// <summary>Starts the battle with the Init notice and runs until the player may act.</summary>
@@ -70,7 +62,7 @@ namespace Zallezo.Tests
 		{
 			Reply(client, 2000, Notify(1, 0, Init));
 			BattleStage stage = StartBattle(client);
-			Assert.True(RunUntil(client, () => stage.isEnabledOrbit && !stage.isWaiting), "the battle did not begin");
+			Assert.True(client.RunUntil(() => stage.isEnabledOrbit && !stage.isWaiting), "the battle did not begin");
 			return stage;
 		}
 
@@ -80,45 +72,50 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
-		public void TheBattleStartsWithInitTakesTheMulliganAndTurnEndAndShowsTheResult()
+		public void TheBattleStartsWithInitTakesTheMulliganPlacesACreatureAndTurnEndAndShowsTheResult()
 		{
 			using (var client = new Client()) {
 				string main = "{\"header\": 32, \"side\": 1, \"turn\": 1, \"cardList\": [{\"dcid\": 11, \"mid\": 101, \"side\": 1}]}";
 				Reply(client, 2000, Notify(1, 0, Init, "{\"header\": 2, \"side\": 1, \"cardList\": [{\"dcid\": 11, \"mid\": 101, \"side\": 1}, {\"dcid\": 12, \"mid\": 102, \"side\": 1}]}", "{\"header\": 31, \"side\": 1}"));
 				Reply(client, 2001, Notify(2, 0, main));
-				Reply(client, 2019, Notify(3, 0, main));
-				Reply(client, 2006, Notify(4, 0, "{\"header\": 12, \"side\": 1, \"turn\": 1}"));
+				// The server offers the card's places; played there, it leaves the hand and stands on the board.
+				Reply(client, 2019, Notify(3, 0, "{\"header\": 33, \"side\": 1, \"dcid\": 11, \"actionType\": 1, \"selectNum\": 1, \"cancelableFlag\": 1, \"positionList\": [{\"position\": 1}, {\"position\": 2}]}"));
+				Reply(client, 2002, Notify(4, 0, "{\"header\": 9, \"side\": 1, \"dcid\": 11, \"mid\": 101}", Creature, "{\"header\": 32, \"side\": 1, \"turn\": 1}"));
+				Reply(client, 2006, Notify(5, 0, "{\"header\": 12, \"side\": 1, \"turn\": 1}"));
 				client.Api("BattleEnd", "{\"winFlag\": 1, \"beforeRating\": 1500, \"userInfo\": {\"userId\": 1, \"userName\": \"Player\", \"rating\": 1520, \"winCount\": 3, \"loseCount\": 1}, \"clearQuestList\": []}");
 				BattleStage stage = StartBattle(client);
 
 				StandInServer.Call init = Packets(client)[0];
 				Assert.Equal("2000", init.Name);
 				Assert.Equal(ApplicationModel.Instance.battleInfo.battle_id, init.Map["battle_id"]);
-				Assert.True(RunUntil(client, () => stage.bui.selectTiming == SelectTimingType.Mulligan && !stage.isWaiting), "the mulligan was not offered");
+				Assert.True(client.RunUntil(() => stage.bui.selectTiming == SelectTimingType.Mulligan && !stage.isWaiting), "the mulligan was not offered");
 				Assert.Equal(1, stage.battleData.you.side);
 				Assert.Equal("Rival", stage.opponent.name);
 				Assert.Equal("Rival", stage.subscene.widgets.OpponentNameLabel.text);
 
-				// The second card is sent back; in the main phase the first one is played (its check first).
+				// The second card is sent back; in the main phase the first one is played (its check first) on a place offered.
 				stage.you.hands.Find(c => c.dcid == 12).SendMessage("OnClick");
 				stage.subscene.OnConfirmBtnClick();
-				Assert.True(RunUntil(client, () => stage.isEnabledTurnEnd), "the main phase did not come");
+				Assert.True(client.RunUntil(() => stage.isEnabledTurnEnd), "the main phase did not come");
 				Assert.Equal("2001", Packets(client)[1].Name);
 				Assert.Contains("\"cardList\":[{\"mid\":0,\"dcid\":12", Packets(client)[1].Json);
-				int reflected = stage.paramIndex;
 				stage.you.hands.Find(c => c.dcid == 11).SendMessage("OnClick");
-				Assert.True(RunUntil(client, () => stage.paramIndex > reflected && stage.isEnabledTurnEnd), "the main phase did not come back");
+				Assert.True(client.RunUntil(() => stage.bui.selectTiming == SelectTimingType.PlayCard), "no place was offered");
 				Assert.Equal("2019", Packets(client)[2].Name);
 				Assert.Equal(11, Convert.ToInt32(Packets(client)[2].Map["dcid"]));
+				stage.widgets.characterSlot.transform.Find("11").SendMessage("OnClickMarker");
+				Assert.True(client.RunUntil(() => stage.you.permanents.Count == 1 && stage.isEnabledTurnEnd), "the creature was not placed");
+				Assert.Equal(new[] { "2002", "1" }, new[] { Packets(client)[3].Name, Packets(client)[3].Map["position"].ToString() });
+				Assert.DoesNotContain(stage.you.hands, c => c.dcid == 11);
 
 				stage.OnClickTurnEnd();
 				Assert.True(client.RunUntil(() => client.Server.ApiCalls.Contains("BattleEnd")), "the result was not asked for");
-				StandInServer.Call turnEnd = Packets(client)[3];
+				StandInServer.Call turnEnd = Packets(client)[4];
 				Assert.Equal("2006", turnEnd.Name);
-				Assert.Equal(3, Convert.ToInt32(turnEnd.Map["seqId"]));
+				Assert.Equal(4, Convert.ToInt32(turnEnd.Map["seqId"]));
 				lock (client.Server.Requests) Assert.Equal(ApplicationModel.Instance.battleInfo.battle_id, client.Server.Requests.Find(r => r.Name == "BattleEnd").Map["battleId"]);
 				Assert.True(stage.isFinish);
-				Assert.True(RunUntil(client, () => stage.widgets.finishPanel.wgt.changeRatingLabel.text == "(20)"), "the result was not shown");
+				Assert.True(client.RunUntil(() => stage.widgets.finishPanel.wgt.changeRatingLabel.text == "(20)"), "the result was not shown");
 				Assert.Equal(1520, ApplicationModel.Instance.userInfo.rating);
 
 				stage.widgets.finishPanel.OnClickOK();
@@ -129,22 +126,28 @@ namespace Zallezo.Tests
 		public void AClickedCreatureIsCheckedThenAttacksTheChosenChampion()
 		{
 			using (var client = new Client()) {
-				string creature = "{\"header\": 6, \"side\": 1, \"permanentList\": [{\"pid\": 10, \"dcid\": 11, \"mid\": 101, \"side\": 1, \"permanentType\": 1, \"active\": 1, \"position\": 1, \"power\": 2, \"health\": 3}]}";
-				Reply(client, 2000, Notify(1, 0, Init, creature, "{\"header\": 32, \"side\": 1, \"turn\": 1}"));
+				Reply(client, 2000, Notify(1, 0, Init, Creature, "{\"header\": 32, \"side\": 1, \"turn\": 1}"));
 				// The server offers the attack (action type 2) on the opponent's champion (dcid 2).
 				Reply(client, 2020, Notify(2, 0, "{\"header\": 33, \"side\": 1, \"pid\": 10, \"actionType\": 2, \"selectNum\": 1, \"cancelableFlag\": 1, \"cardList\": [{\"dcid\": 2, \"side\": 2}]}"));
+				Reply(client, 2003, Notify(3, 0, "{\"header\": 8, \"side\": 1, \"pid\": 10, \"targetPid\": 2}", "{\"header\": 32, \"side\": 1, \"turn\": 1}"));
 				BattleStage stage = StartBattle(client);
-				Assert.True(RunUntil(client, () => stage.isEnabledTurnEnd && stage.you.permanents.Count == 1), "the main phase did not come");
+				Assert.True(client.RunUntil(() => stage.isEnabledTurnEnd && stage.you.permanents.Count == 1), "the main phase did not come");
 
 				stage.you.permanents[0].SendMessage("OnClick");
-				Assert.True(RunUntil(client, () => stage.bui.selectSubTiming == SelectTimingType.Sub_SelectAttack), "the attack was not offered");
+				Assert.True(client.RunUntil(() => stage.bui.selectSubTiming == SelectTimingType.Sub_SelectAttack), "the attack was not offered");
 				Assert.Equal(10, Convert.ToInt32(Packets(client).Find(p => p.Name == "2020").Map["pid"]));
 
+				var exceptions = new List<string>();
+				UnityEngine.Application.RegisterLogCallback((text, stack, type) => { if (type == UnityEngine.LogType.Exception) exceptions.Add(text); });
 				stage.opponent.champion.SendMessage("OnClick");
 				Assert.True(client.RunUntil(() => Packets(client).Exists(p => p.Name == "2003"), 5), "the attack was not sent");
 				StandInServer.Call attack = Packets(client).Find(p => p.Name == "2003");
 				Assert.Equal(10, Convert.ToInt32(attack.Map["pid"]));
 				Assert.Contains("{\"targetType\":" + TargetBeingType.Player + ",\"targetId\":" + stage.opponent.champion.pid + "}", attack.Json);
+				// The attack is shown (the creature strikes, the champion shakes) and ends: the next notice is taken.
+				Assert.True(client.RunUntil(() => stage.isEnabledTurnEnd && !stage.isWaiting, 10), "the attack did not end");
+				client.Run(1);
+				Assert.Empty(exceptions);
 			}
 		}
 
@@ -157,12 +160,12 @@ namespace Zallezo.Tests
 				UILabel button = new UnityEngine.GameObject("3").AddComponent<UILabel>();
 
 				stage.subscene.OnSendChat(button);
-				Assert.True(RunUntil(client, () => stage.subscene.widgets.radiomesseage.text == "wait!!!"), "the opponent's chat was not shown");
+				Assert.True(client.RunUntil(() => stage.subscene.widgets.radiomesseage.text == "wait!!!"), "the opponent's chat was not shown");
 				StandInServer.Call chat = Packets(client).Find(p => p.Name == "2015");
 				Assert.Equal(3, Convert.ToInt32(chat.Map["chat_number"]));
 
 				stage.SetFocus(0, stage.opponent.champion.pid);
-				Assert.True(RunUntil(client, () => Packets(client).Exists(p => p.Name == "2016")), "the focus was not sent");
+				Assert.True(client.RunUntil(() => Packets(client).Exists(p => p.Name == "2016")), "the focus was not sent");
 				Assert.Contains("\"targetId\":" + stage.opponent.champion.pid, Packets(client).Find(p => p.Name == "2016").Json);
 			}
 		}
@@ -187,6 +190,20 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
+		public void TheHistoryDialogListsTheBattlesEntries()
+		{
+			using (var client = new Client()) {
+				BattleStage stage = Ready(client);
+				stage.history.Add(new HistoryBase(new PermanentHistory { side = 1, mid = 101, dcid = 11 }, new List<PermanentHistory>(), (int)HistoryType.SPELL_CREATURE, 1));
+
+				stage.OnClickHistory();
+				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogHistory>() != null, 5), "the history was not shown");
+				UILabel list = UnityEngine.Object.FindObjectOfType<DialogHistory>().GetComponentInChildren<UITextList>().GetComponent<UILabel>();
+				Assert.Equal("1. Side: 1, Type: SPELL_CREATURE, source: [pid: 101,Mid: 101]", list.text);
+			}
+		}
+
+		[Fact]
 		public void NotifiesAreTakenInSeqOrderAndAGapAsksForAResume()
 		{
 			using (var client = new Client()) {
@@ -195,14 +212,14 @@ namespace Zallezo.Tests
 				BattleStage stage = Ready(client);
 
 				stage.SendChat(1);
-				Assert.True(RunUntil(client, () => Packets(client).Exists(p => p.Name == "2014")), "no resume was asked for");
+				Assert.True(client.RunUntil(() => Packets(client).Exists(p => p.Name == "2014")), "no resume was asked for");
 				client.Run(1);
 				Assert.Equal(22, stage.battleData.remainTurnTime);
 
 				// The resume's answer is forced: it is taken whatever its seq, and the next action carries that seq.
 				Reply(client, 2014, Notify(1, 1, "{\"header\": 4, \"side\": 1, \"remainTurnTime\": 55}", "{\"header\": 32, \"side\": 1}"));
 				stage.SendResumeTest();
-				Assert.True(RunUntil(client, () => stage.isEnabledTurnEnd), "the forced notice was not taken");
+				Assert.True(client.RunUntil(() => stage.isEnabledTurnEnd), "the forced notice was not taken");
 				Assert.Equal(55, stage.battleData.remainTurnTime);
 				stage.OnClickTurnEnd();
 				Assert.True(client.RunUntil(() => Packets(client).Exists(p => p.Name == "2006"), 5), "the turn end was not sent");

@@ -34,16 +34,21 @@ namespace Zallezo.Tests
 			using (var client = new Client()) {
 				SocialTests.Api(client, "BattleEnd", "{'winFlag':1}");
 				ReplayElement row = ReplayRow(client, "{'players':[{'side':1,'championMid':10001,'cardList':[101,102]}]}\r\n"
+					+ "{'header':1,'side':1,'activeSide':1,'turnTime':60,'players':[{'lp':20,'championMid':10001,'dcid':1,'name':'Player'},{'lp':20,'championMid':10001,'dcid':2,'name':'Ann'}]}\r\n"
 					+ "{'header':21,'turn':1}\r\n{'header':32,'turn':1}\r\n{'header':12,'status':1}\r\n");
 				Assert.Equal("vs Ann", row.vsNameLabel.text);
+				AspiroiFrameController frame = row.myAspiroi.frame;
+				Assert.Equal(new[] { frame.colorSet.lawful, frame.colorSet.lawful }, frame.frameSprite.Select(s => s.color));
 
 				Assert.Equal("b42", SocialTests.Sent(client, "BattleEnd", () => row.OnClickReplay()).Map["battleId"]);
 				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage), "the replay did not start");
 				BattleInfo battle = ApplicationModel.Instance.battleInfo;
 				Assert.True(battle.isReplay);
 				Assert.Equal(new[] { 101, 102 }, battle.replayGeneral.players[0].cardList);
-				Assert.Equal(new[] { 21, 12 }, battle.replayData.noticelist.Select(n => n.header));
+				Assert.Equal(new[] { 1, 21, 12 }, battle.replayData.noticelist.Select(n => n.header));
 				Assert.Contains("replay/b42.log", client.Server.FileRequests);
+				Assert.True(client.RunUntil(() => Object.FindObjectOfType<DialogBattleFinish>() != null), "the replay did not play to its end");
+				Assert.True(SubSceneManager.Instance.main.widgets.battleStage.isFinish);
 			}
 		}
 
