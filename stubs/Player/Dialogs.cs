@@ -34,7 +34,7 @@ namespace StandInPlayer
 			{ DialogType.DialogBelt, go => go.GetComponent<DialogBelt>().messageLabel.name = "Message" },
 			{ DialogType.DialogFriendAdd, go => StandIn.PrefabChild(go, "Text", typeof(UIInput)) },
 			{ DialogType.DialogComposeMessage, go => StandIn.PrefabChild(go, "Text", typeof(UIInput)) },
-			{ DialogType.DialogHistory, go => StandIn.PrefabChild(go, "TextList", typeof(UITextList)) },
+			{ DialogType.DialogHistory, go => StandIn.PrefabChild(go, "Scroll View/TextList", typeof(UILabel), typeof(UITextList)) },
 			{ DialogType.DialogRadioChat, go => go.AddComponent<DialogChatBox>() },
 		};
 

@@ -79,7 +79,7 @@ namespace StandInPlayer
 				Object.DestroyImmediate(scene.replayManager.gameObject);
 				Whole(go).AddComponent<MatchingWorker>();
 				scene.scrollView.gameObject.AddComponent<UIGrid>();
-				scene.npcPrefab = Whole(Resources.Load<GameObject>("NPCListItem"));
+				scene.npcPrefab = Frames(Whole(Resources.Load<GameObject>("NPCListItem")));
 			});
 			StandIn.RegisterPrefab("TutorialParam", go => {
 				TutorialParam param = go.AddComponent<UISprite>().GetComponent<TutorialParam>();
@@ -108,7 +108,7 @@ namespace StandInPlayer
 			});
 			StandIn.RegisterPrefab("SubScenes/BattleReplaySubScene", go => {
 				BattleReplayManager replays = Whole(go).GetComponent<BattleReplaySubScene>().replayManager;
-				replays.ReplayPrefab = Whole(Resources.Load<GameObject>("ReplayElement"));
+				replays.ReplayPrefab = Frames(Whole(Resources.Load<GameObject>("ReplayElement")));
 				replays.gridReplay.gameObject.AddComponent<UIScrollView>();
 			});
 
@@ -133,11 +133,12 @@ namespace StandInPlayer
 				}
 				stage.pools.championPool.prefab = Battle(Resources.Load<GameObject>("DrawnChampion3D"));
 				stage.pools.creaturePool.prefab = Battle(Resources.Load<GameObject>("DrawnCreature3D"));
+				Directions(stage.GetComponent<DirectionController3D>());
 			});
-			StandIn.RegisterPrefab("SubScene3Ds/AnotherWorldBody", go => Battle(go));
+			StandIn.RegisterPrefab("SubScene3Ds/AnotherWorldBody", go => HandPoints(Battle(go)));
 			StandIn.RegisterPrefab("SubScene3Ds/TimeBoardController", go => Battle(go).AddComponent<Animator>());
-			StandIn.RegisterPrefab("SubScene3Ds/BattleBottoms", go => Battle(go).GetComponent<BattleBottoms>().wgt.defaultGround.AddComponent<UIEventTrigger>());
-			StandIn.RegisterPrefab("SubScene3Ds/HandConsole", go => Battle(go).GetComponent<HandConsole>().wgt.consoleMirror.AddComponent<UIEventTrigger>());
+			StandIn.RegisterPrefab("SubScene3Ds/BattleBottoms", go => Markers(Battle(go).GetComponent<BattleBottoms>()).wgt.defaultGround.AddComponent<UIEventTrigger>());
+			StandIn.RegisterPrefab("SubScene3Ds/HandConsole", go => DeckGems(HandPoints(Battle(go)).GetComponent<HandConsole>()).wgt.consoleMirror.AddComponent<UIEventTrigger>());
 			StandIn.RegisterPrefab("BattleMaterialPack", go => {
 				go.AddComponent<MeshRenderer>();
 				foreach (string key in new[] { "selectable", "selected", "actor", "guardSelectable", "bleach" }) {
@@ -149,6 +150,7 @@ namespace StandInPlayer
 			RegisterDebug();
 			RegisterShop();
 			RegisterDeck();
+			RegisterBattle();
 		}
 
 		/// <summary>
