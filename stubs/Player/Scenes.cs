@@ -95,6 +95,8 @@ namespace StandInPlayer
 				StandIn.AddClipEvent(boxController.animator, "state", 0.5f, "MoveComplete");
 				BoxController.Widgets box = boxController.widgets;
 				box.fieldFrameCollidersObj.AddComponent<UIEventTrigger>();
+				// The opponent's played gem is animated in the box.
+				box.opponentGemPlayObj.AddComponent<Animator>();
 				StandIn.FillFields(box.initDirectionController);
 				UnityEngine.Object.DestroyImmediate(box.initDirectionController.widgets.subScene.gameObject);
 				DebugPanel(root);
