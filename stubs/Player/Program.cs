@@ -4,7 +4,7 @@
 //   call <object> <method> [arg]   SendMessage on the named GameObject, as a wired button does
 //   set <object> <text>            sets the UIInput or UILabel on that object
 //   key <KeyCode>                  presses a key for one frame (d, F8, Return...)
-//   gui <text>                     presses the immediate-mode GUI button drawn with that text
+//   gui <text>                     presses the immediate-mode GUI button drawn with that text ("text#n": the n-th one)
 //   tree                           prints the live hierarchy with the text of each label
 //   wait <seconds>                 runs frames for that long before the next command
 //   quit

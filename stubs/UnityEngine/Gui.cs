@@ -23,11 +23,20 @@ namespace UnityEngine
 		public static GUISkin skin { get { if (skinValue == null) skinValue = new GUISkin(); return skinValue; } set { skinValue = value; } }
 		public static Color color { get; set; } = Color.white;
 		public static Color backgroundColor { get; set; } = Color.white;
-		// The text of the button pressed in this OnGUI pass; the first button drawn with it takes the press.
-		internal static string pressed;
+		// The text of the button pressed in this OnGUI pass; the first button drawn with it takes the press, or the n-th
+		// with "text#n" (two buttons of one text are two places on the screen).
+		static string pressedText;
+		static int drawn;
+		internal static string pressed { get { return pressedText; } set { pressedText = value; drawn = 0; } }
 		internal static bool Press(string text)
 		{
-			if (pressed == null || text != pressed) return false;
+			if (pressed == null) return false;
+			int hash = pressed.LastIndexOf('#'), n;
+			if (!(hash > 0 && int.TryParse(pressed.Substring(hash + 1), out n))) {
+				hash = pressed.Length;
+				n = 1;
+			}
+			if (text != pressed.Substring(0, hash) || ++drawn < n) return false;
 			pressed = null;
 			return true;
 		}
