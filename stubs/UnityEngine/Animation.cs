@@ -1,6 +1,7 @@
 // Stands in for the engine's animation and particles (Animation, Animator, AnimatorStateInfo, AnimationCurve, Keyframe,
 // ParticleSystem): the values set are kept and curves evaluate for real; nothing moves by itself, but a clip's end event
-// that the start gives an animator is raised when the clip would end.
+// that the start gives an animator is raised when the clip would end, and a state the start gives an exit goes on to the
+// next state then.
 using System;
 using System.Collections.Generic;
 
@@ -73,8 +74,23 @@ namespace UnityEngine
 		internal List<ClipEvent> clipEvents = new List<ClipEvent>();
 
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
+		// A state whose clip leads on to the next state at its end (the controller's transition), with the clip's length.
+		// StandIn.AddStateExit sets it.
+		internal class StateExit
+		{
+			public string state;
+			public float seconds;
+			public string next;
+		}
+		internal List<StateExit> exits = new List<StateExit>();
+
 		string state;
-		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName)
+		{
+			state = stateName;
+			foreach (StateExit e in exits)
+				if (e.state == stateName) StandIn.QueueStateExit(e.seconds, () => { if (state == e.state && !destroyed) state = e.next; });
+		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { AnimatorStateInfo i = new AnimatorStateInfo(); i.stateName = state; return i; }
 		public void SetBool(string name, bool value) { Set(name, value, false); }
 		public void SetFloat(string name, float value) { Set(name, value, false); }

@@ -94,6 +94,13 @@ namespace UnityEngine
 		{
 			animator.clipEvents.Add(new Animator.ClipEvent { parameter = parameter, seconds = clipSeconds, function = function });
 		}
+		// Gives the animator's state a clip of that length at whose end the controller goes on to the next state.
+		public static void AddStateExit(Animator animator, string state, float clipSeconds, string next)
+		{
+			animator.exits.Add(new Animator.StateExit { state = state, seconds = clipSeconds, next = next });
+		}
+		static List<KeyValuePair<float, Action>> stateExits = new List<KeyValuePair<float, Action>>();
+		internal static void QueueStateExit(float seconds, Action exit) { stateExits.Add(new KeyValuePair<float, Action>(Time.time + seconds, exit)); }
 		static List<KeyValuePair<Animator, InvokeEntry>> clipEvents = new List<KeyValuePair<Animator, InvokeEntry>>();
 		internal static void QueueClipEvent(Animator animator, string function, float seconds)
 		{
@@ -101,6 +108,8 @@ namespace UnityEngine
 		}
 		static void RunClipEvents()
 		{
+			foreach (KeyValuePair<float, Action> e in stateExits.ToArray())
+				if (Time.time >= e.Key && stateExits.Remove(e)) e.Value();
 			foreach (KeyValuePair<Animator, InvokeEntry> e in clipEvents.ToArray())
 			{
 				if (Time.time < e.Value.time) continue;
@@ -131,6 +140,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			invokes.Clear();
 			clipEvents.Clear();
+			stateExits.Clear();
 			destroyQueue.Clear();
 			loads.Clear();
 			if (clearScenes) { scenes.Clear(); sceneNames.Clear(); Resources.prefabBuilders.Clear(); }
