@@ -1,6 +1,6 @@
 // The start (stand-in for the engine's player): the debug tools: the hidden server panel that the login screen's prefab
 // holds (LoginDebugPanel, shown by the keys d, b, g), Main's debug panel with its button (the login id "dbg" opens it
-// too), and the alert and button prefabs of the test scenes.
+// too), the core's F8 console, and the alert, button and effect prefabs of the test scenes.
 using UnityEngine;
 using Zallezo;
 
@@ -10,12 +10,19 @@ namespace StandInPlayer
 	{
 		static void RegisterDebug()
 		{
-			// The alert the test consoles open: its message sits in a label inside a scroll view.
+			// The alert the test consoles open: its message sits in a label inside a scroll view; its closing clip ends in the
+			// state its window waits for.
 			StandIn.RegisterPrefab("CommonAlert", go => {
 				go.AddComponent<UISprite>();
-				go.AddComponent<Animator>();
+				StandIn.AddStateExit(go.AddComponent<Animator>(), "window_close", 0.3f, "window_finish");
 				StandIn.PrefabChild(go, "scroll/message", typeof(UILabel)).transform.parent.gameObject.AddComponent<UIScrollView>();
 			});
+			// The core's log console is saved off: a debug build shows it at the start, F8 shows and hides it.
+			StandIn.RegisterPrefab("ApplicationCore", go => go.GetComponent<ApplicationCore>().guiconsole.SetActive(false));
+			// The appearance effects of the shipped effect table (m_direct_vfx), which the effect test scenes play.
+			for (int id = 16; id <= 29; id++) {
+				StandIn.RegisterPrefab("VFXs/appearance/fx_appearance_" + id, go => go.AddComponent<VFXController>().duration = 0.5f);
+			}
 			// The standard button of the test scenes' lists.
 			StandIn.RegisterPrefab("GLStandardButton", go => go.AddComponent<UISprite>());
 		}

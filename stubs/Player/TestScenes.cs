@@ -96,6 +96,8 @@ namespace StandInPlayer
 			Scene("SoundTestSceneWorker", "SoundTestSceneWorker", null);
 			Scene("VFXEditSceneWorker", "VFXEditSceneWorker", go => {
 				VFXEditSceneWorker edit = go.GetComponent<VFXEditSceneWorker>();
+				// It lists the effects (the shipped data has no directions).
+				edit.listMode = VFXEditSceneWorker.ListMode.VFX;
 				edit.mDirect_CSV = Csv(server, "m_direct");
 				edit.mDirectVFX_CSV = Csv(server, "m_direct_vfx");
 				Stage(go.transform, edit.vfxCam, ref edit.actor, edit.targetList);
