@@ -84,8 +84,10 @@ namespace Zallezo.Tests
 				Assert.True(InputMask.enabled);
 				Assert.Equal(1, QualitySettings.GetQualityLevel());
 
-				Press(client, "GRAPHICS", "Low", "CLOSE");
+				// The second "ON/OFF" of the tab is the shadow's.
+				Press(client, "GRAPHICS", "Low", "ON/OFF#2", "CLOSE");
 				Assert.Equal(0, QualitySettings.GetQualityLevel());
+				Assert.Equal(LightShadows.Hard, Object.FindObjectOfType<LightManager>().wgt.mainLight.shadows);
 				Assert.False(panel.gameObject.activeSelf);
 				Assert.False(InputMask.enabled);
 				Assert.Empty(client.Server.ApiCalls);
@@ -114,6 +116,41 @@ namespace Zallezo.Tests
 				// The game start's reply replaces the login's in a new alert.
 				Object[] alerts = Object.FindObjectsOfType(typeof(CommonAlert));
 				Assert.Contains("<userName>Player</userName>", ((CommonAlert)alerts[alerts.Length - 1]).GetComponentInChildren<UILabel>().text);
+				// The debug menu's reply view, hidden again, closes the alerts.
+				Press(client, "Debug", "Show Res", "Hide Res");
+				Assert.True(client.RunUntil(() => Object.FindObjectOfType<CommonAlert>() == null, 2));
+			}
+		}
+
+		[Fact]
+		public void TheLoginScreensPerformanceTestAfterALoginLoadsItsStatuesAndPlaysEffects()
+		{
+			using (var client = new Client()) {
+				client.StartToMainMenu();
+				PlayerPrefs.SetInt(PPKey.FirstLogin, 0);
+				MonoBehaviourSingleton<SceneManager>.Instance.Logout();
+				Assert.True(client.RunUntil(() => Object.FindObjectOfType<LoginSubScene>() != null));
+				Object.FindObjectOfType<LoginSubScene>().OnPerfTestClick();
+				Assert.True(client.RunUntil(() => Object.FindObjectsOfType(typeof(DrawnCreature3D)).Length == 2 && GameObject.Find("c102_low(Clone)") != null));
+				Assert.Contains("bundles/Standalone/common_shaders.unity3d", client.Server.FileRequests);
+
+				Press(client, "settings", "VFX - OFF");
+				Assert.True(client.RunUntil(() => Object.FindObjectOfType<VFXController>() != null, 2));
+			}
+		}
+
+		[Fact]
+		public void F8ShowsAndHidesTheCoresConsole()
+		{
+			using (var client = new Client()) {
+				StandIn.LoadSceneNow(Scenes.Splash);
+				Assert.True(client.RunUntil(() => Object.FindObjectOfType<ApplicationCore>() != null));
+				client.Run(0.1f);
+				GameObject console = Object.FindObjectOfType<ApplicationCore>().guiconsole;
+				Assert.False(console.activeSelf);
+				StandIn.PressKey(KeyCode.F8);
+				client.Run(1f / 30f);
+				Assert.True(console.activeSelf);
 			}
 		}
 
