@@ -1,6 +1,6 @@
 // The start (stand-in for the engine's player): what the deck screens' prefabs carry beside their placeholders: the deck
 // body's grid cells, cell texts and faction plates, the deck tile's touch trigger, the gems' two-digit number faces, the
-// search overlay's tabs and toggles, and the quest row's reward slots.
+// search overlay's tabs and toggles, the quest row's reward slots, and the unlock prices' "{price}" texts.
 using System.Collections.Generic;
 using UnityEngine;
 using Zallezo;
@@ -29,6 +29,8 @@ namespace StandInPlayer
 				trigger.onRelease.Add(new EventDelegate(deck, "OnReleases"));
 				trigger.onRelease.Add(new EventDelegate(deck, "StopAllCoroutines"));
 			});
+			// The unlock dialog's price label holds the "{price}" that the champion's sale price replaces.
+			StandIn.RegisterPrefab("Prefab/Dialog/DialogElevateAspiroi", go => go.GetComponent<DialogElevateAspiroi>().wgt.priceLabel.text = "{price}");
 			StandIn.RegisterPrefab("DeckSearchSubScene/SearchToggle", go => { go.AddComponent<UIToggle>(); StandIn.PrefabChild(go, "Label", typeof(UILabel)); });
 			// A quest row shows up to three rewards; unused slots stay hidden.
 			StandIn.RegisterPrefab("QuestBase", go => {
@@ -71,9 +73,13 @@ namespace StandInPlayer
 			return go;
 		}
 
-		/// <summary>The card detail's parts that the code only turns on (per card type, for a champion) start hidden.</summary>
+		/// <summary>
+		/// The card detail's parts that the code only turns on (per card type, for a champion) start hidden; its unlock
+		/// cost holds the "{price}" that the champion's sale price replaces.
+		/// </summary>
 		static void Detail(DeckCardDetailSubScene scene)
 		{
+			scene.elevateCostLabel.text = "{price}";
 			foreach (Component part in new Component[] { scene.championDetailContent, scene.creatureDetailContent, scene.cardDetailContent,
 					scene.aspiroiChangeBtn, scene.unlockBtn, scene.trialBtn, scene.NotOpen, scene.itemIcon }) {
 				part.gameObject.SetActive(false);
