@@ -28,7 +28,7 @@ namespace Zallezo.Tests
 		/// champions only),
 		/// Order cards 1101..1117 (cost (i+1)/2; odd i up to 15 creatures with power i % 4 and health 2, the others sorceries)
 		/// and War cards 1201, 1202. The player owns three 1101, two of each other Order card up to 1115, one 1116, one 1201 and one Ladon
-		/// heart; champion 10021 is locked (a heart unlocks it, or "heart.10021" buys one). Decks: 1 the shipped one,
+		/// heart; champion 10021 is locked (a heart unlocks it, or "heart.10021" buys one). Every card's art is served. Decks: 1 the shipped one,
 		/// 2 "Order" (1101..1114 twice, 1115 once: 29 cards), 3 "Full" (1101..1115 twice).
 		/// </summary>
 		static void WriteData(Client client, int maxDeckNum = 3)
@@ -51,6 +51,13 @@ namespace Zallezo.Tests
 				}
 			}
 			File.WriteAllText(Path.Combine(client.Server.DataFolder, "files", "master", "m_card.csv"), csv.ToString());
+			// Each card's art is served: its picture and its two models.
+			string bundles = Path.Combine(client.Server.DataFolder, "files", "bundles", "Standalone");
+			foreach (int mid in new[] { 10001, 10011, 10021, 1201, 1202 }.Concat(Enumerable.Range(1101, 17))) {
+				File.WriteAllText(Path.Combine(bundles, "Image", "card", "card_" + mid + ".unity3d"), "Texture2D");
+				File.WriteAllText(Path.Combine(bundles, "Creature", "c" + mid + "_low.unity3d"), "GameObject MeshRenderer");
+				File.WriteAllText(Path.Combine(bundles, "Creature", "c" + mid + "_high.unity3d"), "GameObject MeshRenderer");
+			}
 
 			string path = Path.Combine(client.Server.DataFolder, "api", "GameStart.json");
 			JsonNode start = JsonNode.Parse(File.ReadAllText(path));
@@ -328,6 +335,8 @@ namespace Zallezo.Tests
 				detail.OnNotOpenCardClick();
 				DialogElevateAspiroi dialog = UnityEngine.Object.FindObjectOfType<DialogElevateAspiroi>();
 				Assert.Equal("1", dialog.wgt.ladonNumLabel.text);
+				// The store found no such product, so its price is the unpaid one.
+				Assert.Equal("$0.00", dialog.wgt.priceLabel.text);
 				dialog.OnClickPayMoney();
 				dialog.OnClickConfirm();
 				Assert.Equal("heart.10021", Request(client, "BuyItem").Map["productId"]);
