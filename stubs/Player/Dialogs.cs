@@ -26,6 +26,18 @@ namespace StandInPlayer
 			(DialogType.DialogChampion, "", "Cancel Choose"),
 			(DialogType.DialogHistory, "", "DoneBtn"),
 			(DialogType.DialogShopInfo, "", "Close"),
+			(DialogType.DialogFoundEnermy, "", ""),
+			(DialogType.DialogItemPurchase, "", "Close"),
+			(DialogType.DialogElevateAspiroi, "", "Close"),
+			(DialogType.DialogWebViewCommon, "", "Close"),
+		};
+
+		// The buttons of the dialogs whose InitUI wires none, with the dialog's method each one's inspector calls.
+		static readonly Dictionary<DialogType, string[]> pressed = new Dictionary<DialogType, string[]> {
+			{ DialogType.DialogFoundEnermy, new[] { "acceptButton", "OnClickAccept", "cancelButton", "OnClickCancel" } },
+			{ DialogType.DialogItemPurchase, new[] { "confirmButton", "OnClosingCheck", "Close", "AfterClick" } },
+			{ DialogType.DialogElevateAspiroi, new[] { "confirmButton", "OnClickConfirm", "Close", "OnClickClose" } },
+			{ DialogType.DialogWebViewCommon, new[] { "Close", "AfterClick" } },
 		};
 
 		// What else a dialog's code takes from its prefab: the belt's aligned label is its Message, the text inputs and
@@ -36,6 +48,7 @@ namespace StandInPlayer
 			{ DialogType.DialogComposeMessage, go => StandIn.PrefabChild(go, "Text", typeof(UIInput)) },
 			{ DialogType.DialogHistory, go => StandIn.PrefabChild(go, "Scroll View/TextList", typeof(UILabel), typeof(UITextList)) },
 			{ DialogType.DialogRadioChat, go => go.AddComponent<DialogChatBox>() },
+			{ DialogType.DialogItemPurchase, go => go.GetComponent<DialogItemPurchase>().grid.gameObject.AddComponent<UIScrollView>() },
 		};
 
 		static void RegisterDialogs()
@@ -53,6 +66,13 @@ namespace StandInPlayer
 						StandIn.PrefabChild(StandIn.PrefabChild(go, button, typeof(UIButton)), "Label", typeof(UILabel));
 					}
 					Whole(go);
+					string[] wired;
+					if (pressed.TryGetValue(dialog.type, out wired)) {
+						DialogBase owner = go.GetComponent<DialogBase>();
+						for (int i = 0; i < wired.Length; i += 2) {
+							EventDelegate.Add(go.transform.Find(wired[i]).GetComponent<UIButton>().onClick, new EventDelegate(owner, wired[i + 1]));
+						}
+					}
 				});
 			}
 		}

@@ -1,5 +1,6 @@
 // The start (stand-in for the engine's player): the friend screen that the main menu's Friend button opens as the
-// Message overlay, the invite workers, and the sound, room and light values that the scenes' inspectors hold.
+// Message overlay, the invite workers, the battle's radio chat buttons, and the sound, room and light values that the
+// scenes' inspectors hold.
 using System.Collections.Generic;
 using UnityEngine;
 using Zallezo;
@@ -67,6 +68,17 @@ namespace StandInPlayer
 			});
 
 			RegisterDialogs();
+		}
+
+		/// <summary>The battle's radio chat: a button a phrase, whose label is named by the phrase's number and sent with the press.</summary>
+		static void ChatButtons(BattleStageSubScene scene)
+		{
+			for (int n = 1; n <= 6; n++) {
+				GameObject button = StandIn.PrefabChild(scene.widgets.radioChat.gameObject, n.ToString(), typeof(UILabel), typeof(UIButton));
+				EventDelegate send = new EventDelegate(scene, "OnSendChat");
+				send.parameters[0].obj = button.GetComponent<UILabel>();
+				EventDelegate.Add(button.GetComponent<UIButton>().onClick, send);
+			}
 		}
 
 		/// <summary>A paged list window of the friend screen: the Next and Previous buttons, the page label and the grid

@@ -23,7 +23,11 @@ namespace StandInPlayer
 
 			// Start and menu.
 			StandIn.RegisterPrefab("SubScenes/LoginSubScene", go => LoginDebug(Whole(go)).AddComponent<GrowthPushManager>());
-			StandIn.RegisterPrefab("SubScenes/MainMenuSubScene", go => News(Whole(go).AddComponent<InviteBattleWorker>().GetComponent<MainMenuSubScene>().newsManager));
+			StandIn.RegisterPrefab("SubScenes/MainMenuSubScene", go => {
+				MainMenuSubScene menu = Whole(go).AddComponent<InviteBattleWorker>().GetComponent<MainMenuSubScene>();
+				menu.title = "MENU";
+				News(menu.newsManager);
+			});
 			StandIn.RegisterPrefab("SubScenes/ConfigSubScene", go => Whole(go).AddComponent<SocialLogin>());
 			StandIn.RegisterPrefab("SubScenes/QuestListSubScene", go => {
 				Whole(go).GetComponent<QuestListSubScene>().questlistManager.questPrefab = Resources.Load<GameObject>("QuestBase");
@@ -62,9 +66,6 @@ namespace StandInPlayer
 				typeof(ChooseOpenPackSubScene).GetField("packNumDefs", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(scene, new[] { 1, 5, 10 });
 			});
 			StandIn.RegisterPrefab("SubScenes/ShopCoinSubScene", go => Child(Whole(go).GetComponent<ShopCoinSubScene>().grid.gameObject, "UIButton"));
-			StandIn.RegisterPrefab("Prefab/Dialog/DialogItemPurchase", go => {
-				Whole(go).GetComponent<DialogItemPurchase>().grid.gameObject.AddComponent<UIScrollView>();
-			});
 
 			// Play menu and matching. A list row's link back to its screen is set when the row is made; the prefab holds none.
 			StandIn.RegisterPrefab("SubScenes/NormalMatchSubScene", go => {
@@ -117,9 +118,12 @@ namespace StandInPlayer
 				go.AddComponent<BattleConnector>();
 				go.AddComponent<FocusSender>();
 				BattleStageSubScene scene = Battle(go).GetComponent<BattleStageSubScene>();
+				ChatButtons(scene);
 				scene.pools.statusPool.prefab = Battle(Resources.Load<GameObject>("PermanentStatusOn3D"));
-				scene.widgets.finishPanel.wgt.winContainer.AddComponent<Animator>();
-				scene.widgets.finishPanel.wgt.loseContainer.AddComponent<Animator>();
+				BattleFinishPanel.Widgets finish = scene.widgets.finishPanel.wgt;
+				foreach (GameObject result in new[] { finish.winContainer, finish.loseContainer, finish.gambitWinContainer, finish.gambitLoseContainer }) {
+					result.AddComponent<Animator>();
+				}
 			});
 			StandIn.RegisterPrefab("SubScene3Ds/BattleStage", go => {
 				StageController3D stage = go.GetComponent<BattleStage>().stage3D;

@@ -147,9 +147,8 @@ namespace Zallezo.Tests
 			using (var client = new Client()) {
 				Reply(client, 2015, "{\"id\": 12015, \"body\": {\"side\": 1, \"chat_number\": 3}}", "{\"id\": 20002, \"body\": {\"side\": 2, \"chat_number\": 5}}");
 				BattleStage stage = Ready(client);
-				UILabel button = new UnityEngine.GameObject("3").AddComponent<UILabel>();
 
-				stage.subscene.OnSendChat(button);
+				stage.subscene.widgets.radioChat.transform.Find("3").SendMessage("OnClick");
 				Assert.True(client.RunUntil(() => stage.subscene.widgets.radiomesseage.text == "wait!!!"), "the opponent's chat was not shown");
 				StandInServer.Call chat = Packets(client).Find(p => p.Name == "2015");
 				Assert.Equal(3, Convert.ToInt32(chat.Map["chat_number"]));
@@ -168,11 +167,11 @@ namespace Zallezo.Tests
 
 				stage.subscene.OnClickMenu();
 				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogMenuBattle>() != null, 5), "the battle menu did not open");
-				UnityEngine.Object.FindObjectOfType<DialogMenuBattle>().dialogData.eventData["Concede"].Execute();
+				SocialTests.Press<DialogMenuBattle>("Concede");
 				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogTwoButton>() != null, 5), "the concede was not asked about");
 				Assert.DoesNotContain(Packets(client), p => p.Name == "2009");
 
-				UnityEngine.Object.FindObjectOfType<DialogTwoButton>().dialogData.eventData["OK"].Execute();
+				SocialTests.Press<DialogTwoButton>("OK");
 				Assert.True(client.RunUntil(() => Packets(client).Exists(p => p.Name == "2009"), 5), "the concede was not sent");
 				Assert.Equal(ApplicationModel.Instance.battleInfo.battle_id, Packets(client).Find(p => p.Name == "2009").Map["battle_id"]);
 				Assert.True(stage.isOutGame);
@@ -230,7 +229,7 @@ namespace Zallezo.Tests
 				client.Run(1);
 				Assert.Single(Packets(client), p => p.Name == "2015");
 
-				UnityEngine.Object.FindObjectOfType<DialogBelt>().dialogData.eventData["ButtonCenter"].Execute();
+				SocialTests.Press<DialogBelt>("ButtonCenter");
 				Assert.True(ApplicationModel.Instance.isLoggedIn);
 				Assert.True(client.RunUntil(() => SubSceneManager.Instance.currentSSType == SSType.MainMenu), "the battle did not close");
 			}

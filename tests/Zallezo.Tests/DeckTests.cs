@@ -124,7 +124,7 @@ namespace Zallezo.Tests
 
 		static void PressDialog(string button)
 		{
-			UnityEngine.Object.FindObjectsOfType<DialogTwoButton>().Last().dialogData.eventData[button].Execute();
+			SocialTests.Press<DialogTwoButton>(button);
 		}
 
 		/// <summary>Runs until the API's nth request (from 1) has come, lets its answer arrive and gives the request.</summary>
@@ -500,7 +500,7 @@ namespace Zallezo.Tests
 				choices[1].SendMessage("OnClick");
 				DialogChampion dialog = UnityEngine.Object.FindObjectOfType<DialogChampion>();
 				Assert.Equal("Order Champion", dialog.championName.text);
-				dialog.dialogData.eventData["Choose"].Execute();
+				dialog.transform.Find("Choose").SendMessage("OnClick");
 				Assert.Equal(10011, Editor.currentDeckInfo.championMid);
 				Assert.Equal("New CABAL", Editor.currentDeckInfo.deckName);
 				Assert.True(Reach(client, SSType.DeckSelectForEdit));

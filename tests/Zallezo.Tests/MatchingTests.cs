@@ -95,7 +95,7 @@ namespace Zallezo.Tests
 				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogFoundEnermy>() != null, 5));
 				DialogFoundEnermy found = UnityEngine.Object.FindObjectOfType<DialogFoundEnermy>();
 				Assert.Equal(new[] { "20", "Ann" }, new[] { found.userIdLabel.text, found.userNameLabel.text });
-				found.OnClickAccept();
+				SocialTests.Press<DialogFoundEnermy>("acceptButton");
 				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
 
 				Assert.Equal(new[] { "1002{\"user_id\":1,\"locationInfo\":{\"latitude\":35.5,\"longitude\":139.75}}", "1003{\"user_id\":1,\"enemy_user_id\":20,\"battle_flag\":1}" },
@@ -171,7 +171,7 @@ namespace Zallezo.Tests
 				tournament.onClickJoinTournament();
 				Assert.True(client.RunUntil(() => Belt() == "Join Success", 5));
 				Assert.Equal(new[] { 101, 1 }, Ints(client, "TournamentJoin", "tournamentId", "joinType"));
-				UnityEngine.Object.FindObjectsOfType<DialogBelt>().Last().dialogData.eventData["ButtonCenter"].Execute();
+				SocialTests.Press<DialogBelt>("ButtonCenter");
 				Assert.Equal(new object[] { 1, "Join Already", false }, new object[] { ApplicationModel.Instance.tournament.joinType, tournament.tmView.joinBtn.GetComponentInChildren<UILabel>().text, tournament.tmView.joinBtn.isEnabled });
 
 				tournament.onClickGoBattle();

@@ -66,7 +66,7 @@ namespace Zallezo.Tests
 				Assert.Equal("This User is Not Available", belt.dialogData.textData["Message"]);
 				int before = client.Server.ApiCalls.Count;
 
-				belt.dialogData.eventData["ButtonCenter"].Execute();
+				belt.transform.Find("ButtonCenter").SendMessage("OnClick");
 				client.Run(0.1f);
 				Assert.False(ApplicationModel.Instance.isLoggedIn);
 				Assert.True(client.RunUntil(AtMainMenu));

@@ -208,7 +208,7 @@ namespace Zallezo.Tests
 				Assert.Equal(1, Convert.ToInt32(request["buyuid"]));
 				Assert.Matches("^[0-9]{18}$", (string)request["payId"]);
 				DialogBelt belt = UnityEngine.Object.FindObjectOfType<DialogBelt>();
-				belt.dialogData.eventData["ButtonCenter"].Execute();
+				belt.transform.Find("ButtonCenter").SendMessage("OnClick");
 				// Back in the shop, then out of it (its closing tween runs 1.5 s after it goes).
 				Reach<ShopSubScene>(client, SSType.Shop).OnClickBack();
 				Reach<MainMenuSubScene>(client, SSType.MainMenu);

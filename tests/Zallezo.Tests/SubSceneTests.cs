@@ -40,7 +40,6 @@ namespace Zallezo.Tests
 			using (var client = new Client()) {
 				client.StartToMainMenu();
 				MainMenuSubScene menu = Current().GetComponent<MainMenuSubScene>();
-				menu.title = "MENU";
 
 				ConfigSubScene config = MenuTests.Go<ConfigSubScene>(client, menu.onClickConfig, SSType.Config);
 				Assert.True(menu != null && menu.gameObject.activeSelf);
