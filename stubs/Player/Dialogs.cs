@@ -30,6 +30,7 @@ namespace StandInPlayer
 			(DialogType.DialogItemPurchase, "", "Close"),
 			(DialogType.DialogElevateAspiroi, "", "Close"),
 			(DialogType.DialogWebViewCommon, "", "Close"),
+			(DialogType.DialogReplayDeckCard, "", ""),
 		};
 
 		// The buttons of the dialogs whose InitUI wires none, with the dialog's method each one's inspector calls.
@@ -38,10 +39,12 @@ namespace StandInPlayer
 			{ DialogType.DialogItemPurchase, new[] { "confirmButton", "OnClosingCheck", "Close", "AfterClick" } },
 			{ DialogType.DialogElevateAspiroi, new[] { "confirmButton", "OnClickConfirm", "Close", "OnClickClose" } },
 			{ DialogType.DialogWebViewCommon, new[] { "Close", "AfterClick" } },
+			{ DialogType.DialogReplayDeckCard, new[] { "closeButton", "OnClickClose" } },
 		};
 
 		// What else a dialog's code takes from its prefab: the belt's aligned label is its Message, the text inputs and
-		// the history's text list are found with GetComponentInChildren, and the radio chat's prefab holds DialogChatBox.
+		// the history's text list are found with GetComponentInChildren, the radio chat's prefab holds DialogChatBox, and
+		// the replay's deck list makes its rows from the card row prefab.
 		static readonly Dictionary<DialogType, Action<GameObject>> dialogParts = new Dictionary<DialogType, Action<GameObject>> {
 			{ DialogType.DialogBelt, go => go.GetComponent<DialogBelt>().messageLabel.name = "Message" },
 			{ DialogType.DialogFriendAdd, go => StandIn.PrefabChild(go, "Text", typeof(UIInput)) },
@@ -49,6 +52,11 @@ namespace StandInPlayer
 			{ DialogType.DialogHistory, go => StandIn.PrefabChild(go, "Scroll View/TextList", typeof(UILabel), typeof(UITextList)) },
 			{ DialogType.DialogRadioChat, go => go.AddComponent<DialogChatBox>() },
 			{ DialogType.DialogItemPurchase, go => go.GetComponent<DialogItemPurchase>().grid.gameObject.AddComponent<UIScrollView>() },
+			{ DialogType.DialogReplayDeckCard, go => {
+				DialogReplayDeckCard list = go.GetComponent<DialogReplayDeckCard>();
+				UnityEngine.Object.DestroyImmediate(list.prefab);
+				list.prefab = Resources.Load<GameObject>("ReplayDeckCardOperation");
+			} },
 		};
 
 		static void RegisterDialogs()

@@ -329,7 +329,7 @@ namespace Zallezo.Tests
 				DialogElevateAspiroi dialog = UnityEngine.Object.FindObjectOfType<DialogElevateAspiroi>();
 				Assert.Equal("1", dialog.wgt.ladonNumLabel.text);
 				dialog.OnClickPayMoney();
-				dialog.OnClickConfirm();
+				dialog.transform.Find("confirmButton").SendMessage("OnClick");
 				Assert.Equal("heart.10021", Request(client, "BuyItem").Map["productId"]);
 				client.Run(1);
 				Assert.Equal(2, ApplicationModel.Instance.GetChampion(10021).enable_flag);
@@ -337,7 +337,7 @@ namespace Zallezo.Tests
 
 				client.Api("HeartBeat", File.ReadAllText(Path.Combine(client.Server.DataFolder, "api", "HeartBeat.json")).Replace("\"enable_flag\":2", "\"enable_flag\":1"));
 				dialog.OnClickUseLadon();
-				dialog.OnClickConfirm();
+				dialog.transform.Find("confirmButton").SendMessage("OnClick");
 				Assert.Equal(10021, Convert.ToInt32(Request(client, "ReleaseChampion").Map["mid"]));
 				Assert.True(Reach(client, SSType.DeckChooseAspiroi));
 				Assert.Equal(1, ApplicationModel.Instance.GetChampion(10021).enable_flag);
