@@ -131,7 +131,7 @@ namespace Zallezo.Tests
 
 		static void PressDialog(string button)
 		{
-			UnityEngine.Object.FindObjectsOfType<DialogTwoButton>().Last().dialogData.eventData[button].Execute();
+			SocialTests.Press<DialogTwoButton>(button);
 		}
 
 		/// <summary>Runs until the API's nth request (from 1) has come, lets its answer arrive and gives the request.</summary>
@@ -338,7 +338,7 @@ namespace Zallezo.Tests
 				// The store found no such product, so its price is the unpaid one.
 				Assert.Equal("$0.00", dialog.wgt.priceLabel.text);
 				dialog.OnClickPayMoney();
-				dialog.OnClickConfirm();
+				dialog.transform.Find("confirmButton").SendMessage("OnClick");
 				Assert.Equal("heart.10021", Request(client, "BuyItem").Map["productId"]);
 				client.Run(1);
 				Assert.Equal(2, ApplicationModel.Instance.GetChampion(10021).enable_flag);
@@ -346,7 +346,7 @@ namespace Zallezo.Tests
 
 				client.Api("HeartBeat", File.ReadAllText(Path.Combine(client.Server.DataFolder, "api", "HeartBeat.json")).Replace("\"enable_flag\":2", "\"enable_flag\":1"));
 				dialog.OnClickUseLadon();
-				dialog.OnClickConfirm();
+				dialog.transform.Find("confirmButton").SendMessage("OnClick");
 				Assert.Equal(10021, Convert.ToInt32(Request(client, "ReleaseChampion").Map["mid"]));
 				Assert.True(Reach(client, SSType.DeckChooseAspiroi));
 				Assert.Equal(1, ApplicationModel.Instance.GetChampion(10021).enable_flag);
@@ -509,7 +509,7 @@ namespace Zallezo.Tests
 				choices[1].SendMessage("OnClick");
 				DialogChampion dialog = UnityEngine.Object.FindObjectOfType<DialogChampion>();
 				Assert.Equal("Order Champion", dialog.championName.text);
-				dialog.dialogData.eventData["Choose"].Execute();
+				dialog.transform.Find("Choose").SendMessage("OnClick");
 				Assert.Equal(10011, Editor.currentDeckInfo.championMid);
 				Assert.Equal("New CABAL", Editor.currentDeckInfo.deckName);
 				Assert.True(Reach(client, SSType.DeckSelectForEdit));
