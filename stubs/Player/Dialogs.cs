@@ -44,8 +44,10 @@ namespace StandInPlayer
 
 		// What else a dialog's code takes from its prefab: the belt's aligned label is its Message, the text inputs and
 		// the history's text list are found with GetComponentInChildren, the radio chat's prefab holds DialogChatBox, and
-		// the replay's deck list makes its rows from the card row prefab.
+		// the replay's deck list makes its rows from the card row prefab; the unlock dialog's price label holds the "{price}"
+		// that the champion's sale price replaces.
 		static readonly Dictionary<DialogType, Action<GameObject>> dialogParts = new Dictionary<DialogType, Action<GameObject>> {
+			{ DialogType.DialogElevateAspiroi, go => go.GetComponent<DialogElevateAspiroi>().wgt.priceLabel.text = "{price}" },
 			{ DialogType.DialogBelt, go => go.GetComponent<DialogBelt>().messageLabel.name = "Message" },
 			{ DialogType.DialogFriendAdd, go => StandIn.PrefabChild(go, "Text", typeof(UIInput)) },
 			{ DialogType.DialogComposeMessage, go => StandIn.PrefabChild(go, "Text", typeof(UIInput)) },

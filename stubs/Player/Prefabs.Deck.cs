@@ -29,8 +29,6 @@ namespace StandInPlayer
 				trigger.onRelease.Add(new EventDelegate(deck, "OnReleases"));
 				trigger.onRelease.Add(new EventDelegate(deck, "StopAllCoroutines"));
 			});
-			// The unlock dialog's price label holds the "{price}" that the champion's sale price replaces.
-			StandIn.RegisterPrefab("Prefab/Dialog/DialogElevateAspiroi", go => go.GetComponent<DialogElevateAspiroi>().wgt.priceLabel.text = "{price}");
 			StandIn.RegisterPrefab("DeckSearchSubScene/SearchToggle", go => { go.AddComponent<UIToggle>(); StandIn.PrefabChild(go, "Label", typeof(UILabel)); });
 			// A quest row shows up to three rewards; unused slots stay hidden.
 			StandIn.RegisterPrefab("QuestBase", go => {
