@@ -140,6 +140,16 @@ namespace Zallezo
 			factory.GoTutorial(gambitList[_currentStageNumber - 1].tutorialStage, (int)mode);
 		}
 
+		/// <summary>
+		/// A match spends the stage's stamina and clears it; a search that timed out or failed leaves
+		/// it set, so it is cleared when the screen goes, before a match made elsewhere could take it.
+		/// The cached model is used: at quit it may be destroyed first.
+		/// </summary>
+		void OnDestroy()
+		{
+			MonoBehaviourSingleton<ApplicationModel>.InstanceNotChecked.consumptionStamina = 0;
+		}
+
 		void OnClickUseStaminaItem()
 		{
 			MonoBehaviourSingleton<DialogManager>.Instance.Complete();

@@ -120,6 +120,8 @@ namespace StandInPlayer
 				scene.pools.statusPool.prefab = Battle(Resources.Load<GameObject>("PermanentStatusOn3D"));
 				scene.widgets.finishPanel.wgt.winContainer.AddComponent<Animator>();
 				scene.widgets.finishPanel.wgt.loseContainer.AddComponent<Animator>();
+				scene.widgets.finishPanel.wgt.gambitWinContainer.AddComponent<Animator>();
+				scene.widgets.finishPanel.wgt.gambitLoseContainer.AddComponent<Animator>();
 			});
 			StandIn.RegisterPrefab("SubScene3Ds/BattleStage", go => {
 				StageController3D stage = go.GetComponent<BattleStage>().stage3D;

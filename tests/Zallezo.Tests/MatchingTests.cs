@@ -253,6 +253,10 @@ namespace Zallezo.Tests
 				stages[1].OnClickMatching();
 				Assert.Equal(new[] { "tip 2", "2" }, new[] { gambit.commentLabel.text, gambit.staminaLabel.text });
 				Socket(client, 1007, Matched);
+				// The stage's battle resumes (2014) on the server's board, which ends it at once.
+				Socket(client, 2014, "[{\"id\": 20000, \"body\": {\"seqId\": 1, \"force\": 1, \"noticelist\": [{\"header\": 20, \"side\": 1, \"turnTime\": 60, \"remainTurnTime\": 60, \"players\": ["
+					+ "{\"user_id\": 1, \"lp\": 20, \"championMid\": 10001, \"dcid\": 1}, {\"user_id\": 2, \"lp\": 20, \"championMid\": 10001, \"dcid\": 2}]}, {\"header\": 12, \"side\": 1, \"remainTurnTime\": 60}]}}]");
+				client.Api("BattleEnd", "{\"winFlag\": 1, \"userInfo\": {\"userId\": 1, \"stamina\": 3}, \"clearQuestList\": []}");
 				gambit.OnClickStart();
 				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
 
@@ -260,24 +264,42 @@ namespace Zallezo.Tests
 				BattleInfo b = ApplicationModel.Instance.battleInfo;
 				Assert.Equal(new object[] { BattleType.Gambit, 2, "Stage 2", 0 }, new object[] { b.battle_type, b.mode, b.stageName, b.tutorialFlag });
 				Assert.Equal(3, ApplicationModel.Instance.userInfo.stamina);
+
+				// The result's gambit layout leads back to the stages.
+				BattleFinishPanel finish = null;
+				Assert.True(client.RunUntil(() => (finish = UnityEngine.Object.FindObjectOfType<BattleFinishPanel>()) != null && finish.wgt.gambitStageCommonLabel.text == "Stage 2", 15));
+				client.Run(1);
+				finish.OnClickGambitHeBotton();
+				Current<GamBitSubScene>(client, SSType.GamBit);
+				lock (client.Server.ErrorReports) Assert.Empty(client.Server.ErrorReports);
 			}
 		}
 
 		[Fact]
-		public void AGambitThatCostsMoreStaminaThanTheUserHasOffersToBuyAStaminaItemAndMatchesNothing()
+		public void AGambitThatCostsMoreStaminaThanTheUserHasOffersToBuyAStaminaItemAndASearchWithoutAMatchKeepsNoCost()
 		{
 			using (var client = new Client()) {
-				client.Api("GambitList", "{\"gambitInfoList\": [" + Stage(1, 0, 9) + "]}");
+				client.Api("GambitList", "{\"gambitInfoList\": [" + Stage(1, 1, 2) + ", " + Stage(2, 0, 9) + "]}");
 				client.StartToMainMenu();
 				GamBitSubScene gambit = Go<GamBitSubScene>(client, SSType.GamBit);
-				Assert.True(client.RunUntil(() => gambit.factory.GetComponentInChildren<TutorialParam>() != null, 5));
-				gambit.factory.GetComponentInChildren<TutorialParam>().OnClickMatching();
+				Assert.True(client.RunUntil(() => gambit.factory.GetComponentsInChildren<TutorialParam>().Length == 2, 5));
+				TutorialParam[] stages = gambit.factory.GetComponentsInChildren<TutorialParam>();
+				stages[1].OnClickMatching();
 				gambit.OnClickStart();
 				client.Run(1);
-				Assert.Equal("0", UnityEngine.Object.FindObjectOfType<DialogLackStaminaItem>().ItemNumLabel.text);
+				DialogLackStaminaItem lack = UnityEngine.Object.FindObjectOfType<DialogLackStaminaItem>();
+				Assert.Equal("0", lack.ItemNumLabel.text);
 				Assert.Empty(Packets(client));
+				lack.noButton.SendMessage("OnClick");
+
+				// The server ends the cheaper stage's search without a match: its cost is not left for a match made elsewhere.
+				Socket(client, 1007, "[{\"id\": 11010, \"body\": {\"result\": 0}}]");
+				stages[0].OnClickMatching();
+				gambit.OnClickStart();
+				Assert.True(client.RunUntil(() => Packets(client).Length == 1 && !SocketManager.Instance.connected, 5));
 				gambit.onClickGoPlayMenu();
 				Current<PlayMenuSubScene>(client, SSType.PlayMenu);
+				Assert.Equal(0, ApplicationModel.Instance.consumptionStamina);
 			}
 		}
 

@@ -128,6 +128,25 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
+		public void BackFromASeriesQuantitiesListsTheSeriesAgainAndASecondBackLeavesForTheShop()
+		{
+			using (var client = new Client()) {
+				Answer(client, "", SellPacks.Replace("}]", "}, {\"productId\": \"ice_1\", \"name\": \"Ice Pack\", \"objectType\": 2, \"objectId\": 2, \"objectNum\": 1}]"));
+				client.StartToMainMenu();
+				Shop(client).OnClickChoosePack();
+				ChoosePackSubScene choose = Reach<ChoosePackSubScene>(client, SSType.ChoosePack);
+				PacksListed(choose.packListPanel)[0].SendMessage("OnClick");
+				client.Run(1f);
+				Assert.Equal(new[] { "pack_1", "pack_5" }, PacksListed(choose.packListPanel).Select(p => p.sellItemInfo.productId).ToArray());
+				choose.OnClickBack();
+				client.Run(1f);
+				Assert.Equal(new[] { "pack_1", "ice_1" }, PacksListed(choose.packListPanel).Select(p => p.sellItemInfo.productId).ToArray());
+				choose.OnClickBack();
+				Reach<ShopSubScene>(client, SSType.Shop);
+			}
+		}
+
+		[Fact]
 		public void AStorePurchaseIsVerifiedByTheServerAndConsumedOnlyWhenItAccepts()
 		{
 			var consumed = new List<string>();
