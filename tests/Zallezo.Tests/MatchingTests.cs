@@ -56,8 +56,7 @@ namespace Zallezo.Tests
 		public void PracticePicksTheDeckThenAnNpcFromTheListAndMatchesAgainstIt()
 		{
 			using (var client = new Client()) {
-				File.AppendAllText(Path.Combine(client.Server.DataFolder, "files", "master", "m_card.csv"), "10002,Order Champion,,,c10002,0,1,5,0,1,0,0,20,0,0,0\n");
-				client.Api("PracticeList", "{\"practiceInfoList\": [{\"npcId\": 5, \"championMid\": 10002}, {\"npcId\": 9, \"championMid\": 10002}]}");
+				client.Api("PracticeList", "{\"practiceInfoList\": [{\"npcId\": 5, \"championMid\": 10001}, {\"npcId\": 9, \"championMid\": 10001}]}");
 				client.StartToMainMenu();
 				Go<PlayMenuSubScene>(client, SSType.PlayMenu).onClickGoPractice();
 				Current<PracticeBattleSubScene>(client, SSType.PracticeBattle).OnClickChoose();
@@ -95,7 +94,7 @@ namespace Zallezo.Tests
 				Assert.True(client.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogFoundEnermy>() != null, 5));
 				DialogFoundEnermy found = UnityEngine.Object.FindObjectOfType<DialogFoundEnermy>();
 				Assert.Equal(new[] { "20", "Ann" }, new[] { found.userIdLabel.text, found.userNameLabel.text });
-				found.OnClickAccept();
+				found.acceptButton.SendMessage("OnClick");
 				Assert.True(client.RunUntil(() => SubSceneManager.Instance.nextSSType == SSType.BattleStage, 5));
 
 				Assert.Equal(new[] { "1002{\"user_id\":1,\"locationInfo\":{\"latitude\":35.5,\"longitude\":139.75}}", "1003{\"user_id\":1,\"enemy_user_id\":20,\"battle_flag\":1}" },
