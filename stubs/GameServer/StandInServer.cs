@@ -14,6 +14,8 @@
 //                       "remainTurnTime", the seconds left in the turn: the time board takes it from each notice,
 //                       and a notice without it ends the player's turn at once (TurnEnd 2006, timeoutFlag 1).
 //                       A card in a notice's "cardList", either side's, carries a "mid" that the master CSV has.
+//                       A choice notice (header 33) offers a played card's places, or a spell's target places,
+//                       in "positionList", and an attack's targets in "cardList".
 // The GameStart answer holds "resumeInfo" ({"battle_type": 0}: no battle left open), which a board notice (header
 // 20, the answer to a Resume 2014) reads.
 // Placeholders in JSON strings: {base} = "http://127.0.0.1:<httpPort>/", {host} = "127.0.0.1",

@@ -120,6 +120,11 @@ namespace StandInPlayer
 				scene.pools.statusPool.prefab = Battle(Resources.Load<GameObject>("PermanentStatusOn3D"));
 				scene.widgets.finishPanel.wgt.winContainer.AddComponent<Animator>();
 				scene.widgets.finishPanel.wgt.loseContainer.AddComponent<Animator>();
+				// Each card detail panel is a UIPanel; the focus eye is hidden until a focus shows it.
+				foreach (CardDetailPanel detail in new[] { scene.widgets.cardDetailPanel_L, scene.widgets.cardDetailPanel_C, scene.widgets.cardDetailPanel_R }) {
+					detail.gameObject.AddComponent<UIPanel>();
+				}
+				scene.widgets.eyeIcon.gameObject.SetActive(false);
 			});
 			StandIn.RegisterPrefab("SubScene3Ds/BattleStage", go => {
 				StageController3D stage = go.GetComponent<BattleStage>().stage3D;

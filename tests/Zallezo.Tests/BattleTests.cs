@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GameServer;
 using Xunit;
 
@@ -142,17 +143,27 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
-		public void ChatAndFocusGoToTheServerAndTheOpponentsChatIsShown()
+		public void ChatAndFocusGoToTheServerAndTheOpponentsChatPlayAndFocusAreShown()
 		{
 			using (var client = new Client()) {
-				Reply(client, 2015, "{\"id\": 12015, \"body\": {\"side\": 1, \"chat_number\": 3}}", "{\"id\": 20002, \"body\": {\"side\": 2, \"chat_number\": 5}}");
+				// The opponent draws a card and plays it as a creature, then looks at that creature.
+				string opponentPlays = Notify(2, 0, "{\"header\": 2, \"side\": 2, \"cardList\": [{\"dcid\": 21, \"mid\": 102, \"side\": 2}]}", "{\"header\": 9, \"side\": 2, \"dcid\": 21, \"mid\": 102}",
+					"{\"header\": 6, \"side\": 2, \"permanentList\": [{\"pid\": 20, \"dcid\": 21, \"mid\": 102, \"side\": 2, \"permanentType\": 1, \"active\": 1, \"position\": 7, \"power\": 1, \"health\": 1}]}");
+				Reply(client, 2015, "{\"id\": 12015, \"body\": {\"side\": 1, \"chat_number\": 3}}", "{\"id\": 20002, \"body\": {\"side\": 2, \"chat_number\": 5}}",
+					opponentPlays, "{\"id\": 20001, \"body\": {\"targetInfoList\": [{\"targetType\": 0, \"targetId\": 20}]}}");
 				BattleStage stage = Ready(client);
 				UILabel button = new UnityEngine.GameObject("3").AddComponent<UILabel>();
+				var exceptions = new List<string>();
+				UnityEngine.Application.RegisterLogCallback((text, stack, type) => { if (type == UnityEngine.LogType.Exception || type == UnityEngine.LogType.Error) exceptions.Add(text); });
 
 				stage.subscene.OnSendChat(button);
 				Assert.True(client.RunUntil(() => stage.subscene.widgets.radiomesseage.text == "wait!!!"), "the opponent's chat was not shown");
 				StandInServer.Call chat = Packets(client).Find(p => p.Name == "2015");
 				Assert.Equal(3, Convert.ToInt32(chat.Map["chat_number"]));
+				Assert.True(client.RunUntil(() => stage.subscene.widgets.eyeIcon.gameObject.activeSelf, 10), "the opponent's focus was not shown");
+				Assert.Equal(20, stage.opponent.permanents.Single().pid);
+				Assert.Empty(stage.opponent.hands);
+				Assert.Empty(exceptions);
 
 				stage.SetFocus(0, stage.opponent.champion.pid);
 				Assert.True(client.RunUntil(() => Packets(client).Exists(p => p.Name == "2016")), "the focus was not sent");
