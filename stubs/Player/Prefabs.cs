@@ -124,6 +124,11 @@ namespace StandInPlayer
 				foreach (GameObject result in new[] { finish.winContainer, finish.loseContainer, finish.gambitWinContainer, finish.gambitLoseContainer }) {
 					result.AddComponent<Animator>();
 				}
+				// Each card detail panel is a UIPanel; the focus eye is hidden until a focus shows it.
+				foreach (CardDetailPanel detail in new[] { scene.widgets.cardDetailPanel_L, scene.widgets.cardDetailPanel_C, scene.widgets.cardDetailPanel_R }) {
+					detail.gameObject.AddComponent<UIPanel>();
+				}
+				scene.widgets.eyeIcon.gameObject.SetActive(false);
 			});
 			StandIn.RegisterPrefab("SubScene3Ds/BattleStage", go => {
 				StageController3D stage = go.GetComponent<BattleStage>().stage3D;
