@@ -8,7 +8,8 @@
 //   tree                           prints the live hierarchy with the text of each label
 //   wait <seconds>                 runs frames for that long before the next command
 //   quit
-// An <object> is a name or a path ending in it (Parent/Child); "name#n" is the n-th active one, as `tree` numbers them.
+// An <object> is a name or a path ending in it (Parent/Child), in double quotes where it has spaces; "name#n" is the
+// n-th active one, as `tree` numbers them.
 // Usage: dotnet run --project stubs/Player [dataFolder] [--scene Name] [--location latitude,longitude]
 //   --location gives the device's position (the location service is off without it).
 using System;
@@ -64,7 +65,7 @@ namespace StandInPlayer
 					last = now;
 					string command;
 					if (now >= waitUntil && commands.TryTake(out command)) {
-						string[] words = command.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+						string[] words = Words(command);
 						if (words.Length == 0) {
 							continue;
 						}
@@ -82,6 +83,28 @@ namespace StandInPlayer
 				PlayerPrefs.Save();
 			}
 			return 0;
+		}
+
+		/// <summary>The command's word, its object (in double quotes where the name has spaces) and the rest.</summary>
+		static string[] Words(string command)
+		{
+			var words = new List<string>();
+			string rest = command.Trim();
+			for (int i = 0; i < 2 && rest.Length > 0; i++) {
+				int end = i == 1 && rest[0] == '"' && rest.IndexOf('"', 1) > 0 ? rest.IndexOf('"', 1) : -1;
+				if (end > 0) {
+					words.Add(rest.Substring(1, end - 1));
+					rest = rest.Substring(end + 1).TrimStart();
+				} else {
+					int space = rest.IndexOf(' ');
+					words.Add(space < 0 ? rest : rest.Substring(0, space));
+					rest = space < 0 ? "" : rest.Substring(space + 1).TrimStart();
+				}
+			}
+			if (rest.Length > 0) {
+				words.Add(rest);
+			}
+			return words.ToArray();
 		}
 
 		/// <summary>Runs one typed command and returns what it prints.</summary>
