@@ -89,7 +89,7 @@ namespace UnityEngine
 		{
 			state = stateName;
 			foreach (StateExit e in exits)
-				if (e.state == stateName) StandIn.QueueStateExit(e.seconds, () => { if (state == e.state && !destroyed) state = e.next; });
+				if (e.state == stateName) StandIn.QueueClipEnd(e.seconds, () => { if (state == e.state && !destroyed) state = e.next; });
 		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { AnimatorStateInfo i = new AnimatorStateInfo(); i.stateName = state; return i; }
 		public void SetBool(string name, bool value) { Set(name, value, false); }
@@ -104,7 +104,11 @@ namespace UnityEngine
 			parameters[name] = value;
 			if (changed)
 				foreach (ClipEvent e in clipEvents)
-					if (e.parameter == name) StandIn.QueueClipEvent(this, e.function, e.seconds);
+					if (e.parameter == name)
+					{
+						string function = e.function;
+						StandIn.QueueClipEnd(e.seconds, () => { if (!destroyed && gameObject.activeInHierarchy) gameObject.SendMessage(function); });
+					}
 		}
 	}
 

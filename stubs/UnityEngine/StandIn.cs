@@ -99,23 +99,13 @@ namespace UnityEngine
 		{
 			animator.exits.Add(new Animator.StateExit { state = state, seconds = clipSeconds, next = next });
 		}
-		static List<KeyValuePair<float, Action>> stateExits = new List<KeyValuePair<float, Action>>();
-		internal static void QueueStateExit(float seconds, Action exit) { stateExits.Add(new KeyValuePair<float, Action>(Time.time + seconds, exit)); }
-		static List<KeyValuePair<Animator, InvokeEntry>> clipEvents = new List<KeyValuePair<Animator, InvokeEntry>>();
-		internal static void QueueClipEvent(Animator animator, string function, float seconds)
+		// What happens when an animator's clip ends: a clip event, or a state going on to the next.
+		static List<KeyValuePair<float, Action>> clipEnds = new List<KeyValuePair<float, Action>>();
+		internal static void QueueClipEnd(float seconds, Action end) { clipEnds.Add(new KeyValuePair<float, Action>(Time.time + seconds, end)); }
+		static void RunClipEnds()
 		{
-			clipEvents.Add(new KeyValuePair<Animator, InvokeEntry>(animator, new InvokeEntry { name = function, time = Time.time + seconds }));
-		}
-		static void RunClipEvents()
-		{
-			foreach (KeyValuePair<float, Action> e in stateExits.ToArray())
-				if (Time.time >= e.Key && stateExits.Remove(e)) e.Value();
-			foreach (KeyValuePair<Animator, InvokeEntry> e in clipEvents.ToArray())
-			{
-				if (Time.time < e.Value.time) continue;
-				clipEvents.Remove(e);
-				if (!e.Key.destroyed && e.Key.gameObject.activeInHierarchy) e.Key.gameObject.SendMessage(e.Value.name);
-			}
+			foreach (KeyValuePair<float, Action> e in clipEnds.ToArray())
+				if (Time.time >= e.Key && clipEnds.Remove(e)) e.Value();
 		}
 
 		// The position the location device reports (until Reset, it has none and is off).
@@ -139,8 +129,7 @@ namespace UnityEngine
 			liveObjects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
-			clipEvents.Clear();
-			stateExits.Clear();
+			clipEnds.Clear();
 			destroyQueue.Clear();
 			loads.Clear();
 			if (clearScenes) { scenes.Clear(); sceneNames.Clear(); Resources.prefabBuilders.Clear(); }
@@ -178,7 +167,7 @@ namespace UnityEngine
 				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "Update");
 			RunCoroutines(false);
 			RunInvokes();
-			RunClipEvents();
+			RunClipEnds();
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "LateUpdate");
 			// The OnGUI pass, with the button press named since the last one.
