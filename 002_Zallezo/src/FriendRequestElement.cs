@@ -50,6 +50,7 @@ namespace Zallezo
 		public void OnAvatarClick()
 		{
 			Singleton<TemporaryData>.Instance.selectedUserId = _friendRequest.uid;
+			Singleton<TemporaryData>.Instance.selectedFriend = new FriendInfo { uid = _friendRequest.uid, title_id = _friendRequest.title_id };
 			Singleton<TemporaryData>.Instance.isBlockingUser = false;
 			viewDetail();
 		}

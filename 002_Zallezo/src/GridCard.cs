@@ -15,6 +15,9 @@ namespace Zallezo
 
 		public bool revealFlg;
 
+		// The slot each card lies on: its Animator and CommonCardReveal play the card's reveal.
+		public GameObject cardSlotPrefab;
+
 		[HideInInspector]
 		public List<CommonCard> commonCardList = new List<CommonCard>();
 
@@ -26,7 +29,8 @@ namespace Zallezo
 			EmptyGrid();
 			for (int i = 0; i < cardList.Count; i++)
 			{
-				var go = new GameObject("Card" + i);
+				var go = (GameObject)Instantiate(cardSlotPrefab);
+				go.name = "Card" + i;
 				go.layer = gameObject.layer;
 				go.transform.parent = transform;
 				go.transform.localPosition = new Vector3(i * cellWidth, 0f, 0f);

@@ -84,6 +84,7 @@ namespace Zallezo
 						request.Init(mess);
 						request.denyFriend +=DenyFriendRequest;
 						request.addFriend +=AddFriend;
+						request.viewDetail += friendSS.UserDetail;
 						NGUITools.BringForward(obj);
 					}
 				}

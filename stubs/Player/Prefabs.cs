@@ -28,7 +28,12 @@ namespace StandInPlayer
 				menu.title = "MENU";
 				News(menu.newsManager);
 			});
-			StandIn.RegisterPrefab("SubScenes/ConfigSubScene", go => Whole(go).AddComponent<SocialLogin>());
+			StandIn.RegisterPrefab("SubScenes/ConfigSubScene", go => {
+				// The volume sliders call their handlers when moved.
+				ConfigSubScene config = Whole(go).AddComponent<SocialLogin>().GetComponent<ConfigSubScene>();
+				config.bgm.onChange.Add(new EventDelegate(config, "OnBGMValueChange"));
+				config.se.onChange.Add(new EventDelegate(config, "OnSeValueChange"));
+			});
 			StandIn.RegisterPrefab("SubScenes/QuestListSubScene", go => {
 				Whole(go).GetComponent<QuestListSubScene>().questlistManager.questPrefab = Resources.Load<GameObject>("QuestBase");
 			});

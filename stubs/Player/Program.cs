@@ -2,10 +2,11 @@
 // splash scene (or the scene named with --scene, as the editor opens one) and runs frames in real time, reading typed
 // commands that stand in for touches, keys and the immediate-mode GUI:
 //   call <object> <method> [arg]   SendMessage on the named GameObject, as a wired button does
-//   set <object> <text>            sets the UIInput or UILabel on that object
+//   set <object> <text>            sets the UIInput or UILabel on that object, or moves its UISlider to the number
 //   key <KeyCode>                  presses a key for one frame (d, F8, Return...)
 //   gui <text>                     presses the immediate-mode GUI button drawn with that text ("text#n": the n-th one)
-//   tree                           prints the live hierarchy with the text of each label
+//   tree                           prints the live hierarchy with the text of each label or input, then the texts that the
+//                                  last OnGUI pass drew (labels, boxes, buttons)
 //   wait <seconds>                 runs frames for that long before the next command
 //   quit
 // An <object> is a name or a path ending in it (Parent/Child), in double quotes where it has spaces; "name#n" is the
@@ -118,6 +119,10 @@ namespace StandInPlayer
 				foreach (Transform root in Roots()) {
 					Print(root, 0, text, seen);
 				}
+				// What the last OnGUI pass drew.
+				foreach (string drawn in StandIn.GuiTexts()) {
+					text.Append("OnGUI \"").Append(drawn).Append('"').AppendLine();
+				}
 				return text.ToString();
 			case "key":
 				KeyCode key;
@@ -153,12 +158,16 @@ namespace StandInPlayer
 				string value = words.Length > 2 ? words[2] : "";
 				UIInput input = target.GetComponent<UIInput>();
 				UILabel label = target.GetComponent<UILabel>();
+				UISlider slider = target.GetComponent<UISlider>();
 				if (input != null) {
 					input.value = value;
 				} else if (label != null) {
 					label.text = value;
+				} else if (slider != null) {
+					// As a drag does: the slider's onChange runs.
+					slider.value = float.Parse(value, CultureInfo.InvariantCulture);
 				} else {
-					return "no UIInput or UILabel on " + words[1];
+					return "no UIInput, UILabel or UISlider on " + words[1];
 				}
 				return "set " + words[1];
 			}
@@ -241,8 +250,10 @@ namespace StandInPlayer
 				}
 			}
 			UILabel label = t.GetComponent<UILabel>();
-			if (label != null && !string.IsNullOrEmpty(label.text)) {
-				text.Append(" \"").Append(label.text).Append('"');
+			UIInput input = t.GetComponent<UIInput>();
+			string shown = label != null ? label.text : input != null ? input.value : null;
+			if (!string.IsNullOrEmpty(shown)) {
+				text.Append(" \"").Append(shown).Append('"');
 			}
 			text.AppendLine();
 			foreach (Transform child in t) {

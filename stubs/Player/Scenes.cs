@@ -3,6 +3,7 @@
 // filled by child objects), with the inspector values the start chain reads set here.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Zallezo;
 
@@ -31,7 +32,7 @@ namespace StandInPlayer
 			{ "OverlayFade", new[] { typeof(UIPanel) } },
 			{ "HeaderController", new[] { typeof(UIPanel) } },
 			{ "FooterController", new[] { typeof(UIPanel) } },
-			{ "CameraManager", new[] { typeof(UICamera), typeof(BattleCamera3D) } },
+			{ "CameraManager", new[] { typeof(UICamera), typeof(BattleCamera3D), typeof(VFXCamera) } },
 			{ "LightManager", new[] { typeof(Animator) } },
 		};
 
@@ -48,13 +49,18 @@ namespace StandInPlayer
 				splash.dontFadeDuration = 0.5f;
 			});
 
+			// The server settings' presets, each at the game-server stand-in; Awake takes the Release one.
+			StandIn.RegisterPrefab("SystemSetting", go => {
+				var presets = (List<SystemSetting.SettingData>)typeof(SystemSetting).GetField("defaultDataList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(go.GetComponent<SystemSetting>());
+				foreach (Zallezo.PublishType type in new[] { Zallezo.PublishType.Develop, Zallezo.PublishType.Public, Zallezo.PublishType.Release }) {
+					presets.Add(new SystemSetting.SettingData { publishType = type, host = host, port = port });
+				}
+			});
 			StandIn.RegisterScene("ApplicationCore", core = () => {
 				Transform root = Place("ApplicationCore", null).transform;
 				foreach (string name in coreObjects) {
 					Place(name, root);
 				}
-				SystemSetting.host = host;
-				SystemSetting.port = port;
 			});
 
 			StandIn.RegisterScene("Main", () => {
@@ -91,7 +97,7 @@ namespace StandInPlayer
 				// The box's animator is on the box; each cover state's clip ends with its MoveComplete event.
 				BoxController boxController = root.GetComponentInChildren<BoxController>();
 				UnityEngine.Object.DestroyImmediate(boxController.animator.gameObject);
-				boxController.animator = boxController.gameObject.AddComponent<Animator>();
+				boxController.animator = BoxAnimator(boxController.gameObject);
 				StandIn.AddClipEvent(boxController.animator, "state", 0.5f, "MoveComplete");
 				BoxController.Widgets box = boxController.widgets;
 				box.fieldFrameCollidersObj.AddComponent<UIEventTrigger>();
@@ -126,6 +132,18 @@ namespace StandInPlayer
 				list.Add(new SubSceneManager.SubSceneInfo { name = type, group = group, prefabName = prefab });
 			}
 			return list;
+		}
+
+		/// <summary>The box's animator with its controller's transitions: the state named by BoxState follows the "state"
+		/// value, from normal.</summary>
+		static Animator BoxAnimator(GameObject go)
+		{
+			Animator animator = go.AddComponent<Animator>();
+			foreach (Zallezo.BoxState state in Enum.GetValues(typeof(Zallezo.BoxState))) {
+				StandIn.AddTransition(animator, "state", (int)state, state.ToString());
+			}
+			animator.Play(Zallezo.BoxState.normal.ToString());
+			return animator;
 		}
 
 		static GameObject Place(string className, Transform parent)

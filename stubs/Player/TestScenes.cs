@@ -138,8 +138,7 @@ namespace StandInPlayer
 			Scene("TestBoxController", "TestBoxController", go => {
 				TestBoxController box = go.GetComponent<TestBoxController>();
 				Object.DestroyImmediate(box.animator.gameObject);
-				box.animator = go.AddComponent<Animator>();
-				box.animator.Play(BoxState.normal.ToString());
+				box.animator = BoxAnimator(go);
 			});
 		}
 
@@ -161,7 +160,7 @@ namespace StandInPlayer
 		static void Lights()
 		{
 			Place("LightManager", null);
-			Place("CameraManager", null).AddComponent<VFXCamera>();
+			Place("CameraManager", null);
 		}
 
 		/// <summary>A statue on its pedestal, as the battle stage's pool makes them, in a row.</summary>

@@ -1,7 +1,7 @@
 // Stands in for the engine's animation and particles (Animation, Animator, AnimatorStateInfo, AnimationCurve, Keyframe,
 // ParticleSystem): the values set are kept and curves evaluate for real; nothing moves by itself, but a clip's end event
 // that the start gives an animator is raised when the clip would end, and a state the start gives an exit goes on to the
-// next state then.
+// next state then; a transition the start gives leads to its state when its parameter takes its value.
 using System;
 using System.Collections.Generic;
 
@@ -83,6 +83,14 @@ namespace UnityEngine
 			public string next;
 		}
 		internal List<StateExit> exits = new List<StateExit>();
+		// A transition of the controller: the parameter set to the value leads to the state. StandIn.AddTransition sets it.
+		internal class Transition
+		{
+			public string parameter;
+			public object value;
+			public string state;
+		}
+		internal List<Transition> transitions = new List<Transition>();
 
 		string state;
 		public void Play(string stateName)
@@ -102,6 +110,8 @@ namespace UnityEngine
 			object old;
 			bool changed = trigger || !parameters.TryGetValue(name, out old) || !Equals(old, value);
 			parameters[name] = value;
+			foreach (Transition t in transitions)
+				if (t.parameter == name && Equals(t.value, value) && state != t.state) Play(t.state);
 			if (changed)
 				foreach (ClipEvent e in clipEvents)
 					if (e.parameter == name)

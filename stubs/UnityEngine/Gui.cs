@@ -1,5 +1,8 @@
-// Stands in for the engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUILayoutOption): nothing is drawn;
-// a button is pressed in the OnGUI pass after StandIn.PressGuiButton named its text.
+// Stands in for the engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUILayoutOption): nothing is drawn,
+// but the texts of the labels, boxes and buttons of the last OnGUI pass are kept (StandIn.GuiTexts); a button is pressed
+// in the OnGUI pass after StandIn.PressGuiButton named its text.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class GUIStyle
@@ -26,17 +29,21 @@ namespace UnityEngine
 		// The text of the button pressed in this OnGUI pass; the first button drawn with it takes the press, or the n-th
 		// with "text#n" (two buttons of one text are two places on the screen).
 		static string pressedText;
-		static int drawn;
-		internal static string pressed { get { return pressedText; } set { pressedText = value; drawn = 0; } }
+		static int pressDrawn;
+		internal static string pressed { get { return pressedText; } set { pressedText = value; pressDrawn = 0; } }
+		// The texts drawn in this OnGUI pass, and in the last whole one.
+		internal static List<string> drawing = new List<string>();
+		internal static string[] drawn = new string[0];
 		internal static bool Press(string text)
 		{
+			drawing.Add(text);
 			if (pressed == null) return false;
 			int hash = pressed.LastIndexOf('#'), n;
 			if (!(hash > 0 && int.TryParse(pressed.Substring(hash + 1), out n))) {
 				hash = pressed.Length;
 				n = 1;
 			}
-			if (text != pressed.Substring(0, hash) || ++drawn < n) return false;
+			if (text != pressed.Substring(0, hash) || ++pressDrawn < n) return false;
 			pressed = null;
 			return true;
 		}
@@ -64,7 +71,7 @@ namespace UnityEngine
 		public static void FlexibleSpace() { }
 
 		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Press(text); }
-		public static void Label(string text, params GUILayoutOption[] options) { }
-		public static void Box(string text, params GUILayoutOption[] options) { }
+		public static void Label(string text, params GUILayoutOption[] options) { GUI.drawing.Add(text); }
+		public static void Box(string text, params GUILayoutOption[] options) { GUI.drawing.Add(text); }
 	}
 }

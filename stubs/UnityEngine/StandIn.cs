@@ -99,6 +99,11 @@ namespace UnityEngine
 		{
 			animator.exits.Add(new Animator.StateExit { state = state, seconds = clipSeconds, next = next });
 		}
+		// Gives the animator's controller a transition to the state, taken when the parameter is set to the value.
+		public static void AddTransition(Animator animator, string parameter, object value, string state)
+		{
+			animator.transitions.Add(new Animator.Transition { parameter = parameter, value = value, state = state });
+		}
 		// What happens when an animator's clip ends: a clip event, or a state going on to the next.
 		static List<KeyValuePair<float, Action>> clipEnds = new List<KeyValuePair<float, Action>>();
 		internal static void QueueClipEnd(float seconds, Action end) { clipEnds.Add(new KeyValuePair<float, Action>(Time.time + seconds, end)); }
@@ -113,6 +118,9 @@ namespace UnityEngine
 		{
 			LocationService.setting = new LocationInfo { lat = latitude, lon = longitude };
 		}
+
+		// The texts that the last OnGUI pass drew: its labels, boxes and buttons, in order.
+		public static string[] GuiTexts() { return GUI.drawn; }
 
 		static Queue<string> guiPresses = new Queue<string>();
 		// Presses the immediate-mode GUI button drawn with that text in the next OnGUI pass.
@@ -172,8 +180,10 @@ namespace UnityEngine
 				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "LateUpdate");
 			// The OnGUI pass, with the button press named since the last one.
 			lock (guiPresses) GUI.pressed = guiPresses.Count > 0 ? guiPresses.Dequeue() : null;
+			GUI.drawing.Clear();
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "OnGUI");
+			GUI.drawn = GUI.drawing.ToArray();
 			GUI.pressed = null;
 			RunCoroutines(true);
 			RunDestroys();

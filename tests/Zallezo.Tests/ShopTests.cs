@@ -241,7 +241,12 @@ namespace Zallezo.Tests
 			using (var client = new Client()) {
 				Answer(client, Packs, "[]");
 				client.Api("PackOpen", "{\"cardInfoList\": [{\"mid\": 102, \"num\": 1, \"newFlag\": 1}, {\"mid\": 103, \"num\": 1, \"newFlag\": 0}]}");
+				// Card 102 is rare.
+				string master = Path.Combine(client.Server.DataFolder, "files", "master", "m_card.csv");
+				File.WriteAllText(master, File.ReadAllText(master).Replace("102,Field Scout,,,c102,0,1,", "102,Field Scout,,,c102,0,2,"));
 				client.StartToMainMenu();
+				var played = new List<string>();
+				Application.RegisterLogCallback((text, stack, type) => played.Add(text));
 				Shop(client).OnClickChooseOpenPack();
 				ChooseOpenPackSubScene choose = Reach<ChooseOpenPackSubScene>(client, SSType.ChooseOpenPack);
 
@@ -265,6 +270,10 @@ namespace Zallezo.Tests
 					card.SendMessage("OnClick");
 					Assert.Equal(0f, card.transform.localEulerAngles.y);
 				}
+				// Each card's slot plays its rarity's reveal and sound.
+				client.Run(0.5f);
+				Assert.Contains("Play SE:GLA16_Shop_RevealGem_Rare", played);
+				Assert.Contains("Play SE:GLA07_Deck_Click", played);
 				Assert.True(client.RunUntil(() => panel.drawnList[0].isSelectParticle), "the cards were not offered");
 				client.Run(1.5f);
 				reveal.OnCloseBtnClick();

@@ -78,6 +78,7 @@ namespace Zallezo.Tests
 					+ "{'message_id':9,'uid':22,'subject':'Add me','state':1,'senttime':200},{'message_id':10,'uid':23,'subject':'Other','state':2,'senttime':100},"
 					+ "{'message_id':11,'uid':24,'subject':'Early','state':0,'senttime':50}],'pagenum':1,'pagemax':1}");
 				Api(client, "MessageOpen", "{'message':'Hi','packnum':4,'cardInfoList':[]}");
+				Api(client, "GetUserInfo", "{'userInfo':{'userId':22,'userName':'Bea'}}");
 				FriendSubScene scene = OpenFriendScreen(client);
 				MessageList list = scene.mesgWD.GetComponent<MessageList>();
 				Sent(client, "MessageList", () => scene.OnClickMesgBtn());
@@ -86,6 +87,12 @@ namespace Zallezo.Tests
 				Assert.Equal(new[] { "Early", "Late" }, list.GetComponentsInChildren<MessageElement>().Select(e => e.title.text));
 				FriendRequestElement request = list.GetComponentInChildren<FriendRequestElement>();
 				Assert.Equal("From: 22", request.from.text);
+				// The sender's avatar opens their detail.
+				Assert.Equal(22, Int(Sent(client, "GetUserInfo", () => request.OnAvatarClick()), "userId"));
+				Assert.True(client.RunUntil(() => Label(scene.userDetaiWD.transform, "UserName") == "User Name:Bea"));
+				Sent(client, "MessageList", () => scene.OnClickMesgBtn());
+				Assert.True(client.RunUntil(() => list.GetComponentsInChildren<MessageElement>().Length == 2));
+				request = list.GetComponentInChildren<FriendRequestElement>();
 
 				Func<MessageElement> late = () => list.GetComponentsInChildren<MessageElement>().LastOrDefault();
 				Func<Action, bool> reloads = action => { MessageElement shown = late(); action(); return client.RunUntil(() => late() != null && late() != shown); };

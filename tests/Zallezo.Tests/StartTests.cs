@@ -84,6 +84,10 @@ namespace Zallezo.Tests
 					client.Run(1f / 30f);
 				}
 				Assert.Equal(1f, ui.alpha);
+				// A preset puts its server back in the fields.
+				panel.inp_host.value = "custom.invalid";
+				panel.OnClickLoadDevelop();
+				Assert.Equal(StandInServer.Host + ":" + client.Server.HttpPort, panel.inp_host.value + ":" + panel.inp_port.value);
 				panel.inp_port.value = other.HttpPort.ToString();
 				panel.OnClickConfirm();
 				Assert.Equal(0f, ui.alpha);
