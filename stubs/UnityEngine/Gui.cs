@@ -29,11 +29,11 @@ namespace UnityEngine
 		// The text of the button pressed in this OnGUI pass; the first button drawn with it takes the press, or the n-th
 		// with "text#n" (two buttons of one text are two places on the screen).
 		static string pressedText;
-		static int pressDrawn;
-		internal static string pressed { get { return pressedText; } set { pressedText = value; pressDrawn = 0; } }
+		static int drawn;
+		internal static string pressed { get { return pressedText; } set { pressedText = value; drawn = 0; } }
 		// The texts drawn in this OnGUI pass, and in the last whole one.
 		internal static List<string> drawing = new List<string>();
-		internal static string[] drawn = new string[0];
+		internal static string[] lastPass = new string[0];
 		internal static bool Press(string text)
 		{
 			drawing.Add(text);
@@ -43,7 +43,7 @@ namespace UnityEngine
 				hash = pressed.Length;
 				n = 1;
 			}
-			if (text != pressed.Substring(0, hash) || ++pressDrawn < n) return false;
+			if (text != pressed.Substring(0, hash) || ++drawn < n) return false;
 			pressed = null;
 			return true;
 		}

@@ -120,7 +120,7 @@ namespace UnityEngine
 		}
 
 		// The texts that the last OnGUI pass drew: its labels, boxes and buttons, in order.
-		public static string[] GuiTexts() { return GUI.drawn; }
+		public static string[] GuiTexts() { return GUI.lastPass; }
 
 		static Queue<string> guiPresses = new Queue<string>();
 		// Presses the immediate-mode GUI button drawn with that text in the next OnGUI pass.
@@ -183,7 +183,7 @@ namespace UnityEngine
 			GUI.drawing.Clear();
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.started && mb.onEnabled && !mb.destroyed) Call(mb, "OnGUI");
-			GUI.drawn = GUI.drawing.ToArray();
+			GUI.lastPass = GUI.drawing.ToArray();
 			GUI.pressed = null;
 			RunCoroutines(true);
 			RunDestroys();
