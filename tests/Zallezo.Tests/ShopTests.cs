@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using GameServer;
 using Prime31;
 using UnityEngine;
@@ -15,22 +16,28 @@ namespace Zallezo.Tests
 		const string Gems = "{\"type\": 1, \"id\": 1, \"num\": 4, \"name\": \"Gem\"}";
 		const string SellPacks = "[{\"productId\": \"pack_1\", \"name\": \"Fire Pack\", \"objectType\": 2, \"objectId\": 1, \"objectNum\": 1},"
 			+ " {\"productId\": \"pack_5\", \"name\": \"Fire Pack\", \"objectType\": 2, \"objectId\": 1, \"objectNum\": 5}]";
-		/// <summary>The shipped GameStart's (and HeartBeat's) items and sale items, which Answer replaces: Packs and Gems, and SellPacks.</summary>
-		internal const string Items = "\"itemInfoList\": [\n\t\t" + Packs + ",\n\t\t" + Gems + "\n\t]";
-		static readonly string Sales = "\"sellItemList\": " + SellPacks.Replace("[", "[\n\t\t").Replace(", {", ",\n\t\t{").Replace("]", "\n\t]");
 		const string NewCard = "{\"cardInfoList\": [{\"mid\": 102, \"num\": 1, \"newFlag\": 1}], \"packnum\": 5}";
 
 		/// <summary>The server's GameStart (and HeartBeat) with these items and sale items; with replace, more GameStart text swapped.</summary>
 		static void Answer(Client client, string items, string sellItems, params string[] replace)
 		{
 			string gameStart = File.ReadAllText(Path.Combine(client.Server.DataFolder, "api", "GameStart.json"));
-			gameStart = gameStart.Replace(Items, "\"itemInfoList\": [" + items + "]").Replace(Sales, "\"sellItemList\": " + sellItems);
 			for (int i = 0; i < replace.Length; i += 2) {
 				gameStart = gameStart.Replace(replace[i], replace[i + 1]);
 			}
-			client.Api("GameStart", gameStart);
-			string heartBeat = File.ReadAllText(Path.Combine(client.Server.DataFolder, "api", "HeartBeat.json"));
-			client.Api("HeartBeat", heartBeat.Replace(Items, "\"itemInfoList\": [" + items + "]"));
+			client.Api("GameStart", With(gameStart, items, sellItems));
+			client.Api("HeartBeat", With(File.ReadAllText(Path.Combine(client.Server.DataFolder, "api", "HeartBeat.json")), items, null));
+		}
+
+		/// <summary>The answer with these items (and sale items) in place of the shipped ones.</summary>
+		internal static string With(string json, string items, string sellItems)
+		{
+			JsonNode answer = JsonNode.Parse(json);
+			answer["itemInfoList"] = JsonNode.Parse("[" + items + "]");
+			if (sellItems != null) {
+				answer["sellItemList"] = JsonNode.Parse(sellItems);
+			}
+			return answer.ToJsonString();
 		}
 
 		static T Reach<T>(Client client, SSType type) where T : SubScene
