@@ -41,6 +41,7 @@ namespace Zallezo.Tests
 			using (var client = new Client()) {
 				client.StartToMainMenu();
 				NormalMatchSubScene match = Go<NormalMatchSubScene>(client, SSType.NormalMatch);
+				Socket(client, 1000, "[]");
 				Socket(client, 1010, "[{\"id\": 11010, \"body\": {\"result\": 0}}]");
 				match.OnClickStart();
 				Assert.True(client.RunUntil(() => Packets(client).Length == 1, 2));
