@@ -232,9 +232,8 @@ namespace Zallezo
             string platform = model.deviceInfo.platform.ToString();
             string osVer = model.deviceInfo.osVer.ToString();
             string model1 = model.deviceInfo.deviceName;
-            // DateTime.Now is local time, so this seconds count is offset from true Unix time by
-            // the device's UTC offset.
-            TimeSpan span = DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0);
+            // DateTime.UtcNow is UTC, so this seconds count is true Unix time on any device.
+            TimeSpan span = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             long unixtime = (long)span.TotalSeconds;
 
             info.Add("device_type", platform);
