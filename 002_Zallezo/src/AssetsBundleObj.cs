@@ -79,7 +79,7 @@ public class AssetsBundleObj : MonoBehaviourSingleton<AssetsBundleObj>{
 			}
 
 			string name = Path.GetFileName(assetPath);
-			_texture = bundle.Load(name) as Texture2D;
+			_texture = bundle != null ? bundle.Load(name) as Texture2D : null;
 			
 			if(!_texture){
 				Debug.LogWarning("not found asset "+name+" in AssetsBundle");
@@ -132,7 +132,7 @@ public class AssetsBundleObj : MonoBehaviourSingleton<AssetsBundleObj>{
 			}
 
 			string name = Path.GetFileName(assetPath);
-			Material mat = bundle.Load(name) as Material;
+			Material mat = bundle != null ? bundle.Load(name) as Material : null;
 			
 			if(!mat){
 				Debug.LogWarning("not found asset "+name+" in AssetsBundle");
@@ -176,7 +176,9 @@ public class AssetsBundleObj : MonoBehaviourSingleton<AssetsBundleObj>{
 		}
 		
 		string name = Path.GetFileName(assetPath);
-		bgmList[pattern] = bundle.Load(name) as AudioClip;
+		if(bundle != null){
+			bgmList[pattern] = bundle.Load(name) as AudioClip;
+		}
 
 		audioWait.Remove(assetPath);
 
@@ -199,7 +201,9 @@ public class AssetsBundleObj : MonoBehaviourSingleton<AssetsBundleObj>{
 		}
 		
 		string name = Path.GetFileName(assetPath);
-		seList[pattern] = bundle.Load(name) as AudioClip;
+		if(bundle != null){
+			seList[pattern] = bundle.Load(name) as AudioClip;
+		}
 		
 		audioWait.Remove(assetPath);
 	}
@@ -230,7 +234,7 @@ public class AssetsBundleObj : MonoBehaviourSingleton<AssetsBundleObj>{
 			}
 
 			string name = Path.GetFileName(assetPath);
-			GameObject modelAsset = bundle.Load(name) as GameObject;
+			GameObject modelAsset = bundle != null ? bundle.Load(name) as GameObject : null;
 			if(!modelAsset){
 				Debug.LogWarning("not found asset "+name+" in AssetsBundle");
 			}
@@ -240,7 +244,7 @@ public class AssetsBundleObj : MonoBehaviourSingleton<AssetsBundleObj>{
 
 
 			//++ ParticleSmokeのデフォルトマテリアルの上書きと削除
-			ParticleSystem part = modelAsset.GetComponentInChildren<ParticleSystem>();
+			ParticleSystem part = modelAsset != null ? modelAsset.GetComponentInChildren<ParticleSystem>() : null;
 			if(part != null){
 				ParticleSystemRenderer pRender = (ParticleSystemRenderer)part.renderer;
 
@@ -260,8 +264,8 @@ public class AssetsBundleObj : MonoBehaviourSingleton<AssetsBundleObj>{
 
 			//++ 取得重なりが発生した場合、listPermanentModelWaitに積まれているDrawnPermanentにすべて適用する
 			foreach(DrawnPermanent dp in listPermanentModelWait[assetPath]){
-				// DrawnPermanent entries whose GameObject has been destroyed are skipped.
-				if(dp.gameObject == null){
+				// DrawnPermanent entries whose GameObject has been destroyed are skipped, as are all when no model loaded.
+				if(dp == null || modelAsset == null){
 					continue;
 				}
 
