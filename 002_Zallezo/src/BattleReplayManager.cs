@@ -23,10 +23,10 @@ namespace Zallezo {
 		}
 		
 		/// <summary>
-		/// The isQuestShowBtn argument is not stored; DrawQuest passes the field, which stays
-		/// false.
+		/// The isQuestShowBtn argument is stored in the field that DrawQuest passes on.
 		/// </summary>
 		public IEnumerator Init (bool isQuestShowBtn) {
+			this.isQuestShowBtn = isQuestShowBtn;
 			yield return base.StartCoroutine(CreateGrid());
 		}
 		
