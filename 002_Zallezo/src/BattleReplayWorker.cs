@@ -21,9 +21,9 @@ namespace Zallezo
 		{
 			this.binfo = MonoBehaviourSingleton<ApplicationModel>.Instance.battleInfo;
 			List<ServerToClientParam> paramList = BattleParamParser.ParseToClient(this.binfo.replayData);
-			// Takes the first message whose header is not Init; Find returns null when there is
+			// Takes the first message whose header is Init; Find returns null when there is
 			// none, and the next line would then throw.
-			ServerToClientParam initParam = paramList.Find((ServerToClientParam a) => { return a.header != ServerToClientHeader.Init; });
+			ServerToClientParam initParam = paramList.Find((ServerToClientParam a) => { return a.header == ServerToClientHeader.Init; });
 			this.binfo.replayYourSide = initParam.side;
 			// Live BoardInfo messages are dropped so the replay builds the board from the message
 			// stream itself.
