@@ -188,7 +188,7 @@ namespace Zallezo{
 			if(time_selectable > valuesSelected.cycleTime/2){
 				time_selectable  = -valuesSelected.cycleTime + time_selectable;
 			}
-			float powerNow = (((valuesSelected.powerMax - valuesSelected.powerMin) * valuesSelected.cycleTime *4 * time_selectable * time_selectable) + valuesSelected.powerMin);
+			float powerNow = (((valuesSelected.powerMax - valuesSelected.powerMin) *4 * time_selectable * time_selectable / (valuesSelected.cycleTime * valuesSelected.cycleTime)) + valuesSelected.powerMin);
 			preMats.mat_selectable.SetFloat("_RimPower",powerNow);
 			preMats.mat_guardSelectable.SetFloat("_RimPower",powerNow);
 		}
