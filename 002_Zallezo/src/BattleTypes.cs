@@ -416,7 +416,7 @@ namespace Zallezo {
 		{
 			data.PositionInfo pinfo = new data.PositionInfo();
 			pinfo.position = info.position;
-			pinfo.status = info.position;
+			pinfo.status = info.status;
 
 			return pinfo;
 		}
