@@ -397,7 +397,7 @@ namespace Zallezo
                     wgt.CardAttackDefense.gameObject.SetActive(false);
                 }
             }
-            else if (cardInfo.spellType == 3)
+            else if (cardInfo.spellType == 3 || cardInfo.spellType == 4 || cardInfo.spellType == 5)
             {
 				if (wgt.CardAttackDefense != null)
 				{
