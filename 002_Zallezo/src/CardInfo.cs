@@ -57,6 +57,8 @@ namespace Zallezo
 			num = info.num;
 			this.inDeckNum = info.inDeckNum;
 			this.name = info.name;
+			this.token = info.token;
+			this.enableFlag = info.enableFlag;
 			this.rarity = info.rarity;
 			this.spellType = info.spellType;
 			this.faction = info.faction;
