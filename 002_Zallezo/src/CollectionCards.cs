@@ -458,7 +458,7 @@ namespace Zallezo
 			{
 				num3 = 0;
 			}
-			list = list.GetRange(currentPage * cardPerPage, num3);
+			list = (num3 > 0) ? list.GetRange(currentPage * cardPerPage, num3) : new List<CardInfo>();
 			gridPage.Init(list, null);
 		}
 
