@@ -49,8 +49,8 @@ namespace Zallezo
 		void Start()
 		{
 			// Hooks the socket callbacks even though the panel starts hidden, so send and receive
-			// names are tracked from the first packet; pressing Debug calls initMenu again and
-			// adds a second set of handlers.
+			// names are tracked from the first packet; pressing Debug calls initMenu again, which
+			// replaces them rather than adding a second set.
 			initMenu();
 
 			// userInfo may still be null at startup; uid then stays empty until something else
@@ -158,6 +158,7 @@ namespace Zallezo
 		#region OTHERS
 		void initMenu()
 		{
+			closeMenu();
 			MonoBehaviourSingleton<SocketManager>.Instance.onSendHandler		+= onSend;
 			MonoBehaviourSingleton<SocketManager>.Instance.onParseFinishHandler	+= onParseFinish;
 			MonoBehaviourSingleton<SocketManager>.Instance.onTimeoutHandler		+= onTimeOut;
