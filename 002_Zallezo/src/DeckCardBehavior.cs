@@ -111,6 +111,7 @@ namespace Zallezo
 		public void MoveTobefore()
 		{
 			isMoving = true;
+			LeanTween.moveLocal(base.gameObject, localPosBeforeTocuh, 0.7f);
             LeanTween.delayedCall(0.7f, () => {
                 isMoving = false; });
 		}
