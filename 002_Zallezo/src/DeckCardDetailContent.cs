@@ -79,7 +79,7 @@ namespace Zallezo
 					manaCostIcon_L.gameObject.SetActive(false);
 					manaCostIcon.gameObject.SetActive(true);
 					// An info of "-" means the card has no skill text, so the no-skill label is
-					// shown instead. Nothing here resets it for the next card.
+					// shown instead. The else branch restores the skill text for the next card.
 					if (_cardInfo.info == "-")
 					{
 						Label.gameObject.SetActive(false);
@@ -89,6 +89,8 @@ namespace Zallezo
 					else
 					{
 						Label.gameObject.SetActive(true);
+						LabelObj.SetActive(true);
+						notSkillLabel.gameObject.SetActive(false);
 						Label.text = _cardInfo.info;
 					}
 				}
