@@ -154,6 +154,8 @@ namespace Zallezo
             DeckRotateGrid.cardEvent -= OnCardEventRotateGrid;
 				GemCaseVelvet.cardEvent -= OnCardEventDeckDetail;
             DeckFactionCase.onMoveComplete -= OnFactionMoveComplete;
+            if (deckEditor != null && deckEditor.selectedChampion.drawnCard != null)
+                deckEditor.selectedChampion.drawnCard.drawnCardEvent -= OnCardEventChampion;
         }
 
         #endregion
