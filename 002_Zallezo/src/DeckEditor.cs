@@ -660,8 +660,8 @@ namespace Zallezo
 		/// </summary>
 		public void onClickDoneButton()
 		{
-			// This class never resets the field after it is set. Any later successful
-			// DeckEditService response, including one from ReNameDeck, runs this callback too.
+			// ReNameDeck clears the field, so a later rename response does not run this
+			// callback.
 			saveDeckCallBack = () =>
 			{
 				_isEdited = false;
@@ -818,6 +818,7 @@ namespace Zallezo
 		/// </summary>
 		public void ReNameDeck(List<SendCardData> requestDeckInfoList)
 		{
+			saveDeckCallBack = null;
 			var service = new Zallezo.ProtocolService.DeckEditService();
 			service.onReceiveResponse		+= OnReceiveResponse;
 			service.onReceiveResponseError	+= OnReceiveResponseError;
@@ -930,9 +931,8 @@ namespace Zallezo
 				return;
 			}
 
-			// cards is rebuilt here before the grid is filled. When InitCardData passes cards
-			// itself, _cards is that same list, now refilled.
-			ResetCardData(all);
+			// The grid is filled from _cards as given. When InitCardData passes cards
+			// itself, _cards is that same list, already refilled.
 			
 			StartCoroutine(collectionGrid.MakeCollection(_cards));
 		}
