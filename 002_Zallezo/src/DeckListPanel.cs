@@ -52,7 +52,7 @@ namespace Zallezo
 			}
 			
 			// ResetList iterates this list, so it must be assigned first.
-			_listDeck = new List<DrawnDeck>();
+			if (_listDeck == null) _listDeck = new List<DrawnDeck>();
 			ResetList();
 			
 			for (int i=0; i<decks.Count; ++i)
