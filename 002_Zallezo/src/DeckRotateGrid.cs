@@ -55,6 +55,7 @@ namespace Zallezo
 			if (listCards.Count == 0 && _cardLists.Count == 0) return false;
             
 			_cardLists = new List<CardInfo>(listCards);
+			countFinish = 0;
 
 			DeckRotateCellInfo cellInfo = null;
 			int count = 0;
@@ -136,8 +137,8 @@ namespace Zallezo
 		public void OnRotateFinish()
 		{
 			countFinish++;
-			// Counts finishes from all cells; a flip cancelled inside a cell never reports, so the
-			// count can carry into the next round.
+			// Counts finishes from all cells; Init restarts the count, so a flip cancelled in an
+			// earlier round does not carry over.
 			if ( countFinish >= cells.Count )
 			{
 				countFinish = 0;
