@@ -371,11 +371,11 @@ namespace Zallezo
 			}
 
             int cnt = 0;
-			// Only the first 8 declared Mana values are restored, and only into categories that
+			// Only the first 9 declared Mana values are restored, and only into categories that
 			// already have a key.
 			foreach (Mana item in Enum.GetValues(typeof(Mana))) {
 				var n = item;
-                if (cnt < 8)
+                if (cnt < 9)
                 {
                     List<object> value = null;
                     if (_searchCondition.TryGetValue(typeof(Mana).ToString(), out value))
@@ -434,10 +434,14 @@ namespace Zallezo
 		{
 			string keytype = typeof(T).ToString ();
 
-			// The first change in a category creates its list empty, so only values toggled
-			// afterwards are in it.
-			if (!_searchCondition.ContainsKey (keytype))
-				_searchCondition.Add (keytype, new List<object> ());
+			// The first change in a category starts its list from every toggle in the open tab,
+			// matching the all-checked state a missing key stands for.
+			if (!_searchCondition.ContainsKey (keytype)) {
+				List<object> all = new List<object> ();
+				for (int i = 0; i < searchToggleList.Count; i++)
+					all.Add (Enum.Parse (typeof(T), searchToggleList [i].gameObject.name));
+				_searchCondition.Add (keytype, all);
+			}
 
 			List<object> values = null; 
 
