@@ -27,8 +27,9 @@ namespace Zallezo
 			if (deckInfoList.Count != MonoBehaviourSingleton<ApplicationModel>.Instance.deckInfoList.Count)
 			{
 				deckInfoList = new List<DeckInfo>(MonoBehaviourSingleton<ApplicationModel>.Instance.deckInfoList);
-				// DrawItem adds children without clearing earlier ones, so existing rows stay in
-				// the grid.
+				// DrawItem adds children without clearing earlier ones, so existing rows are
+				// removed first.
+				for (int i = uiGrid.transform.childCount - 1; i >= 0; i--) { NGUITools.Destroy(uiGrid.transform.GetChild(i).gameObject); }
 				DrawItem();
 			}
 		}
