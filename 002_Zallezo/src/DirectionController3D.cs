@@ -409,12 +409,14 @@ namespace Zallezo
  				{
 					vfxDamage = this.pools.damageHighPool.RentObject();
 					dirVfxAttack = vfxDamage.GetComponent<DirectionObject>();
+					StartCoroutine(CoWaitCompleteEffect(CreateDirectionFrame(dirVfxAttack, this.pools.damageHighPool)));
  					shakeType = ShakeType.Large;
  				}
  				else
  				{
 					vfxDamage = this.pools.damageNormalPool.RentObject();
 					dirVfxAttack = vfxDamage.GetComponent<DirectionObject>();
+					StartCoroutine(CoWaitCompleteEffect(CreateDirectionFrame(dirVfxAttack, this.pools.damageNormalPool)));
  					shakeType = ShakeType.Small;
  				}
 
