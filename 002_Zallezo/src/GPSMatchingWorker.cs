@@ -117,7 +117,8 @@ namespace Zallezo
 			// Cleared before the timeout coroutine starts; a battle notification sets it back to
 			// true and stops the timeout from cancelling.
 			gpsMatchingComplete = false;
-			StartCoroutine(GPSMatchingWait());
+			gpsMatchingWait = GPSMatchingWait();
+			StartCoroutine(gpsMatchingWait);
 		}
 		
 		/// <summary>
