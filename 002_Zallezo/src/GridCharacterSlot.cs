@@ -177,9 +177,10 @@ namespace Zallezo
             if (positionList == null) {
                 return;
             }
-            // The field keeps its last value, so an unmatched position (6, 12 or out of range)
-            // re-applies this entry's status to the previous entry's marker.
+            // The field is cleared for each entry, so an unmatched position (6, 12 or out of range)
+            // changes no marker.
             foreach (PositionInfo p in positionList) {
+                negativeParticle = null;
                 if (y_side == 1) {
                     switch (p.position) {
                     case 1:
