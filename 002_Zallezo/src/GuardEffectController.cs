@@ -91,13 +91,10 @@ namespace Zallezo
 				{
 					flag = true;
 				}
-
-				AddGuard(gp);
 			}
 
-			// Pairs that are no longer present fade out. This pass runs after the adds, so a
-			// removed pair that shares renderers with a current one can fade those shared pieces
-			// out.
+			// Pairs that are no longer present fade out. This pass runs before the adds, so
+			// pieces shared with a current pair fade back in.
 			foreach (GuardParams gp in guardList)
 			{
 				if (!gpList.Exists(a => a.pos == gp.pos &&
@@ -105,6 +102,11 @@ namespace Zallezo
 				{
 					RemoveGuard(gp);
 				}
+			}
+
+			foreach (GuardParams gp in gpList)
+			{
+				AddGuard(gp);
 			}
 
 			guardList = gpList;
