@@ -62,7 +62,7 @@ namespace Zallezo
 		/// </summary>
 		public void SetChampions(BattleStagePlayer yourChamp, BattleStagePlayer opponentChamp, bool isFirst)
 		{
-			if (this.widgets.ssWidgets == null)
+			if (this.widgets.subScene == null)
 			{
 				this.SetSS(null);
 			}
@@ -97,13 +97,12 @@ namespace Zallezo
 		/// </summary>
 		public void Play(System.Action callback)
 		{
-			// This line reads ssWidgets before the null check below, so the subscene must already
-			// be set when Play is called.
-			this.widgets.ssWidgets.cardDetailPanel_R.gameObject.SetActive(false);
-			if (this.widgets.ssWidgets == null)
+			if (this.widgets.subScene == null)
 			{
 				this.SetSS(null);
 			}
+			// This line reads ssWidgets after the subscene check above.
+			this.widgets.ssWidgets.cardDetailPanel_R.gameObject.SetActive(false);
 			this.endAct_Play = callback;
 			LightManager.AddPointUpObject(this.yourChamp.gameObject);
 			LightManager.AddPointUpObject(this.opponentChamp.gameObject);
