@@ -19,7 +19,7 @@ public class LocalDataManager : Singleton<LocalDataManager> {
 	const int BUFFER_SIZE = 256;
 	static object dataLock = new object();
 	/// <summary>
-	/// Filled by pool threads and drained in Update without a lock; events fire in the order they
+	/// Filled by pool threads and drained in Update under a lock on the queue; events fire in the order they
 	/// were queued.
 	/// </summary>
 	Queue<KeyValuePair<CUE_NAMES, object>>eventCue = new Queue<KeyValuePair<CUE_NAMES, object>>(); 
@@ -120,12 +120,12 @@ public class LocalDataManager : Singleton<LocalDataManager> {
 		catch (System.Exception e){
 			string errorMsg = e.Message + " : " + e.StackTrace;
 			Logger.Error(errorMsg);
-			eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_ERROR, errorMsg));
+			lock (eventCue) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_ERROR, errorMsg));
 		}
 		finally{
 			// The written event is queued even after an error, so a failed write raises the error
 			// handler and then the write handler.
-			eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_WRITTEN, null));
+			lock (eventCue) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_WRITTEN, null));
 		}
 	}
 	
@@ -146,16 +146,16 @@ public class LocalDataManager : Singleton<LocalDataManager> {
 		catch(System.NullReferenceException e){
 			string errorMsg = e.GetType().FullName + " " + e.Message + " : " + e.StackTrace;
 			Logger.Error(errorMsg);
-			eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_ERROR, errorMsg));
+			lock (eventCue) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_ERROR, errorMsg));
 		}
 		catch (System.Exception e){
 			string errorMsg = e.GetType().FullName + " " + e.Message + " : " + e.StackTrace;
 			Logger.Error(errorMsg);
-			eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_ERROR, errorMsg));
+			lock (eventCue) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_ERROR, errorMsg));
 		}
 		finally{
 			// The read event always follows, carrying null data when the read failed.
-			eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_READ, data));
+			lock (eventCue) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_READ, data));
 		}
 	
 	}
@@ -164,8 +164,13 @@ public class LocalDataManager : Singleton<LocalDataManager> {
 	/// Handlers run here on the main thread, so they may touch Unity objects.
 	/// </summary>
 	void Update(){
-		while(eventCue != null && eventCue.Count > 0){
-			KeyValuePair<CUE_NAMES, object> eventObj = eventCue.Dequeue();
+		while(eventCue != null){
+			KeyValuePair<CUE_NAMES, object> eventObj;
+			lock(eventCue){
+				if(eventCue.Count == 0)
+					break;
+				eventObj = eventCue.Dequeue();
+			}
 			switch((CUE_NAMES)eventObj.Key){
 			case CUE_NAMES.ON_READ:
 				if(readFinishHandler != null)
