@@ -128,11 +128,12 @@ namespace Zallezo
             osStr = osStr.Replace(")", string.Empty);
             // (android 4.3) -> android 4.3
             var verIndex = osStr.IndexOf('.');
-            // The split point is one character before the first '.'. For "android 4.3" the '.' is
-            // at index 9, so _os is the first 8 characters "android " (trailing space kept) and
-            // _osVer is "4.3". With no '.', IndexOf returns -1 and Substring throws.
-            _os = osStr.Substring(0, verIndex-1);
-            _osVer = osStr.Substring(verIndex-1);
+            // The split point is just after the last space before the first '.'. For "android 4.3"
+            // the space is at index 7, so _os is the first 8 characters "android " (trailing space
+            // kept) and _osVer is "4.3". With no '.', IndexOf returns -1 and LastIndexOf throws.
+            var splitIndex = osStr.LastIndexOf(' ', verIndex) + 1;
+            _os = osStr.Substring(0, splitIndex);
+            _osVer = osStr.Substring(splitIndex);
             // osStr -> android 4.3
             // _os = android
             // _osVer = 4.3
