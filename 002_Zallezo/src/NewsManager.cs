@@ -21,8 +21,8 @@ namespace Zallezo
         public UIScrollBar bar;
 
         /// <summary>
-        /// This counter only grows across UpdateNews calls, so a refresh with an odd number of Half
-        /// banners starts the next pair on the right.
+        /// This counter is reset in UpdateNews, so each refresh starts the first Half banner on the
+        /// left.
         /// </summary>
         private int _countNormalType = 0;
         public int noImageHeight = 80;
@@ -41,8 +41,8 @@ namespace Zallezo
         }
 
         /// <summary>
-        /// _currentPosY is also never reset in UpdateNews, so each refresh places banners below
-        /// where the previous ones were.
+        /// _currentPosY is also reset in UpdateNews, so each refresh places banners from the top
+        /// again.
         /// </summary>
         private int _currentPosY = 400;
 
@@ -73,6 +73,8 @@ namespace Zallezo
         {
             //既存のバナーを全削除
             ClearNewsList();
+            _currentPosY = 400;
+            _countNormalType = 0;
 
             // During the battle tutorial, the news area is hidden and no banners are built.
             if (MonoBehaviourSingleton<ApplicationModel>.Instance.battleTutorial)
