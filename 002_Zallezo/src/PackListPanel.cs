@@ -115,9 +115,9 @@ namespace Zallezo {
 			obj.name = info.name;
 			CardPackBase script = obj.GetComponent<CardPackBase>();
 			script.Init(info);
-			// New packs always start as SeriesOfSell whatever visType holds; setting visType later
+			// New packs start with the current visType; setting visType later
 			// restyles every existing pack.
-			script.visualType = CardPackBase.VisualType.SeriesOfSell;
+			script.visualType = visType;
 
 			// UIEventTrigger
 			UIEventTrigger eventTrigger = script.GetComponent<UIEventTrigger>();
