@@ -105,11 +105,13 @@ namespace Zallezo
                 parser.parse(data, header);
             } catch(FormatException ex) {
                 onParseFailHandler(this, "[ParserProxy.parseBuffer] FormatException : (size:" + data.Length + ") " + header.pid + " message:"+ex.Message + " st:" + ex.StackTrace);
+                return;
 
             } catch(Exception ex) {
                 UnityEngine.Debug.LogError ("[Error ParserProxy parseBuffer] " + ex.Message + " : " + ex.StackTrace);
 
                 onParseFailHandler(this, "[ParserProxy.parseBuffer] " + ex.GetType() + ":" + ex.Message + " hid:" + header.pid);
+                return;
             }
             onParseHandler(this, parser.parsed);
         }
