@@ -224,7 +224,7 @@ namespace Zallezo
 
 		/// <summary>
 		/// Hides every mode button except the one that matches matchtype. The tournament button is
-		/// tested against "Tutorial", so "Tournament" hides it.
+		/// tested against "Tournament".
 		/// </summary>
 		public void DecisionMoveWord(string matchtype){
 			if (matchtype != "Normal") {
@@ -235,7 +235,7 @@ namespace Zallezo
 				DuelB.gameObject.SetActive (false);
 			}
 
-			if (matchtype != "Tutorial") {
+			if (matchtype != "Tournament") {
 				TornamentB.gameObject.SetActive (false);
 			}
 
