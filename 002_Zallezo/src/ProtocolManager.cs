@@ -381,12 +381,16 @@ namespace Zallezo
 
         private string SetCuntry()
         {
-            return GetAndroidCountry();
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                return GetAndroidCountry();
+            }
+            return GetiOSCountry();
         }
 
         /// <summary>
-        /// Uses an Android Java class, so it only works in an Android player. SetCuntry calls it on
-        /// every platform.
+        /// Uses an Android Java class, so it only works in an Android player. SetCuntry calls it only
+        /// in an Android player.
         /// </summary>
         public string GetAndroidCountry()
         {
