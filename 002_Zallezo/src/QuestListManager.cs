@@ -44,9 +44,10 @@ namespace Zallezo
 
         public void CreateInit(bool isQuestShowBtn, QuestInfo[] bquest, QuestInfo[] equest)
         {
-            // Only the recommended list is cleared. Basic and event lists grow every time
-            // CreateInit runs, so calling it twice shows duplicates.
+            // All three lists are cleared before they are refilled.
             _recommendlistQuests.Clear();
+            _basiclistQuests.Clear();
+            _eventlistQuests.Clear();
 
             this.isQuestShowBtn = isQuestShowBtn;
 
