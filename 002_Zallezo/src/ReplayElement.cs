@@ -82,6 +82,8 @@ namespace Zallezo
 			
 			if(!string.IsNullOrEmpty(file.error)){
 				Debug.Log(file.error);
+				DialogBelt.Create("Data Not Found", NotFoundClick, string.Empty, NGUIText.Alignment.Left);
+				LoadingCircle.Stop(true);
 				yield break;
 			}	
 			// Splitting on both '\n' and '\r' turns each CRLF into an empty entry, so a two-line
