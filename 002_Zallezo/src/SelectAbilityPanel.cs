@@ -87,8 +87,12 @@ namespace Zallezo
 
             DrawnPermanent dp = scene.battleData.GetPermanent(pid);
 
-            // The cameras are only looked up when the permanent exists, yet the loop below uses dp
-            // and mGameCam unconditionally.
+            // Without the permanent there is nothing to place the buttons beside.
+            if (dp == null)
+            {
+                return;
+            }
+
             if (dp != null)
             {
                 mGameCam = NGUITools.FindCameraForLayer(dp.gameObject.layer);
@@ -105,7 +109,7 @@ namespace Zallezo
                 // Raises the anchor from the unit's centre to the top of its capsule collider, so
                 // the buttons sit above the model.
                 ngui_pos.z += range.extents.z;
-                ngui_pos.y += range.max.y;
+                ngui_pos.y = mGameCam.WorldToViewportPoint(new Vector3(dp.transform.position.x, range.max.y, dp.transform.position.z)).y;
 
                 var vec = mUICam.ViewportToWorldPoint(ngui_pos);
 
