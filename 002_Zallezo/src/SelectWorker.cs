@@ -42,9 +42,9 @@ namespace Zallezo {
         private int selectNumMin = 1;
         private int selectNumMax = 1;
         /// <summary>
-        /// Cards and positions share one limit, so together they count against selectNumMax.
+        /// Cards, unit ids and positions share one limit, so together they count against selectNumMax.
         /// </summary>
-        public int selectedCount { get { return selectedCardList.Count + selectedPositionList.Count; } }
+        public int selectedCount { get { return selectedCardList.Count + selectedPidList.Count + selectedPositionList.Count; } }
 
         public int receiveTargetSide = 0;
 
@@ -404,12 +404,12 @@ namespace Zallezo {
         }
 
         /// <summary>
-        /// Only SelectPhase removes by dcid, while AddToList also stores dcids for PlayCard; keep
+        /// SelectPhase and PlayCard remove by dcid, matching how AddToList stores them; keep
         /// the two branches in step when changing either.
         /// </summary>
         public void RemoveFromList(DrawnPermanent dp)
         {
-            if (scene.bui.selectTiming == SelectTimingType.SelectPhase)
+            if (scene.bui.selectTiming == SelectTimingType.SelectPhase || scene.bui.selectTiming == SelectTimingType.PlayCard)
             {
                 selectedCardList.RemoveAll(a => a.dcid == dp.dcid);
             }
