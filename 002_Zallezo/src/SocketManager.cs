@@ -70,6 +70,7 @@ namespace Zallezo
 
         private static object plock = new object();
         private static object slock = new object();
+        private static object qlock = new object();
 
 
       public bool connected{
@@ -85,9 +86,9 @@ namespace Zallezo
              Debug.Log("socket connect >>> " + ip + ":" + port, 1, 1);
             try
             {
-                // A reverse lookup turns the address into a host name, and that name is used both
-                // for the TCP connection and for the stored endpoint.
-                hostname = Dns.GetHostEntry(ip).HostName;
+                // The given address is used both for the TCP connection and for the stored endpoint.
+                hostname = ip;
+                lock (plock) { remain_data = null; }
                 param.readBuffer = new Byte[READ_BUFFER_SIZE];
                 param.client = new TcpClient(hostname, port);
                 // The first read is started right away; every later read is started from DoRead.
@@ -238,7 +239,7 @@ namespace Zallezo
 
                     // This queues the shared read buffer itself, not a copy, so the bytes a data
                     // handler sees may already be overwritten by the next read.
-                    eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_DATA, p.readBuffer));
+                    lock (qlock) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_DATA, p.readBuffer));
                     Debug.Log("[Socket Manager] read_size : " + bytesRead, 1, 1);
 
                     // Only the first bytesRead bytes are valid; the rest of the 1024-byte buffer
@@ -288,20 +289,20 @@ namespace Zallezo
         {
             Debug.Log("[Soc Manager] >>> parse finish", 1, 1);
             stopTimer();
-            eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_PARSE_FINISH, data));
+            lock (qlock) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_PARSE_FINISH, data));
         }
 
         void onParseFail(ParserProxy parser, string message)
         {
             Debug.LogError("[Soc Manager] >>> parse fail " + message);
             stopTimer();
-            eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_PARSE_FAIL, message));
+            lock (qlock) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_PARSE_FAIL, message));
         }
 
         void onConnectionClose()
         {
             Debug.Log("[Soc Manager] >>> connection close", 1, 1);
-            eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_CLOSE, null));
+            lock (qlock) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_CLOSE, null));
         }
 
         // Use this for initialization
@@ -312,9 +313,14 @@ namespace Zallezo
         // Update is called once per frame
         void Update()
         {
-            while (eventCue != null && eventCue.Count > 0)
+            while (true)
             {
-                KeyValuePair<CUE_NAMES, object> v = eventCue.Dequeue();
+                KeyValuePair<CUE_NAMES, object> v;
+                lock (qlock)
+                {
+                    if (eventCue == null || eventCue.Count == 0) break;
+                    v = eventCue.Dequeue();
+                }
 
                 switch (v.Key)
                 {
@@ -374,7 +380,7 @@ namespace Zallezo
 
         private void onTimeout()
         {
-            eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_TIME_OUT, null));
+            lock (qlock) eventCue.Enqueue(new KeyValuePair<CUE_NAMES, object>(CUE_NAMES.ON_TIME_OUT, null));
         }
 
         /// <summary>
