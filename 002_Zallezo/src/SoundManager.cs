@@ -194,7 +194,7 @@ namespace Zallezo
                 PlayBGM(waitBgmUnitList[0].bgmList[0], true, 1f,false);                
 				FirstWaitBGMRemove();
             }
-            if(_currentBGMSource.clip == null){
+            if(_currentBGMSource.clip == null || waitBgmUnitList.Count == 0){
                 return;
             }
             // bfrtime tracks the playback position of the clip now playing; a new clip restarts
@@ -782,7 +782,11 @@ namespace Zallezo
             }
 
             SetBgmList(bgmUnit.bgmList.ToArray());
-            // Assumes a unit is already queued; with an empty waitBgmUnitList this index throws.
+            // With an empty waitBgmUnitList a new unit of this type is queued first.
+            if (waitBgmUnitList.Count == 0)
+            {
+                waitBgmUnitList.Add(new WaitBgmUnit { type = bType });
+            }
             waitBgmUnitList[0].bgmList.AddRange(bgmUnit.bgmList);
         }
     }
