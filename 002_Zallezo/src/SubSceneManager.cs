@@ -79,8 +79,7 @@ namespace Zallezo
 			// 前のサブシーンを保管
 			previousSSType = currentSSType;
 			nextSSType = name;
-			// Input stays masked from here until CoChangeSubScene finishes; if that coroutine
-			// exits early the mask is not cleared.
+			// Input stays masked from here until CoChangeSubScene finishes or exits early.
 			InputMask.enabled = true;	
 			// サブシーン遷移時の UI tween				
 			if(!_isOverlay) {
@@ -110,6 +109,8 @@ namespace Zallezo
 			SubSceneInfo nextssInfo = subScenes.Find(a => a.name == nextSSType);
 			if (nextssInfo == null && name != SSType.None)
 			{
+				nextSSType = currentSSType;
+				InputMask.enabled = false;
 				yield break;
 			}
 
