@@ -65,7 +65,8 @@ namespace Zallezo
                 // event at most once.
                 stop();
                 
-                onTimeoutHandler();
+                var handler = onTimeoutHandler;
+                if (handler != null) handler();
             }
         }
     }
