@@ -94,12 +94,14 @@ namespace Zallezo
 		}
 		
 		/// <summary>
-		/// Destroy only takes effect at the end of the frame, and stageList keeps its entries.
+		/// Destroy only takes effect at the end of the frame, while stageList is emptied at once.
 		/// </summary>
 		public void ResetList(){
 			foreach(Transform child in grid.transform){
 				Destroy(child.gameObject);
 			}
+			stageList.Clear();
+			FinallyClearTutorial = 0;
 		}
 
 		/// <summary>
