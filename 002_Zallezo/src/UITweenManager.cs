@@ -102,7 +102,7 @@ namespace Zallezo
                 if (!string.IsNullOrEmpty(layer))
                 {
                     // レイヤーが違う場合、スルー
-                    if (tweenInfo.rect.gameObject.layer != LayerMask.NameToLayer(layer))
+                    if (tweenInfo.rect != null && tweenInfo.rect.gameObject.layer != LayerMask.NameToLayer(layer))
                     {
                         // With a layer name given, only entries on that layer animate and the rest
                         // are left as they are.
@@ -112,8 +112,7 @@ namespace Zallezo
                 
                 UIRect rect = tweenInfo.rect;
 
-                // This null check runs after the layer test, which already read tweenInfo.rect, so
-                // a null rect only gets this far when no layer is given.
+                // Entries without a rect are skipped here, whether or not a layer is given.
                 if (tweenInfo.rect == null) continue;
                 
                 var delay = tweenInfo.delay;
@@ -154,7 +153,7 @@ namespace Zallezo
                 if (!string.IsNullOrEmpty(layer))
                 {
                     // レイヤーが違う場合、スルー
-                    if (tweenInfo.rect.gameObject.layer != LayerMask.NameToLayer(layer))
+                    if (tweenInfo.rect != null && tweenInfo.rect.gameObject.layer != LayerMask.NameToLayer(layer))
                     {
                         continue;
                     }
@@ -223,7 +222,7 @@ namespace Zallezo
 				if (!string.IsNullOrEmpty(layer))
 				{
 					// レイヤーが違う場合、スルー
-					if (tweenInfo.rect.gameObject.layer != LayerMask.NameToLayer(layer))
+					if (tweenInfo.rect != null && tweenInfo.rect.gameObject.layer != LayerMask.NameToLayer(layer))
 					{
 						continue;
 					}
@@ -432,7 +431,7 @@ namespace Zallezo
             } else {
                 // With a layer given, the header list is not animated, yet both lists are still
                 // cleared below.
-                RectTweenOut(uiList.FindAll(x => x.rect.gameObject.layer ==
+                RectTweenOut(uiList.FindAll(x => x.rect != null && x.rect.gameObject.layer ==
                     LayerMask.NameToLayer(layer)));
             }
             // Clearing the lists and the clicked button means a second call with no new TweenIn
