@@ -57,11 +57,14 @@ public class UIWindowManager : MonoBehaviourSingleton<UIWindowManager>
     /// <param name="uiroot">Canvas(ウィンドウの親)</param>
     public void Initialize(GameObject[] additionalWindows = null, GameObject uiroot = null)
     {
-        // A uiroot passed in is never stored; whether or not one is given, the root is only ever
-        // found through initUIRoot, here or in a later show call.
+        // A uiroot passed in is stored; otherwise the root is found through initUIRoot.
         if (uiroot == null)
         {
             this.initUIRoot();
+        }
+        else
+        {
+            this.uiroot = uiroot;
         }
 
         List<GameObject> objs = new List<GameObject>(this.staticWindows);
@@ -133,6 +136,14 @@ public class UIWindowManager : MonoBehaviourSingleton<UIWindowManager>
         }
         else
         {
+            if (mode == OpenMode.SOLO_NEW || mode == OpenMode.MODAL)
+            {
+                this.closeAllWindows();
+            }
+            else if (mode == OpenMode.SOLO_HOLD && this.winList != null && this.winList.Count > 0)
+            {
+                return null;
+            }
             return this.showWindowInternal(t, mode);
         }
     }
@@ -272,8 +283,8 @@ public class UIWindowManager : MonoBehaviourSingleton<UIWindowManager>
 
         //　キューに入れる
         if (mode == OpenMode.QUEUE) {
-			// The waiting store is a Stack, so the window queued last is shown first. The returned
-			// object is the prefab, not an instance.
+			// The waiting store is a Stack, but windows leave it in the order they were queued. The
+			// returned object is the prefab, not an instance.
 			if( this.winList.Count > 0 ) {
 		        if (this.waitingQueue == null)
 		        {
@@ -354,7 +365,10 @@ public class UIWindowManager : MonoBehaviourSingleton<UIWindowManager>
         {
             if (this.waitingQueue != null && this.waitingQueue.Count > 0)
             {
-                this.showWindowInternal(this.waitingQueue.Pop(), OpenMode.MULTI);
+                var oldestFirst = new Stack<GameObject>(this.waitingQueue);
+                var next = oldestFirst.Pop();
+                this.waitingQueue = new Stack<GameObject>(oldestFirst);
+                this.showWindowInternal(next, OpenMode.MULTI);
             }
             else
             {
