@@ -227,6 +227,20 @@ namespace Zallezo
 								// coroutine starts.
 								StartCoroutine (Init ());
 						}
+				}else if (service.responseObject is BlackListEntryService.Response) {
+						BlackListEntryService.Response res = (BlackListEntryService.Response)service.responseObject;
+						if (res.status == 0) {
+								_isBlocking = true;
+								_unFriend.transform.parent.gameObject.SetActive (false);
+								_block.text = "Unblock";
+						}
+				}else if (service.responseObject is BlackListDeleteService.Response) {
+						BlackListDeleteService.Response res = (BlackListDeleteService.Response)service.responseObject;
+						if (res.status == 0) {
+								_isBlocking = false;
+								_unFriend.transform.parent.gameObject.SetActive (true);
+								_block.text = "Block";
+						}
 				}
 
 		}
