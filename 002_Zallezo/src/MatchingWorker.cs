@@ -67,6 +67,8 @@ namespace Zallezo
 
 		public virtual void CancelMatching()
 		{
+			if (this.workMatchingWait != null)
+				base.StopCoroutine(this.workMatchingWait);
 			this.SendMatchingCancel();
 		}
 
