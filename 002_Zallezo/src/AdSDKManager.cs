@@ -53,9 +53,9 @@ namespace Zallezo
 				yield return new WaitForEndOfFrame();
 			}
 
-			// Skips the id request when the user has limited ad tracking, so advertisingId stays
-			// unset.
-			if(!AndroidIsLimitAdTrackingEnabled())
+			// Skips the id request outside an Android player, or when the user has limited ad
+			// tracking, so advertisingId stays unset.
+			if(Application.platform == RuntimePlatform.Android && !AndroidIsLimitAdTrackingEnabled())
 			{
 				Adjust.getGoogleAdId(OnGetGoogleAdId);
 			}
