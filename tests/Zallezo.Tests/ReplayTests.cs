@@ -49,11 +49,13 @@ namespace Zallezo.Tests
 				Assert.Contains("replay/b42.log", client.Server.FileRequests);
 				Assert.True(client.RunUntil(() => Object.FindObjectOfType<DialogBattleFinish>() != null), "the replay did not play to its end");
 				Assert.True(SubSceneManager.Instance.main.widgets.battleStage.isFinish);
+				// The side the replay is watched from is the Init notice's, not the first other notice's.
+				Assert.Equal(1, battle.replayYourSide);
 			}
 		}
 
 		[Fact]
-		public void AFailedResultRequestIsReportedAndABrokenReplayFileStartsNoReplay()
+		public void AFailedResultRequestIsReportedAndABrokenOrMissingReplayFileStartsNoReplay()
 		{
 			using (var client = new Client()) {
 				SocialTests.Api(client, "BattleEnd", "{'result':1}");
@@ -64,6 +66,14 @@ namespace Zallezo.Tests
 				Assert.Equal(SSType.BattleReplay, SubSceneManager.Instance.nextSSType);
 				Assert.False(ApplicationModel.Instance.battleInfo.isReplay);
 				Assert.Equal("Data Not Found", Object.FindObjectOfType<DialogBelt>().dialogData.textData["Message"]);
+			}
+			using (var client = new Client()) {
+				SocialTests.Api(client, "BattleEnd", "{'winFlag':1}");
+				ReplayElement row = ReplayRow(client, "");
+				File.Delete(Path.Combine(client.Server.DataFolder, "files", "replay", "b42.log"));
+				SocialTests.Sent(client, "BattleEnd", () => row.OnClickReplay());
+				// A replay file that is not found is told, and the screen is not left blocked.
+				Assert.True(client.RunUntil(() => Object.FindObjectOfType<DialogBelt>() != null && !InputMask.enabled, 5), "a missing replay file left the screen blocked");
 			}
 		}
 

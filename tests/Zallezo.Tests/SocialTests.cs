@@ -59,6 +59,8 @@ namespace Zallezo.Tests
 				detail.OnBlockClick();
 				client.Run(0.5f);
 				Assert.Equal(30, Int(Sent(client, "BlackListDelete", () => Press<DialogTwoButton>("OK")), "uid"));
+				// The answer turns the button back, so a second press blocks her again.
+				Assert.Equal("Block", Label(detail, "Block/Label"));
 
 				Api(client, "GetUserInfo", "{'userInfo':{'userId':20,'userName':'Ann'}}");
 				Sent(client, "FriendsListCall", () => scene.OnClickFriendBtn());
@@ -67,6 +69,7 @@ namespace Zallezo.Tests
 				detail.OnBlockClick();
 				client.Run(0.5f);
 				Assert.Equal(20, Int(Sent(client, "BlackListEntry", () => Press<DialogTwoButton>("OK")), "uid"));
+				Assert.Equal("Unblock", Label(detail, "Block/Label"));
 			}
 		}
 
