@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Zallezo.Tests
 {
-	/// <summary>The battle (J33-J37): the battle server is the stand-in's TCP port, its notices come from socket/&lt;id&gt;.json.</summary>
+	/// <summary>The battle: the battle server is the stand-in's TCP port, its notices come from socket/&lt;id&gt;.json.</summary>
 	public class BattleTests
 	{
 		const string Players = "\"players\": [{\"user_id\": 1, \"lp\": 20, \"championMid\": 10001, \"mid\": 10001, \"dcid\": 1, \"name\": \"Player\"}, {\"user_id\": 2, \"lp\": 20, \"championMid\": 10001, \"mid\": 10001, \"dcid\": 2, \"name\": \"Rival\"}]";

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Zallezo.Tests
 {
-	/// <summary>The play menu and the matching socket (J25-J32).</summary>
+	/// <summary>The play menu and the matching socket.</summary>
 	public class MatchingTests
 	{
 		const string Matched = "[{\"id\": 30000, \"body\": {\"battle_id\": \"20261214010000_1_20\", \"connect_ip\": \"{host}\", \"connect_port\": \"{tcpPort}\", \"tutorialStage\": 2}}]";

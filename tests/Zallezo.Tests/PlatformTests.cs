@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 namespace Zallezo.Tests
 {
-	/// <summary>Social link, ads and push, achievements and the web view (J43-J46) with the plug-in stand-ins.</summary>
+	/// <summary>Social link, ads and push, achievements and the web view with the plug-in stand-ins.</summary>
 	public class PlatformTests
 	{
 		[Fact]

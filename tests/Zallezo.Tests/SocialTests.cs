@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 namespace Zallezo.Tests
 {
-	/// <summary>Friends, black list and messages (J22-J24), through the main menu's Friend button.</summary>
+	/// <summary>Friends, black list and messages, through the main menu's Friend button.</summary>
 	public class SocialTests
 	{
 		const string Ann = "{'uid':20,'name':'Ann','title_id':1,'rating':1600,'lastlogin':'today'}";
