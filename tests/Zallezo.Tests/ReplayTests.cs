@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 namespace Zallezo.Tests
 {
-	/// <summary>The battle log and the replay list and its file (J39), from the main menu's Collection button.</summary>
+	/// <summary>The battle log and the replay list and its file, from the main menu's Collection button.</summary>
 	public class ReplayTests
 	{
 		[Fact]
