@@ -412,53 +412,53 @@ namespace Zallezo
 			List<CardInfo> list = GetListCardFilter();
 			if (MonoBehaviourSingleton<SubSceneManager>.Instance.currentSSType == SSType.CardCollection)
 			{
-				int num = 0;
-				// num is the last valid page index offset: 16 cards at 8 per page gives last page
+				int lastPageOffset = 0;
+				// lastPageOffset is the last valid page index offset: 16 cards at 8 per page gives last page
 				// 16/8-1 = 1, while 17 cards gives 17/8 = 2.
 				if (list.Count != 0 && list.Count % cardPerPage == 0)
 				{
-					num = -1;
+					lastPageOffset = -1;
 				}
 				if (currentPage < 0)
 				{
 					// Paging left from page 0 opens the previous faction at its last page, so the
 					// previous faction is set before its list is counted.
-					FactionType nextFactionType = GetNextFactionType((int)_filterFaction - 1);
+					FactionType previousFactionType = GetNextFactionType((int)_filterFaction - 1);
+					if (previousFactionType == FactionType.None)
+					{
+						return;
+					}
+					FactionSwitch(previousFactionType);
+					_filterFaction = previousFactionType;
+					deckEditor.currentFaction = previousFactionType;
+					int previousLastPageOffset = 0;
+					if (GetListCardFilter().Count % cardPerPage == 0)
+					{
+						previousLastPageOffset = -1;
+					}
+					deckEditor.collectionGrid.FilterFaction(previousFactionType, false, GetListCardFilter().Count / cardPerPage + previousLastPageOffset);
+					return;
+				}
+				else if (currentPage > list.Count / cardPerPage + lastPageOffset)
+				{
+					FactionType nextFactionType = GetNextFactionType((int)_filterFaction + 1);
 					if (nextFactionType == FactionType.None)
 					{
 						return;
 					}
 					FactionSwitch(nextFactionType);
-					_filterFaction = nextFactionType;
-					deckEditor.currentFaction = nextFactionType;
-					int num2 = 0;
-					if (GetListCardFilter().Count % cardPerPage == 0)
-					{
-						num2 = -1;
-					}
-					deckEditor.collectionGrid.FilterFaction(nextFactionType, false, GetListCardFilter().Count / cardPerPage + num2);
-					return;
-				}
-				else if (currentPage > list.Count / cardPerPage + num)
-				{
-					FactionType nextFactionType2 = GetNextFactionType((int)_filterFaction + 1);
-					if (nextFactionType2 == FactionType.None)
-					{
-						return;
-					}
-					FactionSwitch(nextFactionType2);
-					deckEditor.collectionGrid.FilterFaction(nextFactionType2, false, 0);
+					deckEditor.collectionGrid.FilterFaction(nextFactionType, false, 0);
 					return;
 				}
 			}
 			UpdateLeftRightBtn(list.Count);
 			// Number of cards on this page, clamped at 0: 19 cards at page 2 gives 19-16 = 3.
-			int num3 = (list.Count > cardPerPage * (currentPage + 1)) ? cardPerPage : (list.Count - cardPerPage * currentPage);
-			if (num3 < 0)
+			int pageCardCount = (list.Count > cardPerPage * (currentPage + 1)) ? cardPerPage : (list.Count - cardPerPage * currentPage);
+			if (pageCardCount < 0)
 			{
-				num3 = 0;
+				pageCardCount = 0;
 			}
-			list = (num3 > 0) ? list.GetRange(currentPage * cardPerPage, num3) : new List<CardInfo>();
+			list = (pageCardCount > 0) ? list.GetRange(currentPage * cardPerPage, pageCardCount) : new List<CardInfo>();
 			gridPage.Init(list, null);
 		}
 
