@@ -395,7 +395,7 @@ namespace Zallezo
 				return FactionType.None;
 			}
 			FactionType result = FactionType.None;
-			FactionType[] values = (FactionType[])global::System.Enum.GetValues(typeof(FactionType));
+			FactionType[] values = (FactionType[])System.Enum.GetValues(typeof(FactionType));
 			for (int i = 0; i < values.Length; i++)
 			{
 				FactionType type = values[i];

@@ -175,17 +175,17 @@ namespace Zallezo
 		private void SetParamNum( int num, Renderer rend, bool reverse1_10 = false )
 		{
 			//十の位
-			var num1 = CommonAssets.PedestalNum( num / 10 );
+			var tensTexture = CommonAssets.PedestalNum( num / 10 );
 			//一の位
-			var num10 = CommonAssets.PedestalNum( num % 10 );
+			var onesTexture = CommonAssets.PedestalNum( num % 10 );
 
 			//行端のテクスチャは十の位と一の位がマテリアルで逆になるため、左端の面だけはこれしないといけない
 			if( reverse1_10 ) {
-				rend.materials[1].mainTexture = num1;
-				rend.materials[0].mainTexture = num10;
+				rend.materials[1].mainTexture = tensTexture;
+				rend.materials[0].mainTexture = onesTexture;
 			} else {
-				rend.materials[0].mainTexture = num1;
-				rend.materials[1].mainTexture = num10;
+				rend.materials[0].mainTexture = tensTexture;
+				rend.materials[1].mainTexture = onesTexture;
 			}
 		}
 
