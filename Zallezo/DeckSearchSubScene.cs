@@ -439,7 +439,7 @@ namespace Zallezo
 			if (!_searchCondition.ContainsKey (keytype)) {
 				List<object> all = new List<object> ();
 				for (int i = 0; i < searchToggleList.Count; i++)
-					all.Add (Enum.Parse (typeof(T), searchToggleList [i].gameObject.name));
+					all.Add (GameUtil.Str2enum<T> (searchToggleList [i].gameObject.name));
 				_searchCondition.Add (keytype, all);
 			}
 
