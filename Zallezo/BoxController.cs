@@ -107,13 +107,14 @@ namespace Zallezo
 				onBoxMoveComplete = callback;
 			}
 
-			// With an unchanged state the callback runs at once but is not cleared, so a later
-			// MoveComplete runs it again.
+			// With an unchanged state the callback runs at once and is cleared, as MoveComplete
+			// does.
 			if(_currentState == state)
 			{
 				//遷移先が同じ場合はカバーの動きなし
 				if( onBoxMoveComplete != null ){
 					onBoxMoveComplete();
+					onBoxMoveComplete = null;
 				}
 			}
 			else{

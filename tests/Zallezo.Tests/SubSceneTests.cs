@@ -55,6 +55,20 @@ namespace Zallezo.Tests
 		}
 
 		[Fact]
+		public void ACoverCallbackForTheStateTheBoxIsInRunsOnceNotAgainWhenTheMoveEnds()
+		{
+			using (var client = new Client()) {
+				client.StartToMainMenu();
+				int calls = 0;
+				BoxController.Instance.ChangeCover(BoxState.shop, () => { });
+				BoxController.Instance.ChangeCover(BoxState.shop, () => calls++);
+				Assert.Equal(1, calls);
+				client.Run(1);
+				Assert.Equal(1, calls);
+			}
+		}
+
+		[Fact]
 		public void TheFooterShowsTheContentsListedForTheSubSceneButAnOverlayKeepsThem()
 		{
 			using (var client = new Client()) {
