@@ -9,7 +9,7 @@ namespace Zallezo
     {
 		/// <summary>
 		/// Called once per Rotate, after rotateTime, whether the flip was caused by Add or by
-		/// Remove.
+		/// Remove; a Remove on an already empty cell calls it without a flip.
 		/// </summary>
 		public delegate void OnRotateFinish();
 		public OnRotateFinish onRotateFinish;
@@ -147,8 +147,13 @@ namespace Zallezo
         /// </summary>
         public void Remove()
         {
+            // An empty cell has nothing to turn: it reports at once, unless its last flip is
+            // still under way and will report when it ends.
             if (isEmpty)
+            {
+                if (!LeanTween.isTweening(gameObject) && onRotateFinish != null) onRotateFinish();
                 return;
+            }
 
             isEmpty = true;
 

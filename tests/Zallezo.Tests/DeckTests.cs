@@ -276,9 +276,15 @@ namespace Zallezo.Tests
 				Assert.Equal(0, Editor.collectionGrid.GetDisplayingCards()[1].num);
 				Assert.True(Editor.rightButton.gameObject.activeSelf);
 
+				// Once the page's flips are over, a turn whose empty cells stay empty still ends.
+				client.Run(1);
+				int turned = 0;
+				Editor.collectionGrid.finishCardRotate += () => turned++;
 				collection.OnMoveRight();
 				Assert.Equal(FactionType.War, Editor.currentFaction);
 				Assert.Equal(new[] { 10021, 1201, 1202 }, Shown());
+				client.Run(1);
+				Assert.Equal(1, turned);
 				collection.OnMoveLeft();
 				Assert.Equal(FactionType.Order, Editor.currentFaction);
 				Assert.Equal(new[] { 1116, 1117 }, Shown());

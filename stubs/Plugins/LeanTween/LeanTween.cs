@@ -252,6 +252,12 @@ public class LeanTween
 		return value(gameObject, from, to, time).setOnUpdate(callOnUpdate);
 	}
 
+	/// <summary>Whether a tween or delayed call tied to the object is still running.</summary>
+	public static bool isTweening(GameObject gameObject)
+	{
+		return tweens.Exists(d => d.tracked && d.trackObj == gameObject);
+	}
+
 	/// <summary>Stops every tween and delayed call tied to the object.</summary>
 	public static void cancel(GameObject gameObject)
 	{
