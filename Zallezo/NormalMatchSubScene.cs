@@ -190,6 +190,8 @@ namespace Zallezo
 		{
 			NPCListItem click_item = go.GetComponent<NPCListItem>();
 
+			// As with a ranked search, no practice match starts without a selected deck.
+			if(deckListPanel.selectedDeck == null)return;
 			SetBattleInfo();
 
 			mWorker.npc_id = click_item.Info.npcId;
