@@ -151,8 +151,8 @@ namespace Zallezo {
 		}
 		
 		/// <summary>
-		/// The file holds one JSON notification per line; both \n and \r split lines, so CRLF
-		/// leaves empty strings, which are skipped.
+		/// The file holds the general header, then one JSON notification per line; both \n and \r
+		/// split lines, so CRLF leaves empty strings, which are skipped.
 		/// </summary>
 		public IEnumerator CoLoadReplayFile(String url){
 			UnityEngine.WWW file = new UnityEngine.WWW(url);	
@@ -166,8 +166,14 @@ namespace Zallezo {
 			string[] jsondata = file.text.Split(splitchar);
 			Zallezo.data.ActNotifyResponse replayData = new Zallezo.data.ActNotifyResponse();
 			replayData.noticelist = new List<Zallezo.data.ActNotifyInfo>();
+			ReplayNotifyGeneral replayGeneral = null;
 			foreach(string data in jsondata){
 				if(data.Length<1){continue;}
+				// The first non-empty line is the general header, as ReplayElement reads it.
+				if(replayGeneral == null){
+					replayGeneral = JsonMapper.ToObject<ReplayNotifyGeneral>(data);
+					continue;
+				}
 				Zallezo.data.ActNotifyInfo notice = JsonMapper.ToObject<Zallezo.data.ActNotifyInfo>(data);
 				// Choice headers are dropped so playback uses only the recorded results.
 				if(!ServerToClientHeader.IsChoice(notice.header)){
@@ -179,6 +185,7 @@ namespace Zallezo {
 			// Flags are reset before replayData and isReplay are set, so this battle's values are
 			// not cleared.
 			binfo.ResetFlag();
+			binfo.replayGeneral = replayGeneral;
 			binfo.replayData = replayData;
 			binfo.isReplay = true;
 			

@@ -77,13 +77,35 @@ namespace Zallezo.Tests
 			}
 		}
 
-		/// <summary>Writes the replay file of battle b42, opens the replay list (whose one replay is that battle) and gives its row.</summary>
-		static ReplayElement ReplayRow(Client client, string file)
+		[Fact]
+		public void TheReplaySceneTakesTheFilesFirstLineAsItsHeaderAndNotAsANotice()
+		{
+			using (var client = new Client()) {
+				WriteReplay(client, "\n{'players':[{'side':1,'championMid':10001,'cardList':[101,102]}]}\n{'header':1,'side':1}\n{'header':32,'turn':1}\n{'header':12,'status':1}\n");
+				StandIn.LoadSceneNow("Replay");
+				Assert.True(client.RunUntil(() => Object.FindObjectOfType<ReplayListElement>() != null));
+				Object.FindObjectOfType<ReplayListElement>().OnClick();
+				Object.FindObjectOfType<ReplaySceneWorker>().onClickGoBattle();
+				BattleInfo battle = ApplicationModel.Instance.battleInfo;
+				Assert.True(client.RunUntil(() => battle.isReplay), "the replay did not start");
+				Assert.Equal(new[] { 101, 102 }, battle.replayGeneral.players[0].cardList);
+				Assert.Equal(new[] { 1, 12 }, battle.replayData.noticelist.Select(n => n.header));
+			}
+		}
+
+		/// <summary>Writes the replay file of battle b42, the one replay of the replay list.</summary>
+		static void WriteReplay(Client client, string file)
 		{
 			SocialTests.Api(client, "ReplayList", "{'replayInfoList':[{'battleId':'b42','replayURL':'{base}files/replay/b42.log','championMid':10001,"
 				+ "'enemyName':'Ann','enemyChampionMid':10001,'battleTime':1765670400}]}");
 			Directory.CreateDirectory(Path.Combine(client.Server.DataFolder, "files", "replay"));
 			File.WriteAllText(Path.Combine(client.Server.DataFolder, "files", "replay", "b42.log"), file.Replace('\'', '"'));
+		}
+
+		/// <summary>Writes the replay file of battle b42, opens the replay list (whose one replay is that battle) and gives its row.</summary>
+		static ReplayElement ReplayRow(Client client, string file)
+		{
+			WriteReplay(client, file);
 			client.StartToMainMenu();
 			BattleReplaySubScene replays = Open<BattleReplaySubScene>(client, () => SubSceneManager.Instance.ChangeSubScene(SSType.BattleReplay));
 			Assert.Equal(0, SocialTests.Int(SocialTests.Sent(client, "ReplayList", null), "allFlag"));
