@@ -172,6 +172,7 @@ namespace Zallezo
 			service.request.socialType = (int)_socialType;
 			service.request.socialId = _socialId;
 			service.onReceiveResponse += OnReceiveResponse;
+			service.onReceiveResponseError += OnReceiveResponseError;
 			ProtocolManager.Request(service);
 			}
 
@@ -202,6 +203,7 @@ namespace Zallezo
 			service.request.socialType = (int)_socialType;
 			service.request.socialId = _socialId;
 			service.onReceiveResponse += OnReceiveResponse;
+			service.onReceiveResponseError += OnReceiveResponseError;
 			ProtocolManager.Request(service);
 		}
 
@@ -240,6 +242,8 @@ namespace Zallezo
 		public void OnReceiveResponseError(ProtocolServiceBase service)
 		{
 			Debug.Log("OnReceiveResponseError");
+			// As on a cancel, the type goes back so that a later click may start login again.
+			_socialType = LoginType.Default;
 		}
 
 		void OnOverwriteOK()
